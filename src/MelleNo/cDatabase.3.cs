@@ -13,7 +13,7 @@ namespace MelleNo
     using Newtonsoft.Json;
     using RestSharp.Authenticators.OAuth2;
 
-    public class cDatabase
+    public partial class cDatabase
     {
         /// <summary>
         /// Fetches the events in the date range for the chosen species and saves the raw replies to

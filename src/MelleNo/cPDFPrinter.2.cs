@@ -358,7 +358,7 @@ namespace MelleNo
                     using (var m = new Bitmap(myChart.Size.Width, myChart.Size.Height))
                     {
                         myChart.DrawToBitmap(m, new Rectangle(0, 0, m.Size.Width, m.Size.Height));
-                        var jpgChart = iTextSharp.text.Image.GetInstance(m, ImageFormat.Bmp);
+                        var jpgChart = iTextSharp.text.Image.GetInstance((byte[])new ImageConverter().ConvertTo(m, typeof(byte[])));
                         doc.Add(jpgChart);
                     }
 
@@ -403,7 +403,7 @@ namespace MelleNo
                     using (var m = new Bitmap(myChart.Size.Width, myChart.Size.Height))
                     {
                         myChart.DrawToBitmap(m, new Rectangle(0, 0, m.Size.Width, m.Size.Height));
-                        var jpgChart = iTextSharp.text.Image.GetInstance(m, ImageFormat.Bmp);
+                        var jpgChart = iTextSharp.text.Image.GetInstance((byte[])new ImageConverter().ConvertTo(m, typeof(byte[])));
                         doc.Add(jpgChart);
                     }
 
@@ -948,7 +948,7 @@ namespace MelleNo
                 using (var tlsBM = new Bitmap(tlsChart.Size.Width, tlsChart.Size.Height))
                 {
                     tlsChart.DrawToBitmap(tlsBM, new Rectangle(0, 0, tlsBM.Size.Width, tlsBM.Size.Height));
-                    var jpgChart = iTextSharp.text.Image.GetInstance(tlsBM, ImageFormat.Bmp);
+                    var jpgChart = iTextSharp.text.Image.GetInstance((byte[])new ImageConverter().ConvertTo(tlsBM, typeof(byte[])));
                     doc.Add(jpgChart);
                 }
 
@@ -988,7 +988,7 @@ namespace MelleNo
                 using (var tlsBM = new Bitmap(tlsChart.Size.Width, tlsChart.Size.Height))
                 {
                     tlsChart.DrawToBitmap(tlsBM, new Rectangle(0, 0, tlsBM.Size.Width, tlsBM.Size.Height));
-                    var jpgChart = iTextSharp.text.Image.GetInstance(tlsBM, ImageFormat.Bmp);
+                    var jpgChart = iTextSharp.text.Image.GetInstance((byte[])new ImageConverter().ConvertTo(tlsBM, typeof(byte[])));
                     doc.Add(jpgChart);
                 }
 

@@ -623,5 +623,17 @@ namespace MelleNo
                 System.Diagnostics.Process.Start(sfOutput.FileName);
             }
         }
+
+        // A removal (capture) that falls in the report's period, both ends included.
+        private bool cs(DataRow removal)
+        {
+            return removal.Field<DateTime?>("CaptureDate") >= start && removal.Field<DateTime?>("CaptureDate") <= end;
+        }
+
+        // An introduction that falls in the report's period, both ends included.
+        private bool ct(DataRow intro)
+        {
+            return intro.Field<DateTime?>("IntroductionDate") >= start && intro.Field<DateTime?>("IntroductionDate") <= end;
+        }
     }
 }

@@ -176,7 +176,7 @@ namespace MelleNo
         private PdfPCell darkcell(string text)
         {
             PdfPCell cell = new PdfPCell(new Phrase(text, timesSmallest));
-            cell.BackgroundColor = BaseColor.LIGHT_GRAY;
+            cell.BackgroundColor = new BaseColor(192, 192, 192);
             return cell;
         }
         private DataTable returnPopTable(cDatabase data, DateTime reportDate, string rhinospecies)
@@ -449,14 +449,14 @@ namespace MelleNo
             PdfPCell cell = new PdfPCell(new Phrase(text, timesSmallest));
             cell.Colspan = colspan;
             cell.Rowspan = rowspan;
-            cell.BackgroundColor = BaseColor.LIGHT_GRAY;
+            cell.BackgroundColor = new BaseColor(192, 192, 192);
             return cell;
         }
 
         private PdfPCell headercell(string text)
         {
             PdfPCell cell = new PdfPCell(new Phrase(text, timesSmall));
-            cell.BackgroundColor = BaseColor.LIGHT_GRAY;
+            cell.BackgroundColor = new BaseColor(192, 192, 192);
             return cell;
         }
     }

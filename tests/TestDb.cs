@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using MelleNo;
+
+namespace MelleNo.Tests
+{
+    /// <summary>
+    /// A fresh copy of the shipped rhino.mdb in a folder of its own, set as the program's
+    /// database; the settings start from the shipped appsettings.json.
+    /// </summary>
+    public static class TestDb
+    {
+        public static string ExeFolder => Path.GetDirectoryName(typeof(cDatabase).Assembly.Location);
+
+        public static string Fresh()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "rhinotest", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string db = Path.Combine(dir, "rhino.mdb");
+            File.Copy(Path.Combine(ExeFolder, "rhino.mdb"), db);
+            GlobalVars.Load();
+            GlobalVars.Current.databaselocation = db;
+            return db;
+        }
+    }
+}
