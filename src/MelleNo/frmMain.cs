@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PluginContracts;
+using RhinoDatabase;
+
+namespace MelleNo
+{
+    /// <summary>
+    /// The main window: the reserve's rhinos of the chosen species, and the menu from which the
+    /// other screens and jobs are opened.
+    /// </summary>
+    public partial class frmMain : Form
+    {
+        private cDatabase data;
+        private List<IDataConnector> plugins;
+
+        public frmMain()
+        {
+            InitializeComponent();
+        }
+
+        private string species
+        {
+            get { return GlobalVars.Current.rhinotype; }
+        }
+
+        private void frmMain_Load(object sender, EventArgs e)
+        {
+            data = new cDatabase(GlobalVars.Current.databaselocation);
+            data.checkversion();
+            plugins = PluginLoader.LoadPlugins(Directory.GetCurrentDirectory() + "\\plugins");
+            // The user logs in before editing when the reserve has a stored password.
+            if (string.IsNullOrEmpty(frmPassword.storedhash(data)))
+                GlobalVars.Current.loggedin = true;
+            else
+                new frmPassword(false).ShowDialog(this);
+            foreach (DataRow view in data.listCustomViews().Rows)
+                mnuCustomViews.DropDownItems.Add(view["TABLE_NAME"].ToString());
+            // Selecting the species lists its rhinos.
+            cbSpecies.SelectedIndex = Math.Max(0, cbSpecies.Items.IndexOf(species));
+        }
+
+        private void cbSpecies_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            GlobalVars.Current.rhinotype = cbSpecies.Text;
+            listrhinos();
+        }
+
+        private void listrhinos()
+        {
+            dgvRhinos.DataSource = data.shortrhinoList(GlobalVars.Current.reserve, "all", species, true)
+                .Select(r => new { r.ID, Name = r.name, Sex = r.sex, Notch = r.notchno, Section = r.sectionname, InPopulation = r.inpopulation })
+                .ToList();
+        }
+
+        private void openrhino()
+        {
+            if (dgvRhinos.CurrentRow != null)
+                new frmRhino(Convert.ToInt32(dgvRhinos.CurrentRow.Cells["ID"].Value), species).Show();
+        }
+
+        private void dgvRhinos_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+                openrhino();
+        }
+
+        private void mnuOpenRhino_Click(object sender, EventArgs e)
+        {
+            openrhino();
+        }
+
+        // A new rhino goes into the reserve's first section; the newest rhino is the one added.
+        private void mnuAddRhino_Click(object sender, EventArgs e)
+        {
+            cRhino rhino = new cRhino();
+            rhino.name = "New Rhino";
+            rhino.inpopulation = true;
+            rhino.section = data.returnDataTable("tblSection", "").AsEnumerable()
+                .Where(s => Convert.ToInt32(s["ReserveID"]) == GlobalVars.Current.reserve)
+                .Select(s => Convert.ToInt32(s["SectionID"])).FirstOrDefault();
+            data.rhinoDataOperation(rhino, OP_TYPE.INSERT, false, species);
+            listrhinos();
+            new frmRhino(data.returnRhino(-1).ID, species).Show();
+        }
+
+        private void mnuAddSightings_Click(object sender, EventArgs e)
+        {
+            new frmSighting(OP_TYPE.INSERT, species).Show();
+        }
+
+        private string openfile(string filter)
+        {
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Filter = filter;
+            return ofd.ShowDialog() == DialogResult.OK ? ofd.FileName : null;
+        }
+
+        private void mnuImportText_Click(object sender, EventArgs e)
+        {
+            string file = openfile("Tab-delimited files|*.txt;*.tab;*.tsv|All files|*.*");
+            if (file != null)
+                new frmSighting(data.sightingsfromtext(file), "Import from tab-delimited file", species).Show();
+        }
+
+        private void mnuImportRaw_Click(object sender, EventArgs e)
+        {
+            string file = openfile("Data files|*.csv;*.tsv;*.txt;*.xlsx;*.xls");
+            if (file != null)
+                new frmDataImport(new cDataReader().returnData(file)).Show();
+        }
+
+        private void mnuImportER_Click(object sender, EventArgs e)
+        {
+            new frmSighting(data.sightinsfromER(dtpFrom.Value.Date, dtpUntil.Value.Date, species), "EarthRanger", species).Show();
+        }
+
+        private void mnuExportSightings_Click(object sender, EventArgs e)
+        {
+            new frmSightingsExport().Show();
+        }
+
+        private void mnuMapSightings_Click(object sender, EventArgs e)
+        {
+            new frmMapNew(data.getsightings(species), species + " rhino sightings").Show();
+        }
+
+        private void mnuNotchSearch_Click(object sender, EventArgs e)
+        {
+            new frmSearchNotches(species).Show();
+        }
+
+        private void mnuEvents_Click(object sender, EventArgs e)
+        {
+            new frmEvents(species).Show();
+        }
+
+        private void mnuERSettings_Click(object sender, EventArgs e)
+        {
+            new frmERSettingsNew(species).Show();
+        }
+
+        private void mnuSections_Click(object sender, EventArgs e)
+        {
+            new frmSections().Show();
+        }
+
+        private void mnuDeleteSpecies_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("Delete every " + species + " rhino and its records?", "Delete species", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                deletespecies();
+        }
+
+        private void deletespecies()
+        {
+            data.deleteRhinoSpecies(species);
+            listrhinos();
+        }
+
+        private void mnuCustomViews_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = "Tab-delimited file|*.txt|CSV file|*.csv";
+            sfd.FileName = e.ClickedItem.Text;
+            if (sfd.ShowDialog() == DialogResult.OK)
+                saveview(e.ClickedItem.Text, sfd.FileName);
+        }
+
+        // The file's extension chooses the format: .csv for CSV, anything else tab-delimited.
+        private void saveview(string view, string file)
+        {
+            DataTable table = data.returnDataTable(view, "");
+            if (Path.GetExtension(file).ToLower() == ".csv")
+                CSVWriter.ExportDataTableToCsv(table, file);
+            else
+                data.dataTableToTab(file, table);
+        }
+    }
+}
