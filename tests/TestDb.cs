@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using MelleNo;
 
 namespace MelleNo.Tests
@@ -21,6 +22,20 @@ namespace MelleNo.Tests
             GlobalVars.Load();
             GlobalVars.Current.databaselocation = db;
             return db;
+        }
+    
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // Runs a form's private handler or method, as the form itself would.
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Any).Invoke(target, args);
+        }
+
+        // A form's private control or field.
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, Any).GetValue(target);
         }
     }
 }
