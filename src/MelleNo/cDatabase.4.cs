@@ -789,8 +789,10 @@ namespace MelleNo
         /// </summary>
         public DataTable getTrackingData(double rhinoID, int? startEpoch = null, int? endEpoch = null)
         {
+            Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
             SQLiteConnection sqliteConnection = new SQLiteConnection("Data Source=" + Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString() + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
             sqliteConnection.Open();
+            createTrackingTable(sqliteConnection);
             SQLiteCommand command = sqliteConnection.CreateCommand();
             string query;
             if (startEpoch is null && endEpoch is null)
@@ -814,6 +816,12 @@ namespace MelleNo
             }
             sqliteConnection.Close();
             return dt;
+        }
+
+        // A rhino's tracking store gets its table where it is first opened.
+        private static void createTrackingTable(SQLiteConnection store)
+        {
+            new SQLiteCommand("CREATE TABLE IF NOT EXISTS TrackingData (pointDT INTEGER, collarID TEXT, observationID TEXT, lat DOUBLE, lon DOUBLE)", store).ExecuteNonQuery();
         }
     }
 }

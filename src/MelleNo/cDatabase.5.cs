@@ -71,8 +71,10 @@ namespace MelleNo
             // range and inserts nothing.
             if(results != null)
             {
+                Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
                 SQLiteConnection sqlite_conn = new SQLiteConnection("Data Source=" + System.IO.Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString() + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
                 sqlite_conn.Open();
+                createTrackingTable(sqlite_conn);
 
                 // remove any already imported data between these dates
 

@@ -33,8 +33,11 @@ namespace MelleNo
         {
             // The path is built from the current working directory, not the executable folder, so
             // the database is found only when the process runs from that directory.
+            Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\rhinogenetics");
             sqlite_conn2 = new SQLiteConnection("Data Source=" + Directory.GetCurrentDirectory() + "\\rhinogenetics\\genetics.db; Version = 3; New = True; Compress = True; ");
             sqlite_conn2.Open();
+            new SQLiteCommand("CREATE TABLE IF NOT EXISTS tblSample (SampleID TEXT, RhinoID INT); CREATE TABLE IF NOT EXISTS tblMarker (MarkerID TEXT, Position INT); "
+                + "CREATE TABLE IF NOT EXISTS tblMarkerReading (SampleID TEXT, MarkerID TEXT, Allele1 INT, Allele2 INT)", sqlite_conn2).ExecuteNonQuery();
             this.rhinos = rhinos;
         }
 
