@@ -92,7 +92,12 @@ namespace Sylvan.Data.Excel
 
         public override int FieldCount => names.Length;
         public override string GetName(int ordinal) => names[ordinal];
-        public override int GetOrdinal(string name) => Array.IndexOf(names, name);
+        public override int GetOrdinal(string name)
+        {
+            int i = Array.IndexOf(names, name);
+            if (i < 0) throw new IndexOutOfRangeException(name);
+            return i;
+        }
         public override Type GetFieldType(int ordinal) => typeof(string);
         public override string GetDataTypeName(int ordinal) => "string";
         public override DataTable GetSchemaTable() => null;
