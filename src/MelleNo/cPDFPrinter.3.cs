@@ -267,7 +267,7 @@ namespace MelleNo
                     temptable.SpacingAfter = 10f;
                     // Field<object> returns null for DBNull, so only rows that have a notch number
                     // are listed, sorted by name.
-                    var females = from females2 in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos => sectionrhinos.Field<string>("RhinoName")) where females2.Field<string>("SectionName") == x.Section && females2.Field<object>("NotchNumber") != null select females2;
+                    var females = from females2 in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos => sectionrhinos.Field<string>("RhinoName")) where females2.Field<string>("SectionName") == x.Section && females2.Field<string>("Sex") == "Female" && females2.Field<object>("NotchNumber") != null select females2;
                     foreach (var smallquery in females)
                     {
                         String notchnumber;
@@ -298,7 +298,7 @@ namespace MelleNo
                     temptable.SpacingBefore = 20f;
                     temptable.SpacingAfter = 10f;
                     document.Add(new Paragraph(x.Section + " Males", timesHeading));
-                    var males = from females2 in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos2 => sectionrhinos2.Field<string>("RhinoName")) where females2.Field<string>("SectionName") == x.Section && females2.Field<object>("NotchNumber") != null select females2;
+                    var males = from females2 in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos2 => sectionrhinos2.Field<string>("RhinoName")) where females2.Field<string>("SectionName") == x.Section && females2.Field<string>("Sex") == "Male" && females2.Field<object>("NotchNumber") != null select females2;
                     foreach (var smallquery in males)
                     {
                         String notchnumber;

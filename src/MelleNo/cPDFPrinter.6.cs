@@ -12,9 +12,75 @@ namespace MelleNo
 
     internal partial class cPDFPrinter
     {
+        /// <summary>
+        /// Writes one rhino's record to the given path, replacing any file there: its fields grouped
+        /// as on the rhino form's tabs, then its calves and its sightings with the columns the
+        /// tables bring.
+        /// </summary>
         private void createHardCopy(cRhino rhino, DataTable sightings, DataTable calves, string rhinotype, string output)
         {
+            data = new cDatabase(GlobalVars.Current.databaselocation);
+            Document document = new Document();
+            PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(output, FileMode.Create));
+            pdfPage page = new pdfPage();
+            page.documentname = rhinotype + " Rhino: " + rhino.name;
+            writer.PageEvent = page;
+            document.SetPageSize(PageSize.A4.Rotate());
+            document.SetMargins(10f, 10f, 10f, 20f);
+            document.Open();
+            document.Add(new Paragraph(rhinotype + " Rhino: " + rhino.name, timesHeading));
 
+            string text(object value) => value is DateTime date ? date.ToString("dd/MM/yyyy") : value?.ToString() ?? "";
+            PdfPTable fields = new PdfPTable(4);
+            fields.WidthPercentage = 100;
+            fields.SpacingBefore = 10f;
+            // Each group is a heading row and then two label and value pairs a row.
+            void group(string heading, params object[] pairs)
+            {
+                PdfPCell cell = headercell(heading);
+                cell.Colspan = 4;
+                fields.AddCell(cell);
+                for (int i = 0; i < pairs.Length; i += 2)
+                {
+                    fields.AddCell(darkcellnew((string)pairs[i]));
+                    fields.AddCell(lightcell(text(pairs[i + 1])));
+                }
+                if (pairs.Length % 4 != 0) fields.AddCell(lightcell("", 2));
+            }
+            group("GENERAL", "ID", rhino.ID, "Name", rhino.name, "Sex", rhino.sex, "Section", rhino.sectionname,
+                "Area", rhino.area, "Date Of Birth", rhino.dateofbirth,
+                "Mother", rhino.mothersid > -1 ? data.returnRhino(rhino.mothersid).name : "",
+                "At Mother's Foot", rhino.atmothersfoot, "In Population", rhino.inpopulation, "Ownership", rhino.ownership,
+                "Notes", rhino.notes);
+            group("IDENTIFICATION", "Clean", rhino.clean, "Notch Number", rhino.notchno, "Notch Date", rhino.notchdate,
+                "Notch Area", rhino.notcharea, "Transmitter Frequency", rhino.transmitterfreq,
+                "Anterior Transponder", rhino.anttransponder, "Posterior Transponder", rhino.postransponder,
+                "Neck Transponder", rhino.necktransponder);
+            group("INTRODUCTION", "Introduction Date", rhino.introductiondate, "Source Population", rhino.sourcepopulation,
+                "Body Condition", rhino.bodycondition, "Introduction Area", rhino.introductionarea);
+            group("REMOVAL", "Capture Date", rhino.capturedate, "Capture Area", rhino.capturearea,
+                "Destination", rhino.destination, "Successful Translocation", rhino.successfulltranslocation,
+                "Comments", rhino.capturecomments);
+            group("MORTALITY", "Date Of Death", rhino.dateofdeath, "Cause Of Death", rhino.causeofdeath,
+                "Mortality Area", rhino.mortalityarea, "Date Carcass Found", rhino.datecarcassfound,
+                "Notes", rhino.mortalitynotes);
+            document.Add(fields);
+
+            foreach (var (heading, table) in new[] { ("Calves", calves), ("Sightings", sightings) })
+            {
+                document.Add(new Paragraph(heading, timesBigBold));
+                if (table == null || table.Columns.Count == 0) continue;
+                PdfPTable rows = new PdfPTable(table.Columns.Count);
+                rows.WidthPercentage = 100;
+                rows.SpacingBefore = 5f;
+                rows.SpacingAfter = 10f;
+                rows.HeaderRows = 1;
+                foreach (DataColumn column in table.Columns) rows.AddCell(darkcell(column.ColumnName));
+                foreach (DataRow row in table.Rows)
+                    foreach (object item in row.ItemArray) rows.AddCell(lightcell(text(item)));
+                document.Add(rows);
+            }
+            document.Close();
         }
         private PdfPCell colorcell(string text)
         {
