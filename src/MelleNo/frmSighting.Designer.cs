@@ -63,6 +63,7 @@ namespace MelleNo
             this.deleteItem = new System.Windows.Forms.ToolStripMenuItem();
             this.btnExport = new System.Windows.Forms.Button();
             this.sfExport = new System.Windows.Forms.SaveFileDialog();
+            this.btnPDFOutput = new System.Windows.Forms.Button();
             this.pbSighting.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dg1)).BeginInit();
             this.pButtons.SuspendLayout();
@@ -419,6 +420,16 @@ namespace MelleNo
             this.btnExport.UseVisualStyleBackColor = true;
             this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
             // 
+            // btnPDFOutput
+            // 
+            this.btnPDFOutput.Location = new System.Drawing.Point(487, 540);
+            this.btnPDFOutput.Name = "btnPDFOutput";
+            this.btnPDFOutput.Size = new System.Drawing.Size(106, 23);
+            this.btnPDFOutput.TabIndex = 40;
+            this.btnPDFOutput.Text = "PDF Output";
+            this.btnPDFOutput.UseVisualStyleBackColor = true;
+            this.btnPDFOutput.Click += new System.EventHandler(this.btnPDFOutput_Click);
+            // 
             // sfExport
             // 
             this.sfExport.Filter = "Rhino Sightings *.rhinosightings|*.rhinosightings";
@@ -428,6 +439,7 @@ namespace MelleNo
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(792, 573);
+            this.Controls.Add(this.btnPDFOutput);
             this.Controls.Add(this.btnExport);
             this.Controls.Add(this.btnValidate);
             this.Controls.Add(this.lblSource);
@@ -496,5 +508,6 @@ namespace MelleNo
         private System.Windows.Forms.Button btnFromMap;
         private System.Windows.Forms.Button btnExport;
         private System.Windows.Forms.SaveFileDialog sfExport;
+        private System.Windows.Forms.Button btnPDFOutput;
     }
 }
