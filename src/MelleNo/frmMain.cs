@@ -85,7 +85,7 @@ namespace MelleNo
                 .Select(s => Convert.ToInt32(s["SectionID"])).FirstOrDefault();
             data.rhinoDataOperation(rhino, OP_TYPE.INSERT, false, species);
             listrhinos();
-            new frmRhino(data.returnRhino(-1).ID, species).Show();
+            new frmRhino((int)data.returnRhino(-1).ID, species).Show();
         }
 
         private void mnuAddSightings_Click(object sender, EventArgs e)

@@ -540,7 +540,7 @@ namespace MelleNo
                 // box holds a copy and the file on disk is not kept locked. Without this, deleting
                 // or redrawing the image while the form is open would fail with a file-in-use
                 // error.
-                Image img = Image.FromFile(Directory.GetParent(Application.ExecutablePath) + "\\rhinoimages\\" + formrhino.name + ".jpg");
+                Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(Directory.GetParent(Application.ExecutablePath) + "\\rhinoimages\\" + formrhino.name + ".jpg")));
                 Bitmap loBMP = new Bitmap(img);
                 Graphics g = Graphics.FromImage(loBMP);
                 g.DrawImage(img, new Rectangle(0, 0, loBMP.Width, loBMP.Height));
