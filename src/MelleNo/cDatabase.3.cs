@@ -68,7 +68,7 @@ namespace MelleNo
                 // This sets the protocol for every connection in the process, not just this
                 // client.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                var ertoken = new OAuth2AuthorizationRequestHeaderAuthenticator(array["erToken"], "Bearer");
+                var ertoken = new OAuth2AuthorizationRequestHeaderAuthenticator((string)array["erToken"], "Bearer");
                 // The filter JSON goes straight into the query string, and only page 1 with up to
                 // 450 events is requested, so any events beyond that are not imported.
                 var options = new RestClientOptions(array["erURL"].ToString() + "/api/v1.0/activity/events/?page=1&page_size=450&filter=" + json)

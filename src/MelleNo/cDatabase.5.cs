@@ -11,6 +11,8 @@ namespace MelleNo
 {
     public partial class cDatabase
     {
+        // A rhino's tracking store is made on first use.
+        private const string TrackingDataTable = "CREATE TABLE IF NOT EXISTS TrackingData (pointDT INTEGER, collarID TEXT, observationID TEXT, lat DOUBLE, lon DOUBLE)";
 
         /// <summary>
         /// The species picks the settings file, so any species other than "Black" uses the white
@@ -36,14 +38,14 @@ namespace MelleNo
 
             dynamic credentials = JObject.Parse(erSettings);
             string beforedatestring = start.ToString("yyyy-MM-dd")+"T00:00:00.000Z";
-            string afterdatestring = stop.ToString("yyyy-MM-dd") + "T00:00:00.000Z";
+            string afterdatestring = stop.ToString("yyyy-MM-dd") + "T23:59:59.000Z";
             string accessToken = credentials["erToken"];
 
             // Set authentication properties for client creation
             var auth = new OAuth2AuthorizationRequestHeaderAuthenticator(accessToken, "Bearer");
-            // The service's before_date takes the stop date and after_date the start date, so the
-            // window runs from start midnight to stop midnight UTC; max_records caps the fetch at
-            // 5000 points.
+            // The service's before_date takes the end of the stop date and after_date the start
+            // date, so the window covers whole days like the delete below; max_records caps the
+            // fetch at 5000 points.
             RestClientOptions options = new RestClientOptions(credentials["erURL"].ToString()+ "/api/v1.0/trackingdata/export/?subject_id=" + rhinoERID + "&format=json&before_date="+afterdatestring+"&after_date="+beforedatestring+"&max_records=5000");
             options.Authenticator = auth;
             // ThrowOnAnyError makes failed or timed-out requests throw instead of returning an
@@ -71,16 +73,16 @@ namespace MelleNo
             // range and inserts nothing.
             if(results != null)
             {
+                Directory.CreateDirectory(System.IO.Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
                 SQLiteConnection sqlite_conn = new SQLiteConnection("Data Source=" + System.IO.Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString() + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
                 sqlite_conn.Open();
+                new SQLiteCommand(TrackingDataTable, sqlite_conn).ExecuteNonQuery();
 
                 // remove any already imported data between these dates
 
                 DateTime cstart = new DateTime(start.Year, start.Month, start.Day, 0, 0, 0);
 
-                // The delete window covers the whole stop day to 23:59:59, while the fetch ends at
-                // stop midnight, so stored points on the stop day are removed without being
-                // refetched.
+                // The delete window covers the whole stop day to 23:59:59, as the fetch does.
                 DateTime cstop = new DateTime(stop.Year, stop.Month, stop.Day, 23, 59, 59);
                 
                 // The delete bounds treat local calendar days as UTC when converting to epoch
