@@ -141,7 +141,7 @@ namespace MelleNo
 
         private void mnuERSettings_Click(object sender, EventArgs e)
         {
-            new frmERSettingsNew(species).Show();
+            new frmERSettingsNew(species.ToLower()).Show();
         }
 
         private void mnuSections_Click(object sender, EventArgs e)
