@@ -792,7 +792,7 @@ namespace MelleNo
             Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
             SQLiteConnection sqliteConnection = new SQLiteConnection("Data Source=" + Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString() + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
             sqliteConnection.Open();
-            createTrackingTable(sqliteConnection);
+            new SQLiteCommand(TrackingDataTable, sqliteConnection).ExecuteNonQuery();
             SQLiteCommand command = sqliteConnection.CreateCommand();
             string query;
             if (startEpoch is null && endEpoch is null)
@@ -816,12 +816,6 @@ namespace MelleNo
             }
             sqliteConnection.Close();
             return dt;
-        }
-
-        // A rhino's tracking store gets its table where it is first opened.
-        private static void createTrackingTable(SQLiteConnection store)
-        {
-            new SQLiteCommand("CREATE TABLE IF NOT EXISTS TrackingData (pointDT INTEGER, collarID TEXT, observationID TEXT, lat DOUBLE, lon DOUBLE)", store).ExecuteNonQuery();
         }
     }
 }
