@@ -5,6 +5,7 @@
 // back in Jet's CLR types: AutoNumber/Long Int32, Integer Int16, Single float, Double double, Yes/No
 // bool, Date/Time DateTime, Text/Memo string, Currency decimal. Only the members the program calls.
 using System.Collections;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Globalization;
@@ -174,7 +175,7 @@ namespace System.Data.OleDb
     // Jet binds ? parameters by position; the names given are not used.
     public sealed class OleDbParameterCollection
     {
-        readonly Collections.Generic.List<OleDbParameter> list = new Collections.Generic.List<OleDbParameter>();
+        readonly List<OleDbParameter> list = new List<OleDbParameter>();
         public int Count => list.Count;
         public OleDbParameter this[int index] => list[index];
         public OleDbParameter AddWithValue(string parameterName, object value)
