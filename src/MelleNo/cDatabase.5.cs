@@ -11,6 +11,8 @@ namespace MelleNo
 {
     public partial class cDatabase
     {
+        // A rhino's tracking store is made on first use.
+        private const string TrackingDataTable = "CREATE TABLE IF NOT EXISTS TrackingData (pointDT INTEGER, collarID TEXT, observationID TEXT, lat DOUBLE, lon DOUBLE)";
 
         /// <summary>
         /// The species picks the settings file, so any species other than "Black" uses the white
@@ -71,10 +73,10 @@ namespace MelleNo
             // range and inserts nothing.
             if(results != null)
             {
-                Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
+                Directory.CreateDirectory(System.IO.Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
                 SQLiteConnection sqlite_conn = new SQLiteConnection("Data Source=" + System.IO.Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString() + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
                 sqlite_conn.Open();
-                createTrackingTable(sqlite_conn);
+                new SQLiteCommand(TrackingDataTable, sqlite_conn).ExecuteNonQuery();
 
                 // remove any already imported data between these dates
 
