@@ -36,6 +36,7 @@ namespace MelleNo
         private string rhinotype;
         private bool formpassed = false;
         private string source = "";
+        private bool refreshinglist = false;
         #endregion
 
 
@@ -163,6 +164,10 @@ namespace MelleNo
 
         private void lbSightings_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Mono's list box selects its item again when the list is refreshed below, which
+            // raises this event again inside the refresh.
+            if (refreshinglist)
+                return;
             // The list is refreshed below and would otherwise scroll, so the top row is saved and
             // restored.
             int temp = lbSightings.TopIndex;
@@ -177,7 +182,12 @@ namespace MelleNo
             refreshbindings();
 
             //This is a weird way to do it, but it forces a rebind on all objects
+            refreshinglist = true;
+            int selected = lbSightings.SelectedIndex;
             ((CurrencyManager)lbSightings.BindingContext[sightinglist]).Refresh();
+            // Mono's refresh also drops the selection.
+            lbSightings.SelectedIndex = selected;
+            refreshinglist = false;
 
             //This code repositions the listbox selected item to the top so you remain in context
             lbSightings.TopIndex = temp;
@@ -198,6 +208,9 @@ namespace MelleNo
             {
 
                 //Clear all the controls relating to sightings
+                // Mono leaves a removed binding listening to its text box, so it is stopped first.
+                foreach (Control box in new Control[] { txtDate, txtDDS, txtDDE, txtLocation, txtGroupSize, txtSource, txtComment })
+                    foreach (Binding old in box.DataBindings) old.DataSourceUpdateMode = DataSourceUpdateMode.Never;
                 txtDate.DataBindings.Clear();
                 txtDDS.DataBindings.Clear();
                 txtDDE.DataBindings.Clear();
@@ -338,7 +351,7 @@ namespace MelleNo
         {
 
             //This sets the ID column corresponding to the current record. It uses the index value to assist
-            dg1.Rows[dg1.Rows.Count - 2].Cells[1].Value = formsighting.id;
+            dg1.Rows[dg1.Rows.Count - 2].Cells[1].Value = Convert.ToInt32(formsighting.id);
 
         }
 
