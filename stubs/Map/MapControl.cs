@@ -1,9 +1,9 @@
 // Stands in for the commercial map control DevExpress.XtraMap.MapControl (not served here): a plain
-// Control with only the members frmMapNew and its designer call. It keeps its layers and their items,
-// draws the dots and callouts plainly on a blank background (no tiles, no projection library: a
-// spherical Mercator sum places them, 256 pixels per world at zoom 0), the overlays, legends and a
-// coordinate panel; raises MapItemDoubleClick for a dot under the pointer; ExportToImage writes what
-// it draws in the format asked.
+// Control with only the members frmMapNew, frmMapSelector and their designers call. It keeps its
+// layers and their items, draws the dots and callouts plainly on a blank background (no tiles, no
+// projection library: a spherical Mercator sum places them, 256 pixels per world at zoom 0), the
+// overlays, legends and a coordinate panel; raises MapItemDoubleClick for a dot under the pointer;
+// ExportToImage writes what it draws in the format asked.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -85,6 +85,12 @@ namespace DevExpress.XtraMap
             fitBounds = b;
             fitWholeLevels = wholeZoomLevels;
             ApplyFit();
+        }
+
+        /// <summary>The latitude and longitude under a point of the control.</summary>
+        public CoordPoint ScreenPointToCoordPoint(MapPoint point)
+        {
+            return ToGeo(new PointF((float)point.X, (float)point.Y), ClientSize);
         }
 
         public void ExportToImage(string fileName, DXImageFormat format)
@@ -196,7 +202,7 @@ namespace DevExpress.XtraMap
             return new PointF((float)((w.X - c.X) * scale + size.Width / 2d), (float)((w.Y - c.Y) * scale + size.Height / 2d));
         }
 
-        private GeoPoint ToGeo(Point p, Size size)
+        private GeoPoint ToGeo(PointF p, Size size)
         {
             double scale = TileSize * Math.Pow(2d, ZoomLevel);
             PointF c = ToWorld(CenterPoint);

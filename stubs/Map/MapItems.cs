@@ -1,5 +1,5 @@
 // Stands in for the commercial map control's DevExpress.XtraMap items and their storage (not served
-// here): only the members frmMapNew calls. Written from those callers.
+// here): only the members frmMapNew and frmMapSelector call. Written from those callers.
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -24,6 +24,22 @@ namespace DevExpress.XtraMap
         public GeoPoint(double latitude, double longitude) : base(latitude, longitude)
         {
         }
+
+        public double Latitude => Y;
+        public double Longitude => X;
+    }
+
+    /// <summary>A point on the control in pixels.</summary>
+    public class MapPoint
+    {
+        public MapPoint(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        internal double X { get; }
+        internal double Y { get; }
     }
 
     public class MapItemAttribute
