@@ -28,7 +28,7 @@ namespace MelleNo.Tests
         static int AddRhino(cDatabase data, string name, string species)
         {
             data.rhinoDataOperation(new cRhino { name = name, section = 1, inpopulation = true }, OP_TYPE.INSERT, false, species);
-            return data.returnRhino(-1).ID;
+            return (int)data.returnRhino(-1).ID;
         }
 
         static void AddSighting(cDatabase data, params int[] rhinos)
