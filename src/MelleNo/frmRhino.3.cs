@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace MelleNo
@@ -59,6 +60,8 @@ namespace MelleNo
             Binding b = new Binding(property, source, field, true);
             System.Reflection.PropertyInfo prop = source.GetType().GetProperty(field);
             Type type = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+            if (c is ComboBox)
+                b.Parse += (s, e) => e.Value = e.Value == null || e.Value is DBNull ? prop.GetValue(source) : e.Value;
             if (property == "Text" && type != typeof(string))
             {
                 b.Format += (s, e) => e.Value = e.Value is DateTime ? ((DateTime)e.Value).ToString(GlobalVars.Current.dateformat) : Convert.ToString(e.Value);
@@ -84,6 +87,15 @@ namespace MelleNo
         /// </summary>
         private void setupbindings()
         {
+            // A blank choice stands for no mother (-1) and no sire (0), so a cleared choice is an item of the list.
+            foreach (var (combo, none) in new[] { (cbMother, -1), (cbSire, 0) })
+            {
+                DataTable rhinos = (DataTable)combo.DataSource;
+                DataRow blank = rhinos.NewRow();
+                blank["RhinoID"] = none;
+                blank["RhinoName"] = "";
+                rhinos.Rows.InsertAt(blank, 0);
+            }
             var fields = new (Control, string)[]
             {
                 (txtID, "ID"), (txtName, "name"), (cbSex, "sex"), (txtDateOfBirth, "dateofbirth"), (cbSection, "section"), (txtArea, "area"),
@@ -158,14 +170,9 @@ namespace MelleNo
                 box.Items.AddRange(Directory.GetFiles(documentfolder(genetics)).Select(Path.GetFileName).OrderBy(f => f).ToArray());
         }
 
-        /// <summary>
-        /// Shows the rhino's tracking points. getTrackingData reads trackingdata\id\id.db, which
-        /// exists once points have been imported for this rhino.
-        /// </summary>
         private void setupTrackingData()
         {
-            string id = formrhino.ID.ToString();
-            trackingDataTable = File.Exists(Path.Combine(Directory.GetCurrentDirectory(), "trackingdata", id, id + ".db")) ? data.getTrackingData(formrhino.ID) : new DataTable();
+            trackingDataTable = data.getTrackingData(formrhino.ID);
             dgvTrackingData.DataSource = trackingDataTable;
         }
 
@@ -240,7 +247,7 @@ namespace MelleNo
         #region "General, calves and family tree"
         private void btnClearFather_Click(object sender, EventArgs e)
         {
-            cbSire.SelectedIndex = -1;
+            cbSire.SelectedValue = 0;
             formrhino.sireid = 0;
         }
 
@@ -269,10 +276,13 @@ namespace MelleNo
         }
 
         /// <summary>
-        /// Draws PlantUML text as a PNG with Debian's plantuml jar.
+        /// Draws PlantUML text as a PNG with Debian's plantuml jar. That version (1.2020) has no
+        /// node colours in WBS diagrams ("*[#5AA3B1] name" is a syntax error there), so a node's
+        /// colour is given to its name as a text background instead.
         /// </summary>
         private static Image familytree(string plantuml)
         {
+            plantuml = Regex.Replace(plantuml, @"^(\*+)\[(#\w+)\] (.*?)\r?$", "$1 <back:$2>$3</back>", RegexOptions.Multiline);
             ProcessStartInfo info = new ProcessStartInfo("/usr/bin/java", "-jar /usr/share/plantuml/plantuml.jar -pipe -tpng -charset UTF-8")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
             using (Process java = Process.Start(info))
@@ -535,7 +545,7 @@ namespace MelleNo
         #region "EarthRanger"
         /// <summary>
         /// Imports the rhino's points from EarthRanger, from the day of its newest stored point (or
-        /// its introduction or birth) up to the end of today.
+        /// its introduction or birth) up to today.
         /// </summary>
         private void bntGetTrackingData_Click(object sender, EventArgs e)
         {
@@ -545,8 +555,7 @@ namespace MelleNo
                 return;
             }
             DateTime start = trackingDataTable.Rows.Count > 0 ? (DateTime)trackingDataTable.Rows[0]["Date"] : formrhino.introductiondate ?? formrhino.dateofbirth ?? DateTime.Today;
-            Directory.CreateDirectory(Path.Combine(Directory.GetCurrentDirectory(), "trackingdata", formrhino.ID.ToString()));
-            data.importTrackingData(formrhino.ID, formrhino.earthrangerid, rhinotype, start, DateTime.Today.AddDays(1));
+            data.importTrackingData(formrhino.ID, formrhino.earthrangerid, rhinotype, start, DateTime.Today);
             setupTrackingData();
         }
 
