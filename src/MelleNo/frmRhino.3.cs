@@ -131,6 +131,11 @@ namespace MelleNo
                 grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
                 grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             }
+            // The calves grid shows only who each calf is.
+            dgCalves.AutoGenerateColumns = false;
+            string[] columns = { "RhinoName", "Name", "Sex", "Sex", "DateOfBirth", "Date of birth", "InPopulation", "In population" };
+            for (int i = 0; i < columns.Length; i += 2)
+                dgCalves.Columns.Add(new DataGridViewTextBoxColumn { Name = columns[i], DataPropertyName = columns[i], HeaderText = columns[i + 1] });
         }
 
         /// <summary>
@@ -142,8 +147,6 @@ namespace MelleNo
             dgSightings.DataSource = sightings;
             calves = new DataView(data.returnDataTable("tblRhino", "ORDER BY DateOfBirth"), "MothersID = " + formrhino.ID, "", DataViewRowState.CurrentRows).ToTable();
             dgCalves.DataSource = calves;
-            foreach (DataGridViewColumn column in dgCalves.Columns)
-                column.Visible = new[] { "RhinoName", "Sex", "DateOfBirth", "InPopulation" }.Contains(column.Name);
         }
 
         /// <summary>
