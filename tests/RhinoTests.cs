@@ -102,6 +102,19 @@ namespace MelleNo.Tests
         }
 
         [Fact]
+        public void EditingNeedsALogin()
+        {
+            var data = Start();
+            int id = AddRhino(data, "Locked");
+            GlobalVars.Current.loggedin = false;
+            var form = Open(id);
+            Assert.True(TestDb.Get<TextBox>(form, "txtName").ReadOnly);
+            Assert.False(TestDb.Get<ComboBox>(form, "cbSex").Enabled);
+            Assert.False(TestDb.Get<Button>(form, "btnUpdate").Enabled);
+            form.Close();
+        }
+
+        [Fact]
         public void ImmobilisationWithTwoActionsIsSaved()
         {
             var data = Start();

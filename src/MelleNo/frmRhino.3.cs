@@ -131,21 +131,17 @@ namespace MelleNo
                 grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
                 grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             }
-            // The calves grid shows only who each calf is.
-            dgCalves.AutoGenerateColumns = false;
-            string[] columns = { "RhinoName", "Name", "Sex", "Sex", "DateOfBirth", "Date of birth", "InPopulation", "In population" };
-            for (int i = 0; i < columns.Length; i += 2)
-                dgCalves.Columns.Add(new DataGridViewTextBoxColumn { Name = columns[i], DataPropertyName = columns[i], HeaderText = columns[i + 1] });
         }
 
         /// <summary>
-        /// Loads the rhino's sightings and its calves (the rhinos whose mother it is).
+        /// Loads the rhino's sightings and its calves (the rhinos whose mother it is: who each is).
         /// </summary>
         public void getdata()
         {
             sightings = data.getsightings(formrhino.ID);
             dgSightings.DataSource = sightings;
-            calves = new DataView(data.returnDataTable("tblRhino", "ORDER BY DateOfBirth"), "MothersID = " + formrhino.ID, "", DataViewRowState.CurrentRows).ToTable();
+            calves = new DataView(data.returnDataTable("tblRhino", "ORDER BY DateOfBirth"), "MothersID = " + formrhino.ID, "", DataViewRowState.CurrentRows)
+                .ToTable(false, "RhinoID", "RhinoName", "Sex", "DateOfBirth", "InPopulation");
             dgCalves.DataSource = calves;
         }
 
