@@ -430,6 +430,34 @@ namespace MelleNo
             close();
             return temptablerhinoIDs;
         }
+        /// <summary>
+        /// The rhinos of a reserve and species in the population, as the bulk report
+        /// (cPDFPrinter.createreport) reads them: with the date and place of each one's last
+        /// sighting added as LastSighting and SightingLocation (empty when never sighted). Like the
+        /// reports' own population table, rhinos with no date of birth are left out.
+        /// </summary>
+        public DataTable getbulkreportrhinos(Int16 reserve, string rhinospecies)
+        {
+            open();
+            OleDbDataAdapter adapter = new OleDbDataAdapter("SELECT * FROM qryRhinosInReserve WHERE ReserveID = ? AND RhinoType = ? AND InPopulation = True AND DateOfBirth IS NOT NULL", connection);
+            adapter.SelectCommand.Parameters.AddWithValue("@ReserveID", reserve);
+            adapter.SelectCommand.Parameters.AddWithValue("@RhinoType", rhinospecies ?? "");
+            DataTable rhinos = new DataTable();
+            adapter.Fill(rhinos);
+            close();
+            rhinos.Columns.Add("LastSighting", typeof(DateTime));
+            rhinos.Columns.Add("SightingLocation", typeof(string));
+            foreach (DataRow row in rhinos.Rows)
+            {
+                DataTable last = getsightings(row.Field<int>("RhinoID"), 1);
+                if (last.Rows.Count > 0)
+                {
+                    row["LastSighting"] = last.Rows[0]["SightingDate"];
+                    row["SightingLocation"] = last.Rows[0]["SightingLocation"];
+                }
+            }
+            return rhinos;
+        }
         public DataTable rhinoPop()
         {
             open();

@@ -179,7 +179,7 @@ namespace MelleNo
                         }
                     }
 
-                    var calvers = rhinos.AsEnumerable().OrderBy(rhino => rhino.Field<string>("RhinoName")).Where(rhino => rhino.Field<string>("SectionName") == SectionName.Section);
+                    var calvers = rhinos.AsEnumerable().OrderBy(rhino => rhino.Field<string>("RhinoName")).Where(rhino => rhino.Field<string>("SectionName") == SectionName.Section && rhino.Field<bool>("AtMothersFoot") == true);
                     foreach (DataRow row in calvers)
                     {
                         // This counts the rhinos whose RhinoID equals this row's MothersID. A zero

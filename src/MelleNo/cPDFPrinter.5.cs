@@ -232,10 +232,9 @@ namespace MelleNo
                 int countmore = 0;
                 int totalbirths;
 
-                // The calves query has no year filter, so every non-ignored animal in births is
-                // treated as a calf. Because it is a LINQ query, it is re-evaluated each time it
-                // is enumerated or counted.
-                var calves = from calf in births.AsEnumerable() where !calf.Field<bool>("IgnoreInPopEstimate")
+                // The calves are the non-ignored animals in births born in the report year. Because
+                // it is a LINQ query, it is re-evaluated each time it is enumerated or counted.
+                var calves = from calf in births.AsEnumerable() where !calf.Field<bool>("IgnoreInPopEstimate") && calf.Field<DateTime?>("DateOfBirth") >= start
                              select calf;
          
                 foreach (DataRow row in calves)
@@ -260,7 +259,7 @@ namespace MelleNo
                 totalbirths = countmore + countohio;
                 // If fewer births were matched to a mother than there are calves, at least one
                 // calf has no mother found. The user is warned, but the report still carries on.
-                if (totalbirths < calves.AsDataView().Count) { MessageBox.Show("One or more calves born this year do not have a mother allocated. The report will be inacurate until this is fixed"); }
+                if (totalbirths < calves.Count()) { MessageBox.Show("One or more calves born this year do not have a mother allocated. The report will be inacurate until this is fixed"); }
 
                 acktable.AddCell(new Phrase("Number of births to recognisable females:", timesSmallBold));
                 acktable.AddCell(new Phrase(countmore.ToString(), timesSmall));

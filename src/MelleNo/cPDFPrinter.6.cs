@@ -14,8 +14,7 @@ namespace MelleNo
     {
         /// <summary>
         /// Writes one rhino's record to the given path, replacing any file there: its fields grouped
-        /// as on the rhino form's tabs, then its calves and its sightings with the columns the
-        /// tables bring.
+        /// as on the rhino form's tabs, then its calves and its sightings.
         /// </summary>
         private void createHardCopy(cRhino rhino, DataTable sightings, DataTable calves, string rhinotype, string output)
         {
@@ -47,7 +46,8 @@ namespace MelleNo
                 }
                 if (pairs.Length % 4 != 0) fields.AddCell(lightcell("", 2));
             }
-            group("GENERAL", "ID", rhino.ID, "Name", rhino.name, "Sex", rhino.sex, "Section", rhino.sectionname,
+            group("GENERAL", "ID", rhino.ID, "Name", rhino.name, "Sex", rhino.sex, "Section",
+                data.returnDataTable("tblSection", "").AsEnumerable().Where(s => s.Field<int>("SectionID") == rhino.section).Select(s => s.Field<string>("SectionName")).FirstOrDefault(),
                 "Area", rhino.area, "Date Of Birth", rhino.dateofbirth,
                 "Mother", rhino.mothersid > -1 ? data.returnRhino(rhino.mothersid).name : "",
                 "At Mother's Foot", rhino.atmothersfoot, "In Population", rhino.inpopulation, "Ownership", rhino.ownership,
@@ -66,18 +66,25 @@ namespace MelleNo
                 "Notes", rhino.mortalitynotes);
             document.Add(fields);
 
-            foreach (var (heading, table) in new[] { ("Calves", calves), ("Sightings", sightings) })
+            // The calves are tblRhino rows and the sightings come from getsightings, as the rhino form
+            // shows them.
+            var lists = new[]
+            {
+                ("Calves", calves, new[] { "RhinoName", "Sex", "DateOfBirth" }, new[] { "NAME", "SEX", "DATE OF BIRTH" }),
+                ("Sightings", sightings, new[] { "SightingDate", "Latitude", "Longitude", "SightingLocation", "SightingGroupSize", "Seen With", "SightingComment" },
+                    new[] { "DATE", "LATITUDE", "LONGITUDE", "LOCATION", "GROUPSIZE", "SEEN WITH", "COMMENT" }),
+            };
+            foreach (var (heading, table, columns, headers) in lists)
             {
                 document.Add(new Paragraph(heading, timesBigBold));
-                if (table == null || table.Columns.Count == 0) continue;
-                PdfPTable rows = new PdfPTable(table.Columns.Count);
+                PdfPTable rows = new PdfPTable(columns.Length);
                 rows.WidthPercentage = 100;
                 rows.SpacingBefore = 5f;
                 rows.SpacingAfter = 10f;
                 rows.HeaderRows = 1;
-                foreach (DataColumn column in table.Columns) rows.AddCell(darkcell(column.ColumnName));
+                foreach (string header in headers) rows.AddCell(darkcell(header));
                 foreach (DataRow row in table.Rows)
-                    foreach (object item in row.ItemArray) rows.AddCell(lightcell(text(item)));
+                    foreach (string column in columns) rows.AddCell(lightcell(text(row[column])));
                 document.Add(rows);
             }
             document.Close();
@@ -311,18 +318,18 @@ namespace MelleNo
 
                 // A rhino with no sightings keeps LastSighting, LastSightingArea and
                 // TimeSinceLastSighting as DBNull.
-                if (sortedrows.AsDataView().Count > 0)
+                if (sortedrows.Count() > 0)
                 {
-                    row["LastSighting"] = sortedrows.AsDataView()[0]["SightingDate"];
-                    row["LastSightingArea"] = sortedrows.AsDataView()[0]["SightingLocation"];
+                    row["LastSighting"] = sortedrows.First()["SightingDate"];
+                    row["LastSightingArea"] = sortedrows.First()["SightingLocation"];
                     // This is the number of whole days between the last sighting and the report
                     // date.
-                    row["TimeSinceLastSighting"] = Convert.ToDouble(reportDate.Subtract(Convert.ToDateTime(sortedrows.AsDataView()[0]["SightingDate"])).Days);
+                    row["TimeSinceLastSighting"] = Convert.ToDouble(reportDate.Subtract(Convert.ToDateTime(sortedrows.First()["SightingDate"])).Days);
                 }
                 // With no sightings in the period, NoSightings stays DBNull rather than 0.
-                if (lastyearsightings.AsDataView().Count > 0)
+                if (lastyearsightings.Count() > 0)
                 {
-                    row["NoSightings"] = lastyearsightings.AsDataView().Count;
+                    row["NoSightings"] = lastyearsightings.Count();
                 }
             }
             return poptable;
