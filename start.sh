@@ -8,5 +8,8 @@ dotnet build src/MelleNo.csproj -nologo -v q
 cd bin
 mkdir -p C:/MelleNo
 export MONO_IOMAP=all
+# The EarthRanger stand-in that appsettings.json and the ersettings files point at.
+mono EarthRangerStandIn.exe 8765 local-token earthranger-data.json &
+trap 'kill $! 2>/dev/null' EXIT
 if [ -z "${DISPLAY:-}" ]; then x="xvfb-run -a -s -screen\ 0\ 1280x1024x24"; else x=""; fi
 eval $x mono MelleNo.exe "$@"
