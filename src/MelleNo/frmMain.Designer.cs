@@ -50,6 +50,10 @@ namespace MelleNo
             this.mnuNotchSearch = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuEvents = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuReports = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuStatusReports = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuBulkReport = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuKey = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuOutOfSection = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuAdmin = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuERSettings = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSections = new System.Windows.Forms.ToolStripMenuItem();
@@ -156,8 +160,37 @@ namespace MelleNo
             // 
             // mnuReports
             // 
+            this.mnuReports.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuStatusReports,
+            this.mnuBulkReport,
+            this.mnuKey,
+            this.mnuOutOfSection});
             this.mnuReports.Name = "mnuReports";
             this.mnuReports.Text = "Reports";
+            // 
+            // mnuStatusReports
+            // 
+            this.mnuStatusReports.Name = "mnuStatusReports";
+            this.mnuStatusReports.Text = "Status reports...";
+            this.mnuStatusReports.Click += new System.EventHandler(this.mnuStatusReports_Click);
+            // 
+            // mnuBulkReport
+            // 
+            this.mnuBulkReport.Name = "mnuBulkReport";
+            this.mnuBulkReport.Text = "Bulk report";
+            this.mnuBulkReport.DropDownItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.mnuBulkReport_DropDownItemClicked);
+            // 
+            // mnuKey
+            // 
+            this.mnuKey.Name = "mnuKey";
+            this.mnuKey.Text = "Identification key";
+            this.mnuKey.Click += new System.EventHandler(this.mnuKey_Click);
+            // 
+            // mnuOutOfSection
+            // 
+            this.mnuOutOfSection.Name = "mnuOutOfSection";
+            this.mnuOutOfSection.Text = "Out-of-section sightings...";
+            this.mnuOutOfSection.Click += new System.EventHandler(this.mnuOutOfSection_Click);
             // 
             // mnuAdmin
             // 
@@ -232,7 +265,7 @@ namespace MelleNo
             this.lblFrom.Location = new System.Drawing.Point(165, 10);
             this.lblFrom.Name = "lblFrom";
             this.lblFrom.Size = new System.Drawing.Size(105, 21);
-            this.lblFrom.Text = "EarthRanger from:";
+            this.lblFrom.Text = "Sightings from:";
             // 
             // dtpFrom
             // 
@@ -318,6 +351,10 @@ namespace MelleNo
         private System.Windows.Forms.ToolStripMenuItem mnuNotchSearch;
         private System.Windows.Forms.ToolStripMenuItem mnuEvents;
         private System.Windows.Forms.ToolStripMenuItem mnuReports;
+        private System.Windows.Forms.ToolStripMenuItem mnuStatusReports;
+        private System.Windows.Forms.ToolStripMenuItem mnuBulkReport;
+        private System.Windows.Forms.ToolStripMenuItem mnuKey;
+        private System.Windows.Forms.ToolStripMenuItem mnuOutOfSection;
         private System.Windows.Forms.ToolStripMenuItem mnuAdmin;
         private System.Windows.Forms.ToolStripMenuItem mnuERSettings;
         private System.Windows.Forms.ToolStripMenuItem mnuSections;

@@ -21,6 +21,9 @@ namespace MelleNo
         public frmMain()
         {
             InitializeComponent();
+            // The bulk report's sighting periods, in the order cPDFPrinter numbers them.
+            foreach (string period in new[] { "1 month", "2 months", "3 months", "4 months", "6 months", "12 months" })
+                mnuBulkReport.DropDownItems.Add(period);
         }
 
         private string species
@@ -137,6 +140,44 @@ namespace MelleNo
         private void mnuEvents_Click(object sender, EventArgs e)
         {
             new frmEvents(species).Show();
+        }
+
+        private void mnuStatusReports_Click(object sender, EventArgs e)
+        {
+            new frmReport(species).Show();
+        }
+
+        private void mnuBulkReport_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            new cPDFPrinter(data.getbulkreportrhinos(GlobalVars.Current.reserve, species), GlobalVars.Current.reservename,
+                data.getrhinoIDs(GlobalVars.Current.reserve, species), species, mnuBulkReport.DropDownItems.IndexOf(e.ClickedItem));
+        }
+
+        // The key shows the rhinos of the reserve's population.
+        private void mnuKey_Click(object sender, EventArgs e)
+        {
+            DataView rhinos = data.returnDataTable("qryRhinosInReserve", "").DefaultView;
+            rhinos.RowFilter = "ReserveID = " + GlobalVars.Current.reserve.ToString() + " AND InPopulation = True AND RhinoType = '" + species.Replace("'", "''") + "'";
+            new cPDFPrinter(rhinos.ToTable(), GlobalVars.Current.reservename, species);
+        }
+
+        // Every sighting of the species' rhinos in the chosen dates, each with its rhinos' sections.
+        private void mnuOutOfSection_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = "PDF file|*.pdf";
+            if (sfd.ShowDialog() == DialogResult.OK)
+                outofsection(sfd.FileName);
+        }
+
+        private void outofsection(string file)
+        {
+            DataTable rhinoIDs = data.getrhinoIDs(GlobalVars.Current.reserve, species);
+            List<cSighting> sightings = rhinoIDs.AsEnumerable()
+                .SelectMany(r => data.returnRhinoSightings(r.Field<int>("RhinoID")))
+                .Where(s => s.date >= dtpFrom.Value.Date && s.date <= dtpUntil.Value.Date)
+                .GroupBy(s => s.id).Select(g => g.First()).ToList();
+            new cPDFPrinter(sightings, "Out of section sightings", rhinoIDs, species, file);
         }
 
         private void mnuERSettings_Click(object sender, EventArgs e)
