@@ -277,11 +277,12 @@ namespace MelleNo
         /// <summary>
         /// Draws PlantUML text as a PNG with Debian's plantuml jar. That version (1.2020) has no
         /// node colours in WBS diagrams ("*[#5AA3B1] name" is a syntax error there), so a node's
-        /// colour is given to its name as a text background instead.
+        /// colour is given to its name as a text background instead; and it draws a legend at the
+        /// bottom over the tree, so the legend goes above it.
         /// </summary>
         private static Image familytree(string plantuml)
         {
-            plantuml = Regex.Replace(plantuml, @"^(\*+)\[(#\w+)\] (.*?)\r?$", "$1 <back:$2>$3</back>", RegexOptions.Multiline);
+            plantuml = Regex.Replace(plantuml, @"^(\*+)\[(#\w+)\] (.*?)\r?$", "$1 <back:$2>$3</back>", RegexOptions.Multiline).Replace("legend left", "legend top left");
             ProcessStartInfo info = new ProcessStartInfo("/usr/bin/java", "-jar /usr/share/plantuml/plantuml.jar -pipe -tpng -charset UTF-8")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
             using (Process java = Process.Start(info))
