@@ -961,7 +961,10 @@ namespace MelleNo
         {
             try
             {
-                dg1.Rows.Remove(dg1.SelectedRows[0]);
+                // A stored rhino row is queued for deletion, as when the row is deleted by key, and
+                // the row's rhino is taken off the sighting (Mono's grid removes only its own row).
+                dg1_UserDeletingRow(dg1, null);
+                formsighting.rhinosatsighting.Remove((cRhinoSighting)dg1.SelectedRows[0].DataBoundItem);
             }
             catch{}
         }

@@ -286,9 +286,9 @@ namespace RhinoDatabase
         {
             try
             {
-                dgvImport.Rows.Remove(dgvImport.SelectedRows[0]);
-                // Removing a bound grid row marks its DataRow deleted. AcceptChanges drops it from
-                // the table so it is neither counted nor imported.
+                // The row's DataRow is marked deleted (Mono's grid removes only its own row).
+                // AcceptChanges drops it from the table so it is neither counted nor imported.
+                ((DataRowView)dgvImport.SelectedRows[0].DataBoundItem).Row.Delete();
                 importedSightings.AcceptChanges();
                 bool isvalid = validateData();
             } catch
