@@ -66,6 +66,14 @@ namespace MelleNo.Tests
             timer.Start();
         }
 
+        /// <summary>The form of type T that the action opens.</summary>
+        static T Opens<T>(Action action) where T : Form
+        {
+            var before = Application.OpenForms.OfType<T>().ToList();
+            action();
+            return Application.OpenForms.OfType<T>().Except(before).Single();
+        }
+
         static List<string> Errors(frmSighting form) => Get<ListBox>(form, "lbValidation").Items.Cast<string>().ToList();
 
         [Fact]
@@ -192,10 +200,9 @@ namespace MelleNo.Tests
             Get<DataGridView>(import, "dgvImport").Rows[0].Selected = true;
             Call(import, "deleteItem_Click", null, EventArgs.Empty);
             Assert.Equal("No of invalid sightings: 0", Get<Label>(import, "lblTotal").Text);
-            Click(import, "btnImport_Click");
-            Assert.True(import.IsDisposed);
-            using (var form = Application.OpenForms.OfType<frmSighting>().Single())
+            using (var form = Opens<frmSighting>(() => Click(import, "btnImport_Click")))
             {
+                Assert.True(import.IsDisposed);
                 cSighting s = Get<List<cSighting>>(form, "sightinglist").Single();
                 Assert.Equal((new DateTime(2024, 3, 5), -25.3, "Pan"), (s.date.Value, s.dds, s.location));
                 Assert.Equal((beta, "Female", "D"), (s.rhinosatsighting[0].rhinoid, s.rhinosatsighting[0].sex, s.rhinosatsighting[0].age));
@@ -254,8 +261,7 @@ namespace MelleNo.Tests
                 Assert.Equal(new[] { "Mortality 2020", "Notching 2015", "Introduction 2011", "Birth 2010" }, shown());
 
                 // Opening the mortality shows the rhino on its mortality tab.
-                Call(form, "openevent", 0);
-                using (var rhino = Application.OpenForms.OfType<frmRhino>().Single())
+                using (var rhino = Opens<frmRhino>(() => Call(form, "openevent", 0)))
                     Assert.Equal("tpMortality", Get<TabControl>(rhino, "tcMain").SelectedTab.Name);
             }
         }
@@ -290,8 +296,7 @@ namespace MelleNo.Tests
                 Assert.Equal(new[] { "Forty" }, found());
 
                 // A result link opens the rhino.
-                Call(form, "wbRhino_Navigating", null, new WebBrowserNavigatingEventArgs(new Uri("file:///x/temp.html#" + n42), ""));
-                using (var rhino = Application.OpenForms.OfType<frmRhino>().Single())
+                using (var rhino = Opens<frmRhino>(() => Call(form, "wbRhino_Navigating", null, new WebBrowserNavigatingEventArgs(new Uri("file:///x/temp.html#" + n42), ""))))
                     Assert.Equal("Fortytwo", rhino.Text.Replace("Viewing Information for ", ""));
             }
             File.Delete(page);

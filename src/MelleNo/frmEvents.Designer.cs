@@ -64,6 +64,7 @@ namespace MelleNo
             this.dgEvents.Size = new System.Drawing.Size(730, 465);
             this.dgEvents.TabIndex = 1;
             this.dgEvents.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgEvents_CellDoubleClick);
+            this.dgEvents.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgEvents_DataBindingComplete);
             // 
             // btnOpen
             // 

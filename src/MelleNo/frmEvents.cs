@@ -31,6 +31,11 @@ namespace MelleNo
             DataTable events = data.getevents(rhinotype);
             events.DefaultView.Sort = "[Date] DESC";
             dgEvents.DataSource = events.DefaultView;
+        }
+
+        private void dgEvents_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
+            // The rhino's ID is kept for opening it, not shown.
             dgEvents.Columns["ID"].Visible = false;
         }
 

@@ -428,6 +428,7 @@ namespace MelleNo
             this.btnPDFOutput.TabIndex = 40;
             this.btnPDFOutput.Text = "PDF Output";
             this.btnPDFOutput.UseVisualStyleBackColor = true;
+            this.btnPDFOutput.Visible = false;
             this.btnPDFOutput.Click += new System.EventHandler(this.btnPDFOutput_Click);
             // 
             // sfExport

@@ -93,6 +93,7 @@ namespace MelleNo
                 lblSource.Visible = true;
                 btnUpdate.Text = "Import Sightings";
                 btnExport.Visible = true;
+                btnPDFOutput.Visible = true;
             }
 
 

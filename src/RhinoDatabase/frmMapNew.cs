@@ -296,10 +296,11 @@ namespace RhinoDatabase
             }
 
             // allSightingData and allTrackingData are set only by the sightings-and-tracking
-            // constructor. The other constructors hide or disable this button.
+            // constructor. The other constructors hide or disable this button. The release site
+            // is drawn again, so its check box keeps working.
             if (cbAllDates.Checked)
             {
-                drawPoints(allSightingData, allTrackingData, false);
+                drawPoints(allSightingData, allTrackingData, true);
             }
             else
             {
@@ -318,7 +319,7 @@ namespace RhinoDatabase
                     .Where(row => row.Field<DateTime>("Date") >= fromDate && row.Field<DateTime>("Date") <= untilDate);
                 DataTable filteredTracking = trackingRows.Any() ? trackingRows.CopyToDataTable() : allTrackingData.Clone();
 
-                drawPoints(filteredSightings, filteredTracking, false);
+                drawPoints(filteredSightings, filteredTracking, true);
             }
         }
 
