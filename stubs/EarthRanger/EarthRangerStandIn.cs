@@ -19,6 +19,8 @@ namespace EarthRangerStandIn
         private readonly HttpListener listener = new HttpListener();
         private readonly string token;
         private readonly JObject data;
+        /// <summary>Where each request is logged (the console when run as a program).</summary>
+        public TextWriter Log = TextWriter.Null;
 
         public EarthRangerServer(int port, string token, string dataFile)
         {
@@ -60,7 +62,7 @@ namespace EarthRangerStandIn
                     status = 400;
                     reply = new JObject { ["status"] = new JObject { ["code"] = 400, ["message"] = e.Message } };
                 }
-                Console.WriteLine(status + " " + context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
+                Log.WriteLine(status + " " + context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
                 byte[] body = Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "application/json";
@@ -147,7 +149,7 @@ namespace EarthRangerStandIn
             int port = args.Length > 0 ? int.Parse(args[0]) : 8765;
             string token = args.Length > 1 ? args[1] : "local-token";
             string file = args.Length > 2 ? args[2] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "earthranger-data.json");
-            using (new EarthRangerServer(port, token, file))
+            using (new EarthRangerServer(port, token, file) { Log = Console.Out })
             {
                 Console.WriteLine("EarthRanger stand-in listening on http://127.0.0.1:" + port + "/");
                 Thread.Sleep(Timeout.Infinite);
