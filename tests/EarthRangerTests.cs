@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using EarthRangerStandIn;
 using MelleNo;
@@ -118,11 +117,12 @@ namespace MelleNo.Tests
             Assert.Equal("Clean Male  ", Rhinos(list[1]));
 
             // The import form matches "Clean" and "Incomplete" to the species' system rhinos.
+            Directory.SetCurrentDirectory(oldDir);
             TestDb.Fresh();
             DataTable ids = new cDatabase(GlobalVars.Current.databaselocation).getrhinoIDs(GlobalVars.Current.reserve, "White");
             using (var form = new frmSighting(list, "EarthRanger", "White"))
             {
-                typeof(frmSighting).GetMethod("checkimportrhinos", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                TestDb.Call(form, "checkimportrhinos");
             }
             foreach (cRhinoSighting r in first.rhinosatsighting.Where(r => r.importid == "Clean" || r.importid == "Incomplete"))
             {
@@ -167,16 +167,24 @@ namespace MelleNo.Tests
         }
 
         [Fact]
-        public void SettingsFormSavesWhatItLoaded()
+        public void SettingsFormOpensForTheSpeciesAndSavesWhatItLoaded()
         {
             Directory.CreateDirectory("ersettings");
             string shipped = File.ReadAllText(Path.Combine(Bin, "ersettings", "er_tormetro.json"));
             string file = Path.Combine("ersettings", "er_tormetro.json");
             File.WriteAllText(file, shipped);
-            using (var form = new frmERSettingsNew("black"))
+            GlobalVars.Load();
+            GlobalVars.Current.rhinotype = "Black";
+            using (var main = new frmMain())
             {
-                File.Delete(file);
-                typeof(frmERSettingsNew).GetMethod("btnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                TestDb.Call(main, "mnuERSettings_Click", null, EventArgs.Empty);
+                using (frmERSettingsNew form = Application.OpenForms.OfType<frmERSettingsNew>().Single())
+                {
+                    // A blank form (the other species' file) would stop the save at a message box.
+                    Assert.Equal("local-token", TestDb.Get<TextBox>(form, "txtToken").Text);
+                    File.Delete(file);
+                    TestDb.Call(form, "btnSave_Click", null, EventArgs.Empty);
+                }
             }
             Assert.True(JToken.DeepEquals(JObject.Parse(shipped), JObject.Parse(File.ReadAllText(file))));
         }
