@@ -17,20 +17,20 @@ namespace MelleNo.Tests
 {
     /// <summary>
     /// The EarthRanger imports against the stand-in server on a free loopback port, with the
-    /// stand-in's shipped data file. The imports read their settings beside the running exe (here
-    /// the test runner), so each test writes them there and removes them afterwards; the working
-    /// directory is a fresh folder.
+    /// stand-in's shipped data file. The imports read their settings beside the running exe (the
+    /// test runner), so each test writes them there and puts back what was there afterwards; the
+    /// working directory is a fresh folder.
     /// </summary>
     public class EarthRangerTests : IDisposable
     {
         private const string Ap = "a1b2c3d4-0001-4000-8000-000000000001";
-        // The test folder (the runner may shadow-copy the assemblies elsewhere).
+        // The test folder, where the shipped settings and the stand-in data lie.
         private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
         private readonly EarthRangerServer server;
         private readonly string url;
         private readonly string oldDir = Directory.GetCurrentDirectory();
         private readonly string exeDir = Path.GetDirectoryName(Application.ExecutablePath);
-        private readonly List<string> written = new List<string>();
+        private readonly Dictionary<string, string> replaced = new Dictionary<string, string>();
         private readonly string work = Path.Combine(Path.GetTempPath(), "ertest", Guid.NewGuid().ToString("N"));
 
         public EarthRangerTests()
@@ -48,7 +48,8 @@ namespace MelleNo.Tests
         public void Dispose()
         {
             Directory.SetCurrentDirectory(oldDir);
-            foreach (string f in written) File.Delete(f);
+            foreach (var file in replaced)
+                if (file.Value == null) File.Delete(file.Key); else File.WriteAllText(file.Key, file.Value);
             string dir = Path.Combine(exeDir, "ersettings");
             if (Directory.Exists(dir) && !Directory.EnumerateFileSystemEntries(dir).Any()) Directory.Delete(dir);
             Directory.Delete(work, true);
@@ -63,8 +64,8 @@ namespace MelleNo.Tests
             o["erToken"] = token;
             string target = Path.Combine(exeDir, relative);
             Directory.CreateDirectory(Path.GetDirectoryName(target));
+            if (!replaced.ContainsKey(target)) replaced[target] = File.Exists(target) ? File.ReadAllText(target) : null;
             File.WriteAllText(target, o.ToString());
-            written.Add(target);
         }
 
         private static DateTime Local(string iso) => DateTimeOffset.Parse(iso).LocalDateTime;
