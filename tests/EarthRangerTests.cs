@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using EarthRangerStandIn;
 using MelleNo;
@@ -18,20 +17,20 @@ namespace MelleNo.Tests
 {
     /// <summary>
     /// The EarthRanger imports against the stand-in server on a free loopback port, with the
-    /// stand-in's shipped data file. The imports read their settings beside the running exe (here
-    /// the test runner), so each test writes them there and removes them afterwards; the working
-    /// directory is a fresh folder.
+    /// stand-in's shipped data file. The imports read their settings beside the running exe (the
+    /// test runner), so each test writes them there and puts back what was there afterwards; the
+    /// working directory is a fresh folder.
     /// </summary>
     public class EarthRangerTests : IDisposable
     {
         private const string Ap = "a1b2c3d4-0001-4000-8000-000000000001";
-        // The test folder (the runner may shadow-copy the assemblies elsewhere).
+        // The test folder, where the shipped settings and the stand-in data lie.
         private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
         private readonly EarthRangerServer server;
         private readonly string url;
         private readonly string oldDir = Directory.GetCurrentDirectory();
         private readonly string exeDir = Path.GetDirectoryName(Application.ExecutablePath);
-        private readonly List<string> written = new List<string>();
+        private readonly Dictionary<string, string> replaced = new Dictionary<string, string>();
         private readonly string work = Path.Combine(Path.GetTempPath(), "ertest", Guid.NewGuid().ToString("N"));
 
         public EarthRangerTests()
@@ -49,7 +48,8 @@ namespace MelleNo.Tests
         public void Dispose()
         {
             Directory.SetCurrentDirectory(oldDir);
-            foreach (string f in written) File.Delete(f);
+            foreach (var file in replaced)
+                if (file.Value == null) File.Delete(file.Key); else File.WriteAllText(file.Key, file.Value);
             string dir = Path.Combine(exeDir, "ersettings");
             if (Directory.Exists(dir) && !Directory.EnumerateFileSystemEntries(dir).Any()) Directory.Delete(dir);
             Directory.Delete(work, true);
@@ -64,8 +64,8 @@ namespace MelleNo.Tests
             o["erToken"] = token;
             string target = Path.Combine(exeDir, relative);
             Directory.CreateDirectory(Path.GetDirectoryName(target));
+            if (!replaced.ContainsKey(target)) replaced[target] = File.Exists(target) ? File.ReadAllText(target) : null;
             File.WriteAllText(target, o.ToString());
-            written.Add(target);
         }
 
         private static DateTime Local(string iso) => DateTimeOffset.Parse(iso).LocalDateTime;
@@ -118,11 +118,12 @@ namespace MelleNo.Tests
             Assert.Equal("Clean Male  ", Rhinos(list[1]));
 
             // The import form matches "Clean" and "Incomplete" to the species' system rhinos.
+            Directory.SetCurrentDirectory(oldDir);
             TestDb.Fresh();
             DataTable ids = new cDatabase(GlobalVars.Current.databaselocation).getrhinoIDs(GlobalVars.Current.reserve, "White");
             using (var form = new frmSighting(list, "EarthRanger", "White"))
             {
-                typeof(frmSighting).GetMethod("checkimportrhinos", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                TestDb.Call(form, "checkimportrhinos");
             }
             foreach (cRhinoSighting r in first.rhinosatsighting.Where(r => r.importid == "Clean" || r.importid == "Incomplete"))
             {
@@ -167,16 +168,24 @@ namespace MelleNo.Tests
         }
 
         [Fact]
-        public void SettingsFormSavesWhatItLoaded()
+        public void SettingsFormOpensForTheSpeciesAndSavesWhatItLoaded()
         {
             Directory.CreateDirectory("ersettings");
             string shipped = File.ReadAllText(Path.Combine(Bin, "ersettings", "er_tormetro.json"));
             string file = Path.Combine("ersettings", "er_tormetro.json");
             File.WriteAllText(file, shipped);
-            using (var form = new frmERSettingsNew("black"))
+            GlobalVars.Load();
+            GlobalVars.Current.rhinotype = "Black";
+            using (var main = new frmMain())
             {
-                File.Delete(file);
-                typeof(frmERSettingsNew).GetMethod("btnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                TestDb.Call(main, "mnuERSettings_Click", null, EventArgs.Empty);
+                using (frmERSettingsNew form = Application.OpenForms.OfType<frmERSettingsNew>().Single())
+                {
+                    // A blank form (the other species' file) would stop the save at a message box.
+                    Assert.Equal("local-token", TestDb.Get<TextBox>(form, "txtToken").Text);
+                    File.Delete(file);
+                    TestDb.Call(form, "btnSave_Click", null, EventArgs.Empty);
+                }
             }
             Assert.True(JToken.DeepEquals(JObject.Parse(shipped), JObject.Parse(File.ReadAllText(file))));
         }
