@@ -111,6 +111,40 @@ namespace MelleNo.Tests
             cSighting back = db.returnSightings(id).Single();
             Assert.Equal(("North dam 2", 1, alpha), (back.location, back.groupsize, back.rhinosatsighting.Single().rhinoid));
         }
+        /// <summary>A user's pick in the grid's combo cell at row, column: the cell is entered, then an item chosen.</summary>
+        static void Pick(DataGridView grid, int row, int column, string text)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[column];
+            Application.DoEvents();
+            grid.BeginEdit(true);
+            var combo = (ComboBox)grid.EditingControl;
+            combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(i => combo.GetItemText(i) == text);
+            Call(combo, "OnSelectionChangeCommitted", EventArgs.Empty);
+        }
+
+        [Fact]
+        public void RhinoPickedByNameInTheGridsNewRowIsSaved()
+        {
+            int alpha = AddRhino("Alpha", "Male", new DateTime(2012, 1, 1));
+            AddRhino("Beta", "Female", new DateTime(2013, 1, 1));
+            var form = new frmSighting(OP_TYPE.INSERT, "Black");
+            form.Show();
+            foreach (var (box, text) in new[] { ("txtDate", "2024-04-01"), ("txtLocation", "Grid pan"), ("txtDDS", "-25.1"), ("txtDDE", "31.4"), ("txtGroupSize", "1") })
+                Type(form, box, text);
+            var grid = Get<DataGridView>(form, "dg1");
+            Pick(grid, grid.NewRowIndex, 2, "Alpha");
+            int row = grid.CurrentCell.RowIndex;
+            Pick(grid, row, 4, "Male");
+            Pick(grid, row, 5, "E");
+            Pick(grid, row, 6, "3");
+            grid.CurrentCell = grid.Rows[row].Cells[2];
+            Assert.Equal("Alpha", grid.Rows[row].Cells[2].FormattedValue);
+            Click(form, "btnUpdate_Click");
+            Assert.True(form.IsDisposed);
+            DataRow saved = db.returnDataTable("qryRhinoSightingAll", "").Rows.Cast<DataRow>().Single();
+            Assert.Equal(("Grid pan", alpha, "Male", "E"), (saved["SightingLocation"], saved["RhinoID"], saved["Sex"], saved["Age"]));
+        }
+
         [Fact]
         public void ValidationFlagsEachRuleAndPassesAGoodSighting()
         {

@@ -291,6 +291,9 @@ namespace MelleNo
             this.dg1.CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dg1_CellMouseClick);
             this.dg1.UserAddedRow += new System.Windows.Forms.DataGridViewRowEventHandler(this.dg1_UserAddedRow);
             this.dg1.UserDeletingRow += new System.Windows.Forms.DataGridViewRowCancelEventHandler(this.dg1_UserDeletingRow);
+            this.dg1.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dg1_CellFormatting);
+            this.dg1.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dg1_EditingControlShowing);
+            this.dg1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.dg1_MouseDown);
             // 
             // btnClose
             // 

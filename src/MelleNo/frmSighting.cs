@@ -37,6 +37,7 @@ namespace MelleNo
         private bool formpassed = false;
         private string source = "";
         private bool refreshinglist = false;
+        private bool newrhinopending = false;
         #endregion
 
 
@@ -350,10 +351,136 @@ namespace MelleNo
         /// </summary>
         private void dg1_UserAddedRow(object sender, DataGridViewRowEventArgs e)
         {
+            // Mono's grid binds its new row to rhinos it adds itself (often two), leaves no new row
+            // below, and can then commit nothing in it. Once it is done, the sighting is given one
+            // new rhino instead and the grid is bound again.
+            if (dg1.Rows.Count == formsighting.rhinosatsighting.Count)
+            {
+                int column = dg1.CurrentCell == null ? 2 : dg1.CurrentCell.ColumnIndex;
+                newrhinopending = true;
+                BeginInvoke((Action)(() => newrhinorow(column)));
+                return;
+            }
 
             //This sets the ID column corresponding to the current record. It uses the index value to assist
             dg1.Rows[dg1.Rows.Count - 2].Cells[1].Value = Convert.ToInt32(formsighting.id);
 
+        }
+
+        /// <summary>
+        /// Replaces the blank rhinos Mono's grid added for its new row with one for this sighting,
+        /// binds the grid again (which ends Mono's new row, leaving an empty one below) and puts the
+        /// cursor on that rhino's row.
+        /// </summary>
+        private void newrhinorow(int column)
+        {
+            if (!newrhinopending)
+                return;
+            newrhinopending = false;
+            dg1.DataSource = null;
+            var rhinos = formsighting.rhinosatsighting;
+            for (int i = rhinos.Count - 1; i >= 0 && rhinos[i].id == 0 && rhinos[i].rhinoid == 0 && rhinos[i].importid == null && rhinos[i].sex == null && rhinos[i].age == null && rhinos[i].conditionscore == null; i--)
+                rhinos.RemoveAt(i);
+            formsighting.addrhino(new cRhinoSighting { sightingid = Convert.ToInt32(formsighting.id) });
+            dg1.DataSource = rhinos;
+            // Binding puts the cursor on a row of its own, in an edit that would keep it there.
+            dg1.CancelEdit();
+            dg1.CurrentCell = dg1.Rows[rhinos.Count - 1].Cells[column];
+            dg1.BeginEdit(true);
+        }
+
+        /// <summary>
+        /// The Rhino column shows the rhino's name. Mono's combo cell shows the stored RhinoID
+        /// itself, so the name is looked up in rhinoIDs.
+        /// </summary>
+        private void dg1_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (dg1.Columns[e.ColumnIndex].DataPropertyName == "rhinoid" && e.Value is int)
+            {
+                int rhinoid = (int)e.Value;
+                var rhinos = from row in rhinoIDs.AsEnumerable() where row.Field<int>("RhinoID") == rhinoid select row;
+                foreach (DataRow row in rhinos)
+                {
+                    e.Value = row.Field<string>("RhinoName");
+                    e.FormattingApplied = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The Rhino combo opens on the row's rhino (Mono's opens on the last one picked, or none),
+        /// and a rhino picked in it is committed at once.
+        /// </summary>
+        private void dg1_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            ComboBox rhinocombo = e.Control as ComboBox;
+            if (rhinocombo == null)
+                return;
+            rhinocombo.SelectionChangeCommitted -= rhinocombo_SelectionChangeCommitted;
+            if (dg1.Columns[dg1.CurrentCell.ColumnIndex].DataPropertyName == "rhinoid")
+            {
+                cRhinoSighting rhino = dg1.CurrentRow.DataBoundItem as cRhinoSighting;
+                if (rhino != null && !rhino.rhinoid.Equals(rhinocombo.SelectedValue) && (rhino.rhinoid != 0 || rhinocombo.SelectedValue is int))
+                    rhinocombo.SelectedValue = rhino.rhinoid;
+                rhinocombo.SelectionChangeCommitted += rhinocombo_SelectionChangeCommitted;
+                // A cell that cannot commit the name it shows (Mono's) has its failed commits
+                // handled in dg1_DataError.
+                dg1.DataError -= dg1_DataError;
+                if (!rhinocellcommits())
+                    dg1.DataError += dg1_DataError;
+            }
+        }
+
+        /// <summary>
+        /// Whether the Rhino cell being edited can turn the name it shows back into a RhinoID.
+        /// Mono's combo cell cannot (it reads the name as a number), so there the form stores the
+        /// picked RhinoID on the row's rhino itself and ends the edit without the cell's commit.
+        /// </summary>
+        private bool rhinocellcommits()
+        {
+            try
+            {
+                dg1.CurrentCell.ParseFormattedValue(dg1.CurrentCell.EditedFormattedValue, dg1.CurrentCell.InheritedStyle, null, null);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        private void rhinocombo_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            if (rhinocellcommits())
+            {
+                dg1.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            }
+            else if (((ComboBox)sender).SelectedValue is int)
+            {
+                ((cRhinoSighting)dg1.CurrentRow.DataBoundItem).rhinoid = (int)((ComboBox)sender).SelectedValue;
+                dg1.CancelEdit();
+                dg1.InvalidateCell(dg1.CurrentCell);
+            }
+        }
+
+        /// <summary>
+        /// A Rhino edit that Mono cannot commit (nothing was picked in it) is ended before the
+        /// click is handled, or the click would only end it.
+        /// </summary>
+        private void dg1_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (dg1.IsCurrentCellInEditMode && dg1.Columns[dg1.CurrentCell.ColumnIndex].DataPropertyName == "rhinoid" && !rhinocellcommits())
+                dg1.CancelEdit();
+        }
+
+        /// <summary>
+        /// Leaving a Rhino edit by key: Mono's failed commit would keep the cursor in the cell for
+        /// good, so the edit (with nothing picked in it) is ended instead.
+        /// </summary>
+        private void dg1_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            if (dg1.Columns[e.ColumnIndex].DataPropertyName == "rhinoid" && (e.Context & DataGridViewDataErrorContexts.Commit) != 0 && dg1.IsCurrentCellInEditMode)
+                dg1.CancelEdit();
         }
 
         /// <summary>
