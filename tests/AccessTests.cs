@@ -82,9 +82,12 @@ namespace MelleNo.Tests
             back.rhinosatsighting.Remove(gone);
             back.adddeletedsighting(gone);
             back.location = "Low dam";
+            // A rhino added to a stored sighting keeps its condition score.
+            back.addrhino(new cRhinoSighting { rhinoid = b, sightingid = (int)back.id, sex = "Male", age = "B", conditionscore = "2" });
             db.updateSightings(new List<cSighting> { back }, new List<cSighting>(), OP_TYPE.UPDATE, "", null, "Black");
             cSighting again = db.returnRhinoSightings(a).Single();
-            Assert.Equal(("Low dam", a), (again.location, again.rhinosatsighting.Single().rhinoid));
+            Assert.Equal("Low dam", again.location);
+            Assert.Equal(new[] { (a, "A", "3.5"), (b, "B", "2") }, again.rhinosatsighting.Select(x => (x.rhinoid, x.age, x.conditionscore)).OrderBy(x => x.rhinoid));
         }
 
         [Fact]

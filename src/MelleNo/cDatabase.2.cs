@@ -284,10 +284,11 @@ namespace MelleNo
                     {
                         if (rhino.id == 0)
                         {
-                            dataadapter_i.InsertCommand.CommandText = "INSERT INTO tblRhinoSighting(RhinoID,Sex,Age,SightingID) VALUES (" + rhino.rhinoid.ToString() + ",?,?," + rhino.sightingid.ToString() + ")";
+                            dataadapter_i.InsertCommand.CommandText = "INSERT INTO tblRhinoSighting(RhinoID,Sex,Age,SightingID,ConditionScore) VALUES (" + rhino.rhinoid.ToString() + ",?,?," + rhino.sightingid.ToString() + ",?)";
                             dataadapter_i.InsertCommand.Parameters.Clear();
                             dataadapter_i.InsertCommand.Parameters.AddWithValue("@Sex", rhino.sex ?? "");
                             dataadapter_i.InsertCommand.Parameters.AddWithValue("@Age", rhino.age ?? "");
+                            dataadapter_i.InsertCommand.Parameters.AddWithValue("@ConditionScore", rhino.conditionscore ?? "");
                             dataadapter_i.InsertCommand.ExecuteNonQuery();
                         }
                         else
