@@ -164,15 +164,19 @@ namespace MelleNo.Tests
                 Sighting(DateTime.Today.AddMonths(-40), "River", seen40));
 
             string pdf = Out("bulk.pdf");
-            DataTable rhinos = data.getbulkreportrhinos(GlobalVars.Current.reserve, Species);
-            Assert.Empty(Answering(pdf, () => Print(rhinos, "Population Summary", data.getrhinoIDs(GlobalVars.Current.reserve, Species), Species, 5)));
+            using (var main = new frmMain())
+            {
+                main.Show();
+                var periods = TestDb.Get<ToolStripMenuItem>(main, "mnuBulkReport").DropDownItems;
+                Assert.Empty(Answering(pdf, () => TestDb.Call(main, "mnuBulkReport_DropDownItemClicked", null, new ToolStripItemClickedEventArgs(periods[5]))));
+            }
 
             string text = Text(pdf);
             foreach (string name in new[] { "Ama", "Bibi", "Chaka", "Dam", "Ridge", "River" }) Assert.Contains(name, text);
             Assert.Contains("Green Estimate (Seen in the year): 2 ", text);
             Assert.Contains("Orange Estimate (Seen in the three years): 2 ", text);
             Assert.Contains("Reserve Total Red Estimate :3 ", text);
-            Assert.Contains("Population Summary Page 1", text);
+            Assert.Contains(GlobalVars.Current.reservename + " Page 1", text);
             using (var doc = PdfDocument.Open(pdf))
             {
                 var charts = doc.GetPages().SelectMany(p => p.GetImages()).ToList();
@@ -197,7 +201,11 @@ namespace MelleNo.Tests
                     bmp.Save(Path.Combine(images, "Dudu.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
                 string pdf = Out("key.pdf");
-                Assert.Empty(Answering(pdf, () => Print(data.returnDataTable("qryRhinosInReserve", "WHERE ReserveID = 1 AND InPopulation = True AND RhinoType = 'Black'"), "Reserve", Species)));
+                using (var main = new frmMain())
+                {
+                    main.Show();
+                    Assert.Empty(Answering(pdf, () => TestDb.Call(main, "mnuKey_Click", null, EventArgs.Empty)));
+                }
                 using (var doc = PdfDocument.Open(pdf))
                 {
                     var pages = doc.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))).ToList();
@@ -291,8 +299,16 @@ namespace MelleNo.Tests
             Has(Text(list), "09/07/2024", "Dam", "02/08/2024", "Ridge", section + " Gugu", "Female F", "Comment : Near Ridge", "Gugu Sightings Page 1");
 
             string outofsection = Out("outofsection.pdf");
-            Print(data.returnRhinoSightings(mother.ID), "Out Of Section", ids, Species, outofsection);
-            Has(Text(outofsection), "Dam", section + " Gugu", "Source : Ranger Comment : Near Dam", "Out Of Section Page 1");
+            using (var main = new frmMain())
+            {
+                main.Show();
+                TestDb.Get<DateTimePicker>(main, "dtpFrom").Value = new DateTime(2024, 7, 1);
+                TestDb.Get<DateTimePicker>(main, "dtpUntil").Value = new DateTime(2024, 7, 31);
+                TestDb.Call(main, "outofsection", outofsection);
+            }
+            string oos = Text(outofsection);
+            Has(oos, "Dam", section + " Gugu", "Source : Ranger Comment : Near Dam", "Out of section sightings Page 1");
+            Assert.DoesNotContain("Ridge", oos);
 
             string copy = Out("hardcopy.pdf");
             DataTable calves = data.returnDataTable("tblRhino", "WHERE MothersID = " + mother.ID);
