@@ -546,7 +546,7 @@ namespace MelleNo
                 // A row of five grey empty cells separates one age class block from the next. The
                 // same cell object is added several times.
                 PdfPCell greycell = new PdfPCell();
-                greycell.BackgroundColor = new BaseColor(192, 192, 192);
+                greycell.BackgroundColor = BaseColor.LightGray;
                 agesextable.AddCell("A");
                 agesextable.AddCell("Male");
                 agesextable.AddCell(identmaleA.ToString());

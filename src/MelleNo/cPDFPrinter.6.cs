@@ -249,7 +249,7 @@ namespace MelleNo
         private PdfPCell darkcell(string text)
         {
             PdfPCell cell = new PdfPCell(new Phrase(text, timesSmallest));
-            cell.BackgroundColor = new BaseColor(192, 192, 192);
+            cell.BackgroundColor = BaseColor.LightGray;
             return cell;
         }
         private DataTable returnPopTable(cDatabase data, DateTime reportDate, string rhinospecies)
@@ -522,14 +522,14 @@ namespace MelleNo
             PdfPCell cell = new PdfPCell(new Phrase(text, timesSmallest));
             cell.Colspan = colspan;
             cell.Rowspan = rowspan;
-            cell.BackgroundColor = new BaseColor(192, 192, 192);
+            cell.BackgroundColor = BaseColor.LightGray;
             return cell;
         }
 
         private PdfPCell headercell(string text)
         {
             PdfPCell cell = new PdfPCell(new Phrase(text, timesSmall));
-            cell.BackgroundColor = new BaseColor(192, 192, 192);
+            cell.BackgroundColor = BaseColor.LightGray;
             return cell;
         }
     }

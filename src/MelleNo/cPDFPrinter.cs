@@ -67,9 +67,9 @@ namespace MelleNo
             timesHeading = new Font(bfTimes, 16, Font.BOLD);
             timesSmallest = new Font(bfTimes, 9, Font.NORMAL);
             timesSmallestBold = new Font(bfTimes, 9, Font.BOLD);
-            timesSmallestGreen = new Font(bfTimes, 9, Font.NORMAL, new BaseColor(0, 255, 0));
-            timesSmallestOrange = new Font(bfTimes, 9, Font.NORMAL, new BaseColor(255, 200, 0));
-            timesSmallestRed = new Font(bfTimes, 9, Font.NORMAL, new BaseColor(255, 0, 0));
+            timesSmallestGreen = new Font(bfTimes, 9, Font.NORMAL, BaseColor.Green);
+            timesSmallestOrange = new Font(bfTimes, 9, Font.NORMAL, BaseColor.Orange);
+            timesSmallestRed = new Font(bfTimes, 9, Font.NORMAL, BaseColor.Red);
             timesSmallGreen = new Font(bfTimes, 11, Font.NORMAL, new BaseColor(0, 128, 0));
             timesSmallOrange = new Font(bfTimes, 11, Font.NORMAL, new BaseColor(255, 128, 0));
             timesSmallRed = new Font(bfTimes, 11, Font.NORMAL, new BaseColor(175, 18, 18));

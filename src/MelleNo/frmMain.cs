@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using PluginContracts;
 using RhinoDatabase;
 
 namespace MelleNo
@@ -16,7 +15,6 @@ namespace MelleNo
     public partial class frmMain : Form
     {
         private cDatabase data;
-        private List<IDataConnector> plugins;
 
         public frmMain()
         {
@@ -35,7 +33,7 @@ namespace MelleNo
         {
             data = new cDatabase(GlobalVars.Current.databaselocation);
             data.checkversion();
-            plugins = PluginLoader.LoadPlugins(Directory.GetCurrentDirectory() + "\\plugins");
+            PluginLoader.LoadPlugins(Directory.GetCurrentDirectory() + "\\plugins");
             // The user logs in before editing when the reserve has a stored password.
             if (string.IsNullOrEmpty(frmPassword.storedhash(data)))
                 GlobalVars.Current.loggedin = true;
