@@ -213,7 +213,7 @@ namespace MelleNo.Tests
             Assert.Equal(black, db.returnSightings((short)shared.id).Single().rhinosatsighting.Single().rhinoid);
             Assert.Empty(db.returnSightings((short)alone.id));
             Assert.Empty(db.returnDataTable("tblImmobilisation", "").Rows);
-            Assert.Equal("", db.returnDataTable("tblReserve", "WHERE ReserveID = 1").Rows[0]["Password"]);
+            Assert.Equal("hash", db.returnDataTable("tblReserve", "WHERE ReserveID = 1").Rows[0]["Password"]);
         }
 
         [Fact]

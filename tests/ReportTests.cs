@@ -264,23 +264,44 @@ namespace MelleNo.Tests
             Assert.Contains($"Black Rhino First Interim Status Report {year} Page 1", text);
         }
 
+        // The yearly report, with the logo it reads beside the program.
+        static string Yearly(int year, string pdf)
+        {
+            string logo = Path.Combine(ExeDir, "logo_small.jpg");
+            bool copied = !File.Exists(logo);
+            if (copied) File.Copy(Path.Combine(TestDb.ExeFolder, "logo_small.jpg"), logo);
+            try { return Report("Yearly Status Report", year, pdf); }
+            finally { if (copied) File.Delete(logo); }
+        }
+
         [Fact]
         public void YearlyReportCountsTheSeason()
         {
             TestDb.Fresh();
             int year = Season(new cDatabase(GlobalVars.Current.databaselocation));
-            string logo = Path.Combine(ExeDir, "logo_small.jpg");
-            bool copied = !File.Exists(logo);
-            if (copied) File.Copy(Path.Combine(TestDb.ExeFolder, "logo_small.jpg"), logo);
-            string text;
-            try { text = Report("Yearly Status Report", year, Out("yearly.pdf")); }
-            finally { if (copied) File.Delete(logo); }
+            string text = Yearly(year, Out("yearly.pdf"));
             Assert.Contains($"Annual Status Report – {year}", text);
             Assert.Contains("Population estimate (N) at 31 December: 2 (Orange)", text);
             Assert.Contains("Number of deaths this year of known animals: 1", text);
             Assert.Contains("Fence repaired", text);
             Has(text, "Appendix 1 : Black Rhino Mortalities", "Vlei", $"10/02/{year}", "Poaching");
             Assert.Contains($"Rhino Annual Status Report {year} Page 1", text);
+        }
+
+        // Fecundity: surviving calves born in the year per adult female of the start-of-year
+        // population (Uma, seen the year before); a year without a calf has none.
+        [Fact]
+        public void YearlyFecundityIsSurvivingCalvesPerAdultFemale()
+        {
+            TestDb.Fresh();
+            var data = new cDatabase(GlobalVars.Current.databaselocation);
+            int year = Season(data);
+            cRhino uma = data.shortrhinoList(GlobalVars.Current.reserve, "all", Species, true).First(r => r.name == "Uma");
+            Save(data, Sighting(new DateTime(year - 2, 6, 1), "Dam", uma));
+            Rhino(data, "Calf", "Male", new DateTime(year, 6, 1), r => r.mothersid = (int)uma.ID);
+            Rhino(data, "Lost", "Male", new DateTime(year, 7, 1), r => { r.mothersid = (int)uma.ID; r.dateofdeath = new DateTime(year, 8, 1); });
+            Has(Yearly(year, Out("calf.pdf")), "Fecundity rate = 1 ", "Target fecundity rate of 0.25 ACHIEVED");
+            Has(Yearly(year - 1, Out("nocalf.pdf")), "Fecundity rate = 0 ", "Target fecundity rate of 0.25 NOT ACHIEVED");
         }
 
         [Fact]

@@ -337,7 +337,7 @@ namespace MelleNo.Tests
         }
 
         [Fact]
-        public void SightingsExportWritesCsvAndKmlThatReadBack()
+        public void SightingsExportWritesXlsxAndKmlThatReadBack()
         {
             int alpha = AddRhino("Alpha", "Male", new DateTime(2012, 1, 1));
             var s = new cSighting { date = new DateTime(2024, 5, 6), location = "Dam, north", dds = -25.5, dde = 31.25, groupsize = 1 };
@@ -353,10 +353,10 @@ namespace MelleNo.Tests
                 Click(form, "btnDraw_Click");
                 Assert.Equal("Total Data Rows: 1", Get<Label>(form, "lblTotal").Text);
                 var table = Get<DataTable>(form, "currentSightings");
-                CSVWriter.ExportDataTableToCsv(table, Path.Combine(dir, "out.csv"));
+                Call(form, "exportToExcel", Path.Combine(dir, "out.xlsx"));
                 KMLWriter.ExportDataTableToKml(table, Path.Combine(dir, "out.kml"), "Longitude", "Latitude", "RhinoName", "SightingDate", false);
             }
-            DataTable back = new cDataReader().returnData(Path.Combine(dir, "out.csv"));
+            DataTable back = new cDataReader().returnData(Path.Combine(dir, "out.xlsx"));
             Assert.Equal(("Dam, north", "Alpha", "-25.5", "31.25"), (back.Rows[0]["SightingLocation"], back.Rows[0]["RhinoName"], back.Rows[0]["Latitude"], back.Rows[0]["Longitude"]));
             var kml = System.Xml.Linq.XDocument.Load(Path.Combine(dir, "out.kml"));
             System.Xml.Linq.XNamespace k = "http://www.opengis.net/kml/2.2";

@@ -36,6 +36,30 @@ namespace MelleNo.Tests
         }
 
         [Fact]
+        public void DeleteRhinoRemovesTheSelectedRhinoAndItsSightings()
+        {
+            TestDb.Fresh();
+            var data = new cDatabase(GlobalVars.Current.databaselocation);
+            data.rhinoDataOperation(new cRhino { name = "Mum", section = 1, inpopulation = true }, OP_TYPE.INSERT, false, "Black");
+            int mum = (int)data.returnRhino(-1).ID;
+            data.rhinoDataOperation(new cRhino { name = "Kid", section = 1, inpopulation = true, mothersid = mum }, OP_TYPE.INSERT, true, "Black");
+            var sighting = new cSighting { date = new DateTime(2025, 3, 1), location = "Dam", groupsize = 1 };
+            sighting.rhinosatsighting.Add(new cRhinoSighting { rhinoid = mum, sex = "Female", age = "A" });
+            data.updateSightings(new System.Collections.Generic.List<cSighting> { sighting }, new System.Collections.Generic.List<cSighting>(), OP_TYPE.INSERT, "", null, "Black");
+            using (var main = new frmMain())
+            {
+                main.Show();
+                var grid = TestDb.Get<DataGridView>(main, "dgvRhinos");
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["Name"].Value == "Mum").Cells["Name"];
+                TestDb.Call(main, "deleterhino");
+                Assert.DoesNotContain("Mum", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value as string));
+            }
+            Assert.Empty(data.returnDataTable("tblRhino", "WHERE RhinoID = " + mum).Rows);
+            Assert.Empty(data.returnDataTable("tblRhinoSighting", "WHERE RhinoID = " + mum).Rows);
+            Assert.Equal(0, data.returnRhino(-1).mothersid);
+        }
+
+        [Fact]
         public void PasswordIsCheckedAndReset()
         {
             TestDb.Fresh();
@@ -59,6 +83,19 @@ namespace MelleNo.Tests
                 TestDb.Get<TextBox>(login, "txtPassword").Text = "horn";
                 TestDb.Call(login, "btnOK_Click", null, EventArgs.Empty);
                 Assert.True(GlobalVars.Current.loggedin);
+            }
+            // The log-in cancelled: the main window opens but changes nothing.
+            GlobalVars.Current.loggedin = false;
+            using (var cancel = new Timer { Interval = 100 })
+            using (var main = new frmMain())
+            {
+                cancel.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                cancel.Start();
+                main.Show();
+                Assert.False(GlobalVars.Current.loggedin);
+                foreach (string item in new[] { "mnuAddRhino", "mnuDeleteRhino", "mnuImportER", "mnuDeleteSpecies" })
+                    Assert.False(TestDb.Get<ToolStripMenuItem>(main, item).Enabled, item);
+                Assert.True(TestDb.Get<ToolStripMenuItem>(main, "mnuOpenRhino").Enabled);
             }
         }
 

@@ -38,11 +38,6 @@ namespace MelleNo
             deleter.DeleteCommand = delCommand;
             deleter.DeleteCommand.ExecuteNonQuery();
 
-            // Clears the stored password of the current reserve as part of this operation.
-            delCommand = new OleDbCommand("UPDATE tblReserve SET[Password] = '' WHERE ReserveID = " + GlobalVars.Current.reserve.ToString(), connection);
-            deleter.DeleteCommand = delCommand;
-            deleter.DeleteCommand.ExecuteNonQuery();
-
             // Must run after the tblRhinoSighting clean-up. A sighting is only dropped once no
             // rhino-sighting row refers to it, so a sighting still shared with a surviving rhino
             // is kept.

@@ -1058,14 +1058,13 @@ namespace MelleNo
                 chunk = new Chunk("rhino calves born this year / Number of adult females (≥ 7 yr) at the end of last year", timesSmall); para.Add(chunk);
                 doc.Add(para);
 
-                // Age is read as a non-null double, so a row with a null Age throws here and again
-                // in the notching filter.
-                int afac = poptable.AsEnumerable().Where(female => female.Field<string>("Sex") == "Female" && female.Field<double>("Age") >= 7).Count();
-                // fecundity is all adult females (7 years and older) at year end, divided by those
-                // last sighted within 1095 days. When the divisor is zero, 0/0 gives NaN, which
-                // prints as N/A and counts as not achieved. A non-zero numerator over zero gives
-                // infinity, which is not NaN.
-                int afaca = poptable.AsEnumerable().Where(female => female.Field<string>("Sex") == "Female" && female.Field<double>("Age") >= 7 && female.Field<double?>("TimeSinceLastSighting") <= 1095).Count();
+                // fecundity is the calves born this year that have not died, divided by the adult
+                // females (7 years and older) of the start-of-year population, counted with the
+                // same 1095-day rule. When the divisor is zero, 0/0 gives NaN, which prints as N/A
+                // and counts as not achieved. A non-zero numerator over zero gives infinity, which
+                // is not NaN.
+                int afac = calves.Where(calf => calf.Field<DateTime?>("DateOfDeath") == null).Count();
+                int afaca = ptable.AsEnumerable().Where(female => female.Field<string>("Sex") == "Female" && female.Field<double>("Age") >= 7 && female.Field<double?>("TimeSinceLastSighting") <= 1095).Count();
                 double fecundity = Math.Round((((double)afac / (double)afaca)), 2);
 
                 if (!double.IsNaN(fecundity))

@@ -40,6 +40,7 @@ namespace MelleNo
             this.mnuRhinos = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuAddRhino = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuOpenRhino = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuDeleteRhino = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSightings = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuAddSightings = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuImportText = new System.Windows.Forms.ToolStripMenuItem();
@@ -80,7 +81,8 @@ namespace MelleNo
             // 
             this.mnuRhinos.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuAddRhino,
-            this.mnuOpenRhino});
+            this.mnuOpenRhino,
+            this.mnuDeleteRhino});
             this.mnuRhinos.Name = "mnuRhinos";
             this.mnuRhinos.Text = "Rhinos";
             // 
@@ -95,6 +97,12 @@ namespace MelleNo
             this.mnuOpenRhino.Name = "mnuOpenRhino";
             this.mnuOpenRhino.Text = "Open rhino";
             this.mnuOpenRhino.Click += new System.EventHandler(this.mnuOpenRhino_Click);
+            // 
+            // mnuDeleteRhino
+            // 
+            this.mnuDeleteRhino.Name = "mnuDeleteRhino";
+            this.mnuDeleteRhino.Text = "Delete rhino";
+            this.mnuDeleteRhino.Click += new System.EventHandler(this.mnuDeleteRhino_Click);
             // 
             // mnuSightings
             // 
@@ -341,6 +349,7 @@ namespace MelleNo
         private System.Windows.Forms.ToolStripMenuItem mnuRhinos;
         private System.Windows.Forms.ToolStripMenuItem mnuAddRhino;
         private System.Windows.Forms.ToolStripMenuItem mnuOpenRhino;
+        private System.Windows.Forms.ToolStripMenuItem mnuDeleteRhino;
         private System.Windows.Forms.ToolStripMenuItem mnuSightings;
         private System.Windows.Forms.ToolStripMenuItem mnuAddSightings;
         private System.Windows.Forms.ToolStripMenuItem mnuImportText;

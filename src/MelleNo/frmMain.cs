@@ -39,6 +39,10 @@ namespace MelleNo
                 GlobalVars.Current.loggedin = true;
             else
                 new frmPassword(false).ShowDialog(this);
+            // Without a log-in nothing that changes records can be chosen, as in frmRhino.
+            foreach (ToolStripItem item in new ToolStripItem[] { mnuAddRhino, mnuDeleteRhino, mnuAddSightings, mnuImportText, mnuImportRaw,
+                mnuImportER, mnuSections, mnuDeleteSpecies })
+                item.Enabled = GlobalVars.Current.loggedin;
             foreach (DataRow view in data.listCustomViews().Rows)
                 mnuCustomViews.DropDownItems.Add(view["TABLE_NAME"].ToString());
             // Selecting the species lists its rhinos.
@@ -87,6 +91,19 @@ namespace MelleNo
             data.rhinoDataOperation(rhino, OP_TYPE.INSERT, false, species);
             listrhinos();
             new frmRhino((int)data.returnRhino(-1).ID, species).Show();
+        }
+
+        private void mnuDeleteRhino_Click(object sender, EventArgs e)
+        {
+            if (dgvRhinos.CurrentRow != null && MessageBox.Show("Delete " + dgvRhinos.CurrentRow.Cells["Name"].Value + " and its sightings?",
+                "Delete rhino", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                deleterhino();
+        }
+
+        private void deleterhino()
+        {
+            data.rhinoDataOperation(new cRhino { ID = Convert.ToInt32(dgvRhinos.CurrentRow.Cells["ID"].Value) }, OP_TYPE.DELETE, false, species);
+            listrhinos();
         }
 
         private void mnuAddSightings_Click(object sender, EventArgs e)

@@ -176,7 +176,7 @@ namespace RhinoDatabase
         {
             var saveFileDialog = new SaveFileDialog
             {
-                Filter = "Excel Workbook (*.xlsx)|*.xlsx|CSV File (*.csv)|*.csv|ESRI Shapefile (*.shp)|*.shp|KML File (*.kml)|*.kml",
+                Filter = "Excel Workbook (*.xlsx)|*.xlsx|ESRI Shapefile (*.shp)|*.shp|KML File (*.kml)|*.kml",
                 DefaultExt = "xlsx", // Default extension
                 AddExtension = true
             };
@@ -196,16 +196,6 @@ namespace RhinoDatabase
                         try
                         {
                             exportToExcel(savePath);
-                        }
-                        catch (Exception ex)
-                        {
-                            MessageBox.Show(ex.Message);
-                        }
-                        break;
-                    case ".csv":
-                        try
-                        {
-                            CSVWriter.ExportDataTableToCsv(currentSightings, savePath);
                         }
                         catch (Exception ex)
                         {
