@@ -50,7 +50,9 @@ namespace MelleNo.Tests
             // Controls take their values once their tab page has been shown.
             TestDb.Get<TabControl>(form, "tcMain").SelectedTab = c.Parent as TabPage ?? c.Parent.Parent as TabPage;
             if (c is ComboBox) ((ComboBox)c).SelectedValue = value; else c.Text = (string)value;
-            foreach (Binding b in c.DataBindings) b.WriteValue();
+            // Leaving the box validates it, which is when its bindings write (Mono's removed
+            // bindings too).
+            typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { new System.ComponentModel.CancelEventArgs() });
         }
 
         static string Date(int y, int m, int d) => new DateTime(y, m, d).ToString(GlobalVars.Current.dateformat);
@@ -249,7 +251,6 @@ namespace MelleNo.Tests
             var data = Start();
             int id = AddRhino(data, "Sampled");
             var form = Open(id);
-            var list = TestDb.Get<ListBox>(form, "lbGeneticSamples");
             foreach (string number in new[] { "GS-1", "GS-2" })
             {
                 TestDb.Call(form, "btnAddGeneticSample_Click", null, EventArgs.Empty);
@@ -262,16 +263,18 @@ namespace MelleNo.Tests
             Assert.Equal(new[] { "GS-1", "GS-2" }, samples.Select(s => s.uniqueSampleNumber));
             Assert.All(samples, s => Assert.Equal(new DateTime(2019, 5, 2), s.sampleDate));
 
+            // The second sample edited alone: the first keeps its own source.
             form = Open(id);
-            list = TestDb.Get<ListBox>(form, "lbGeneticSamples");
-            list.SelectedIndex = 0;
+            TestDb.Get<ListBox>(form, "lbGeneticSamples").SelectedIndex = 1;
             Enter(form, "txtSampleSource", "Blood");
-            list.SelectedIndex = 1;
+            TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { ("GS-1", "Ear notch"), ("GS-2", "Blood") }, data.getsamples(id).Select(s => (s.uniqueSampleNumber, s.sampleSource)));
+
+            form = Open(id);
+            TestDb.Get<ListBox>(form, "lbGeneticSamples").SelectedIndex = 1;
             TestDb.Call(form, "btnDeleteGeneticSample_Click", null, EventArgs.Empty);
             TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty);
-            cGeneticSample left = Assert.Single(data.getsamples(id));
-            Assert.Equal("GS-1", left.uniqueSampleNumber);
-            Assert.Equal("Blood", left.sampleSource);
+            Assert.Equal("GS-1", Assert.Single(data.getsamples(id)).uniqueSampleNumber);
         }
     }
 }

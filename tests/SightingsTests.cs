@@ -36,7 +36,7 @@ namespace MelleNo.Tests
         static void Type(Form form, string box, string text)
         {
             TextBox t = Get<TextBox>(form, box);
-            t.Text = text;
+            for (int i = 1; i <= text.Length; i++) t.Text = text.Substring(0, i);
             foreach (Binding b in t.DataBindings) b.WriteValue();
         }
 
@@ -146,6 +146,26 @@ namespace MelleNo.Tests
         }
 
         [Fact]
+        public void DateIsTypedInTheDateFormatAndABadOneIsFlagged()
+        {
+            GlobalVars.Current.dateformat = "dd/MM/yyyy";
+            using (var form = new frmSighting(OP_TYPE.INSERT, "Black"))
+            {
+                form.Show();
+                Type(form, "txtDate", "05/03/2024");
+                Assert.Equal(new DateTime(2024, 3, 5), Get<cSighting>(form, "formsighting").date);
+                Click(form, "btnNewSighting_Click");
+                Type(form, "txtDate", "2024-13-45");
+                Assert.Null(Get<cSighting>(form, "formsighting").date);
+                Assert.False((bool)Call(form, "validatesightings"));
+                Get<ListBox>(form, "lbValidation").SelectedIndex = 1;
+                Assert.Equal(System.Drawing.Color.Pink, Get<TextBox>(form, "txtDate").BackColor);
+                Get<ListBox>(form, "lbSightings").SelectedIndex = 0;
+                Assert.Equal("05/03/2024", Get<TextBox>(form, "txtDate").Text);
+            }
+        }
+
+        [Fact]
         public void ValidationFlagsEachRuleAndPassesAGoodSighting()
         {
             int alpha = AddRhino("Alpha", "Male", new DateTime(2012, 1, 1)), calf = AddRhino("Calf", "Female", new DateTime(2023, 6, 1));
@@ -225,19 +245,30 @@ namespace MelleNo.Tests
                 "SightingID,SightingDate,Latitude,Longitude,LocationName,Source,Comment,RhinoName,Sex,Age,ConditionScore",
                 "7,05/03/2024,-25.3,31.6,Pan,Drone,,Beta,Female,D,4",
                 "8,,-25.3,31.6,Pan,Drone,,Alpha,Male,D,4",
+                "9,,-25.4,31.7,Vlei,Drone,,Beta,Female,D,4",
             });
             var import = new frmDataImport(new cDataReader().returnData(csv));
             import.Show();
             Click(import, "btnImport_Click");
-            Assert.Equal("No of invalid sightings: 1", Get<Label>(import, "lblTotal").Text);
-            // The invalid row alone is shown; the user deletes it from its row menu.
-            Get<DataGridView>(import, "dgvImport").Rows[0].Selected = true;
+            Assert.Equal("No of invalid sightings: 2", Get<Label>(import, "lblTotal").Text);
+            // The invalid rows alone are shown; the user corrects one in the grid, which leaves the
+            // list, and deletes the other from its row menu.
+            var rows = Get<DataGridView>(import, "dgvImport");
+            rows.CurrentCell = rows.Rows[1].Cells["SightingDate"];
+            rows.BeginEdit(true);
+            rows.EditingControl.Text = "06/03/2024";
+            rows.EndEdit();
+            Application.DoEvents();
+            Assert.Equal(("No of invalid sightings: 1", 1), (Get<Label>(import, "lblTotal").Text, rows.Rows.Count));
+            rows.Rows[0].Selected = true;
             Call(import, "deleteItem_Click", null, EventArgs.Empty);
             Assert.Equal("No of invalid sightings: 0", Get<Label>(import, "lblTotal").Text);
             using (var form = Opens<frmSighting>(() => Click(import, "btnImport_Click")))
             {
                 Assert.True(import.IsDisposed);
-                cSighting s = Get<List<cSighting>>(form, "sightinglist").Single();
+                var imported = Get<List<cSighting>>(form, "sightinglist");
+                Assert.Equal(new[] { "Pan", "Vlei" }, imported.Select(i => i.location));
+                cSighting s = imported[0];
                 Assert.Equal((new DateTime(2024, 3, 5), -25.3, "Pan"), (s.date.Value, s.dds, s.location));
                 Assert.Equal((beta, "Female", "D"), (s.rhinosatsighting[0].rhinoid, s.rhinosatsighting[0].sex, s.rhinosatsighting[0].age));
             }

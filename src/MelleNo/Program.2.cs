@@ -17,6 +17,9 @@ namespace MelleNo
         private static void Main(string[] args)
         {
             Application.SetCompatibleTextRenderingDefault(false);
+            // An error in an event handler is shown and the program goes on, as on .NET (Mono
+            // would otherwise end the program).
+            Application.ThreadException += (sender, e) => MessageBox.Show(e.Exception.Message);
             GlobalVars.Load();
             // The legacy settings migration runs after the first Load and before the thread
             // culture is replaced below.

@@ -292,7 +292,8 @@ namespace MelleNo
                 MemoryStream png = new MemoryStream();
                 java.StandardOutput.BaseStream.CopyTo(png);
                 java.WaitForExit();
-                return Image.FromStream(png);
+                // A copy, as setupimage makes: Mono does not paint the stream's image itself.
+                return new Bitmap(Image.FromStream(png));
             }
         }
 
@@ -571,6 +572,8 @@ namespace MelleNo
             cGeneticSample sample = lbGeneticSamples.SelectedItem as cGeneticSample;
             foreach (var (control, field) in new (Control, string)[] { (txtSampleNumber, "uniqueSampleNumber"), (txtSampleDate, "sampleDate"), (txtSampleSource, "sampleSource") })
             {
+                // Mono leaves a removed binding listening to its text box, so it is stopped first.
+                foreach (Binding old in control.DataBindings) old.DataSourceUpdateMode = DataSourceUpdateMode.Never;
                 control.DataBindings.Clear();
                 control.Text = "";
                 if (sample != null)

@@ -226,8 +226,13 @@ namespace MelleNo
                 txtDDS.DataBindings.Add("Text", formsighting, "dds");
                 txtDDE.DataBindings.Add("Text", formsighting, "dde");
 
-                //Format the date appropriately
-                txtDate.DataBindings.Add(new Binding("Text", formsighting, "date", true, DataSourceUpdateMode.OnPropertyChanged, string.Empty));
+                //Format the date appropriately: shown and read in the settings' dateformat; text
+                //that is no date leaves the sighting without one, which the validation flags
+                Binding date = new Binding("Text", formsighting, "date", true, DataSourceUpdateMode.OnPropertyChanged, string.Empty);
+                date.Format += (s, e) => e.Value = e.Value is DateTime ? ((DateTime)e.Value).ToString(GlobalVars.Current.dateformat) : e.Value;
+                date.Parse += (s, e) => e.Value = DateTime.TryParseExact(Convert.ToString(e.Value), GlobalVars.Current.dateformat,
+                    System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime d) ? (DateTime?)d : null;
+                txtDate.DataBindings.Add(date);
                 txtLocation.DataBindings.Add("Text", formsighting, "location");
                 txtGroupSize.DataBindings.Add("Text", formsighting, "groupsize");
                 txtSource.DataBindings.Add("Text", formsighting, "source");
@@ -377,12 +382,18 @@ namespace MelleNo
             if (!newrhinopending)
                 return;
             newrhinopending = false;
+            // Mono's grid is still entering its new row: unbinding would commit it (adding rhinos
+            // to rows it is removing), so the new row is left first, and Mono's own flag for it,
+            // which only that commit clears, is cleared before the grid offers a new row again.
+            dg1.AllowUserToAddRows = false;
             dg1.DataSource = null;
             var rhinos = formsighting.rhinosatsighting;
             for (int i = rhinos.Count - 1; i >= 0 && rhinos[i].id == 0 && rhinos[i].rhinoid == 0 && rhinos[i].importid == null && rhinos[i].sex == null && rhinos[i].age == null && rhinos[i].conditionscore == null; i--)
                 rhinos.RemoveAt(i);
             formsighting.addrhino(new cRhinoSighting { sightingid = Convert.ToInt32(formsighting.id) });
             dg1.DataSource = rhinos;
+            typeof(DataGridView).GetField("new_row_editing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(dg1, false);
+            dg1.AllowUserToAddRows = true;
             // Binding puts the cursor on a row of its own, in an edit that would keep it there.
             dg1.CancelEdit();
             dg1.CurrentCell = dg1.Rows[rhinos.Count - 1].Cells[column];

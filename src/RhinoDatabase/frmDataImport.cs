@@ -300,7 +300,9 @@ namespace RhinoDatabase
 
         private void dgvImport_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            bool isvalid = validateData();
+            // Revalidated once the grid has ended the edit: a corrected row leaves the invalid
+            // view, which the grid cannot take while it is still ending the edit in that row.
+            BeginInvoke((Action)(() => validateData()));
             
         }
     }
