@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
@@ -45,7 +46,7 @@ namespace MelleNo.Tests
             data.rhinoDataOperation(new cRhino { name = "Kid", section = 1, inpopulation = true, mothersid = mum }, OP_TYPE.INSERT, true, "Black");
             var sighting = new cSighting { date = new DateTime(2025, 3, 1), location = "Dam", groupsize = 1 };
             sighting.rhinosatsighting.Add(new cRhinoSighting { rhinoid = mum, sex = "Female", age = "A" });
-            data.updateSightings(new System.Collections.Generic.List<cSighting> { sighting }, new System.Collections.Generic.List<cSighting>(), OP_TYPE.INSERT, "", null, "Black");
+            data.updateSightings(new List<cSighting> { sighting }, new List<cSighting>(), OP_TYPE.INSERT, "", null, "Black");
             using (var main = new frmMain())
             {
                 main.Show();

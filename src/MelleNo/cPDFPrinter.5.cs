@@ -1063,9 +1063,9 @@ namespace MelleNo
                 // same 1095-day rule. When the divisor is zero, 0/0 gives NaN, which prints as N/A
                 // and counts as not achieved. A non-zero numerator over zero gives infinity, which
                 // is not NaN.
-                int afac = calves.Where(calf => calf.Field<DateTime?>("DateOfDeath") == null).Count();
-                int afaca = ptable.AsEnumerable().Where(female => female.Field<string>("Sex") == "Female" && female.Field<double>("Age") >= 7 && female.Field<double?>("TimeSinceLastSighting") <= 1095).Count();
-                double fecundity = Math.Round((((double)afac / (double)afaca)), 2);
+                int survivingcalves = calves.Where(calf => calf.Field<DateTime?>("DateOfDeath") == null).Count();
+                int adultfemales = ptable.AsEnumerable().Where(female => female.Field<string>("Sex") == "Female" && female.Field<double>("Age") >= 7 && female.Field<double?>("TimeSinceLastSighting") <= 1095).Count();
+                double fecundity = Math.Round((((double)survivingcalves / (double)adultfemales)), 2);
 
                 if (!double.IsNaN(fecundity))
                 {
