@@ -172,7 +172,10 @@ namespace RhinoDatabase
             return dot;
         }
 
-        public void setupmap(string title)
+        /// <summary>
+        /// Puts the configured map file, when there is one, under the map's other layers.
+        /// </summary>
+        internal static void addmapfile(MapControl map)
         {
             string mapFile = MelleNo.GlobalVars.Current.map;
             if (!string.IsNullOrEmpty(mapFile))
@@ -185,6 +188,11 @@ namespace RhinoDatabase
                 imageLayer.DataProvider = provider;
                 map.Layers.Add(imageLayer);
             }
+        }
+
+        public void setupmap(string title)
+        {
+            addmapfile(map);
 
             map.NavigationPanelOptions.XCoordinatePattern = "{D:5}°{CP}";
             map.NavigationPanelOptions.YCoordinatePattern = "{D:5}°{CP}";

@@ -22,15 +22,7 @@ namespace RhinoDatabase
             sightingform = parentform;
 
             // The configured map file is shown under the dot, as on the other maps.
-            string mapFile = MelleNo.GlobalVars.Current.map;
-            if (!string.IsNullOrEmpty(mapFile))
-            {
-                ImageLayer imageLayer = new ImageLayer();
-                MbTilesDataProvider provider = new MbTilesDataProvider();
-                provider.FileUri = new Uri(mapFile, UriKind.Absolute);
-                imageLayer.DataProvider = provider;
-                map.Layers.Add(imageLayer);
-            }
+            frmMapNew.addmapfile(map);
             map.Layers.Add(itemsLayer);
             itemsLayer.Data = storage;
             // The map opens on the reserve's centre from the settings.
