@@ -60,10 +60,12 @@ namespace MelleNo.Tests
         static bool Unsaved(frmRhino form, cDatabase data, int id) =>
             (string)TestDb.Call(form, "GetObjectHash", TestDb.Get<cRhino>(form, "formrhino")) != (string)TestDb.Call(form, "GetObjectHash", data.returnRhino(id));
 
+        // In a culture that writes dd/MM/yyyy as 05.03.2010, a date is read as it is shown.
         [Fact]
-        public void FieldsAreShownChangedSavedAndReadBack()
+        public void FieldsAreShownChangedSavedAndReadBack() => TestDb.InGermanCulture(() =>
         {
             var data = Start();
+            GlobalVars.Current.dateformat = "dd/MM/yyyy";
             int mother = AddRhino(data, "Mama");
             int id = AddRhino(data, "Tana");
             var form = Open(id);
@@ -101,7 +103,7 @@ namespace MelleNo.Tests
             TestDb.Call(form, "button1_Click", null, EventArgs.Empty);
             TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty);
             Assert.Equal(0, data.returnRhino(id).mothersid);
-        }
+        });
 
         [Fact]
         public void EditingNeedsALogin()

@@ -74,15 +74,25 @@ namespace MelleNo.Tests
             return Application.OpenForms.OfType<T>().Except(before).Single();
         }
 
+        /// <summary>Deletes a grid's row as a user does: a right click on its header opens the row menu, whose Delete is clicked.</summary>
+        static void DeleteByRowMenu(Form form, DataGridView grid, int row)
+        {
+            System.Drawing.Rectangle header = grid.GetCellDisplayRectangle(-1, row, false);
+            Call(grid, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0));
+            Assert.True(Get<ContextMenuStrip>(form, "cmDelete").Visible);
+            Get<ToolStripMenuItem>(form, "deleteItem").PerformClick();
+        }
+
         static List<string> Errors(frmSighting form) => Get<ListBox>(form, "lbValidation").Items.Cast<string>().ToList();
 
         [Fact]
         public void SightingsAreAddedDeletedSavedAndEdited()
         {
             int alpha = AddRhino("Alpha", "Male", new DateTime(2012, 1, 1)), beta = AddRhino("Beta", "Female", new DateTime(2013, 1, 1));
+            int gamma = AddRhino("Gamma", "Female", new DateTime(2014, 1, 1));
             var form = new frmSighting(OP_TYPE.INSERT, "Black");
             form.Show();
-            Fill(form, "2024-03-01", "North dam", "-25.1", "31.4", Seen(alpha, "Male"), Seen(beta, "Female"));
+            Fill(form, "2024-03-01", "North dam", "-25.1", "31.4", Seen(alpha, "Male"), Seen(beta, "Female"), Seen(gamma, "Female"));
             Click(form, "btnNewSighting_Click");
             Fill(form, "2024-03-02", "South gate", "-25.2", "31.5", Seen(beta, "Female"));
             Click(form, "btnNewSighting_Click");
@@ -94,9 +104,10 @@ namespace MelleNo.Tests
             Assert.True(form.IsDisposed);
 
             DataTable saved = db.returnDataTable("qryRhinoSightingAll", "ORDER BY SightingDate, RhinoName");
-            Assert.Equal(new[] { "North dam Alpha", "North dam Beta", "South gate Beta" }, saved.Rows.Cast<DataRow>().Select(r => r["SightingLocation"] + " " + r["RhinoName"]));
+            Assert.Equal(new[] { "North dam Alpha", "North dam Beta", "North dam Gamma", "South gate Beta" }, saved.Rows.Cast<DataRow>().Select(r => r["SightingLocation"] + " " + r["RhinoName"]));
 
-            // Edit: the stored sighting opens with its rhinos; one is taken off through the row menu.
+            // Edit: the stored sighting opens with its rhinos; one is taken off through the row menu,
+            // one by the Delete key.
             short id = (short)saved.Rows[0].Field<int>("SightingID");
             var edit = new frmSighting(id, "Black");
             edit.Show();
@@ -104,9 +115,10 @@ namespace MelleNo.Tests
             Type(edit, "txtLocation", "North dam 2");
             Type(edit, "txtGroupSize", "1");
             var grid = Get<DataGridView>(edit, "dg1");
-            grid.ClearSelection();
-            grid.Rows.Cast<DataGridViewRow>().First(r => ((cRhinoSighting)r.DataBoundItem)?.rhinoid == beta).Selected = true;
-            Click(edit, "deleteItem_Click");
+            Func<int, int> row = rhino => grid.Rows.Cast<DataGridViewRow>().First(r => ((cRhinoSighting)r.DataBoundItem)?.rhinoid == rhino).Index;
+            DeleteByRowMenu(edit, grid, row(beta));
+            grid.Rows[row(gamma)].Selected = true;
+            Call(grid, "OnKeyDown", new KeyEventArgs(Keys.Delete));
             Click(edit, "btnUpdate_Click");
             cSighting back = db.returnSightings(id).Single();
             Assert.Equal(("North dam 2", 1, alpha), (back.location, back.groupsize, back.rhinosatsighting.Single().rhinoid));
@@ -132,6 +144,16 @@ namespace MelleNo.Tests
             foreach (var (box, text) in new[] { ("txtDate", "2024-04-01"), ("txtLocation", "Grid pan"), ("txtDDS", "-25.1"), ("txtDDE", "31.4"), ("txtGroupSize", "1") })
                 Type(form, box, text);
             var grid = Get<DataGridView>(form, "dg1");
+            // Two rows begun and deleted one after another by the Delete key leave a grid that
+            // takes a new rhino.
+            Pick(grid, grid.NewRowIndex, 2, "Alpha");
+            Pick(grid, grid.NewRowIndex, 4, "Female");
+            foreach (int blank in new[] { 1, 0 })
+            {
+                grid.Rows[blank].Selected = true;
+                Call(grid, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+            }
+            Assert.Empty(Get<cSighting>(form, "formsighting").rhinosatsighting);
             Pick(grid, grid.NewRowIndex, 2, "Alpha");
             int row = grid.CurrentCell.RowIndex;
             Pick(grid, row, 4, "Male");
@@ -145,14 +167,15 @@ namespace MelleNo.Tests
             Assert.Equal(("Grid pan", alpha, "Male", "E"), (saved["SightingLocation"], saved["RhinoID"], saved["Sex"], saved["Age"]));
         }
 
+        // dd/MM/yyyy is typed as the culture writes it (05.03.2024 in German).
         [Fact]
-        public void DateIsTypedInTheDateFormatAndABadOneIsFlagged()
+        public void DateIsTypedInTheDateFormatAndABadOneIsFlagged() => TestDb.InGermanCulture(() =>
         {
             GlobalVars.Current.dateformat = "dd/MM/yyyy";
             using (var form = new frmSighting(OP_TYPE.INSERT, "Black"))
             {
                 form.Show();
-                Type(form, "txtDate", "05/03/2024");
+                Type(form, "txtDate", "05.03.2024");
                 Assert.Equal(new DateTime(2024, 3, 5), Get<cSighting>(form, "formsighting").date);
                 Click(form, "btnNewSighting_Click");
                 Type(form, "txtDate", "2024-13-45");
@@ -161,9 +184,9 @@ namespace MelleNo.Tests
                 Get<ListBox>(form, "lbValidation").SelectedIndex = 1;
                 Assert.Equal(System.Drawing.Color.Pink, Get<TextBox>(form, "txtDate").BackColor);
                 Get<ListBox>(form, "lbSightings").SelectedIndex = 0;
-                Assert.Equal("05/03/2024", Get<TextBox>(form, "txtDate").Text);
+                Assert.Equal("05.03.2024", Get<TextBox>(form, "txtDate").Text);
             }
-        }
+        });
 
         [Fact]
         public void ValidationFlagsEachRuleAndPassesAGoodSighting()
@@ -260,8 +283,7 @@ namespace MelleNo.Tests
             rows.EndEdit();
             Application.DoEvents();
             Assert.Equal(("No of invalid sightings: 1", 1), (Get<Label>(import, "lblTotal").Text, rows.Rows.Count));
-            rows.Rows[0].Selected = true;
-            Call(import, "deleteItem_Click", null, EventArgs.Empty);
+            DeleteByRowMenu(import, rows, 0);
             Assert.Equal("No of invalid sightings: 0", Get<Label>(import, "lblTotal").Text);
             using (var form = Opens<frmSighting>(() => Click(import, "btnImport_Click")))
             {

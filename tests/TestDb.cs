@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using MelleNo;
 
 namespace MelleNo.Tests
@@ -24,6 +26,16 @@ namespace MelleNo.Tests
             return db;
         }
     
+        // Runs a test in German, with the program's "." decimal separator (as Program.Main sets it).
+        public static void InGermanCulture(Action test)
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = (CultureInfo)CultureInfo.GetCultureInfo("de-DE").Clone();
+            Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator = ".";
+            try { test(); }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
+        }
+
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         // Runs a form's private handler or method, as the form itself would.

@@ -74,7 +74,7 @@ namespace MelleNo
                     if (text == "")
                         e.Value = type != prop.PropertyType ? null : old;
                     else if (type == typeof(DateTime))
-                        e.Value = DateTime.TryParseExact(text, GlobalVars.Current.dateformat, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : old;
+                        e.Value = DateTime.TryParseExact(text, GlobalVars.Current.dateformat, CultureInfo.CurrentCulture, DateTimeStyles.None, out date) ? date : old;
                     else
                         e.Value = double.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out number) ? Convert.ChangeType(number, type) : old;
                 };

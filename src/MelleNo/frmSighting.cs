@@ -64,6 +64,10 @@ namespace MelleNo
         {
 
             InitializeComponent();
+            rowheaderclicks(dg1, dg1_CellMouseClick);
+            // The Delete key on a selected rhino row removes it as the row menu does (Mono's grid
+            // would remove it without UserDeletingRow and leave its new row broken).
+            dg1.KeyDown += (s, e) => { if (e.KeyCode == Keys.Delete && dg1.SelectedRows.Count > 0 && !dg1.SelectedRows[0].IsNewRow) { deleteItem_Click(s, e); e.Handled = true; } };
 
             //establish the rhinotype based on the form type
             rhinotype = rhinospecies;
@@ -231,7 +235,7 @@ namespace MelleNo
                 Binding date = new Binding("Text", formsighting, "date", true, DataSourceUpdateMode.OnPropertyChanged, string.Empty);
                 date.Format += (s, e) => e.Value = e.Value is DateTime ? ((DateTime)e.Value).ToString(GlobalVars.Current.dateformat) : e.Value;
                 date.Parse += (s, e) => e.Value = DateTime.TryParseExact(Convert.ToString(e.Value), GlobalVars.Current.dateformat,
-                    System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime d) ? (DateTime?)d : null;
+                    System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out DateTime d) ? (DateTime?)d : null;
                 txtDate.DataBindings.Add(date);
                 txtLocation.DataBindings.Add("Text", formsighting, "location");
                 txtGroupSize.DataBindings.Add("Text", formsighting, "groupsize");
@@ -382,22 +386,34 @@ namespace MelleNo
             if (!newrhinopending)
                 return;
             newrhinopending = false;
-            // Mono's grid is still entering its new row: unbinding would commit it (adding rhinos
-            // to rows it is removing), so the new row is left first, and Mono's own flag for it,
-            // which only that commit clears, is cleared before the grid offers a new row again.
+            var rhinos = formsighting.rhinosatsighting;
+            rebindrhinos(() =>
+            {
+                for (int i = rhinos.Count - 1; i >= 0 && rhinos[i].id == 0 && rhinos[i].rhinoid == 0 && rhinos[i].importid == null && rhinos[i].sex == null && rhinos[i].age == null && rhinos[i].conditionscore == null; i--)
+                    rhinos.RemoveAt(i);
+                formsighting.addrhino(new cRhinoSighting { sightingid = Convert.ToInt32(formsighting.id) });
+            });
+            dg1.CurrentCell = dg1.Rows[rhinos.Count - 1].Cells[column];
+            dg1.BeginEdit(true);
+        }
+
+        /// <summary>
+        /// Changes the sighting's rhinos with the grid unbound and binds it again: Mono's grid,
+        /// bound, moves its cursor into its new row and adds rhinos for it there.
+        /// </summary>
+        private void rebindrhinos(Action change)
+        {
+            // Mono's grid may still be entering its new row: unbinding would commit it (adding
+            // rhinos to rows it is removing), so the new row is left first, and Mono's own flag for
+            // it, which only that commit clears, is cleared before the grid offers a new row again.
             dg1.AllowUserToAddRows = false;
             dg1.DataSource = null;
-            var rhinos = formsighting.rhinosatsighting;
-            for (int i = rhinos.Count - 1; i >= 0 && rhinos[i].id == 0 && rhinos[i].rhinoid == 0 && rhinos[i].importid == null && rhinos[i].sex == null && rhinos[i].age == null && rhinos[i].conditionscore == null; i--)
-                rhinos.RemoveAt(i);
-            formsighting.addrhino(new cRhinoSighting { sightingid = Convert.ToInt32(formsighting.id) });
-            dg1.DataSource = rhinos;
+            change();
+            dg1.DataSource = formsighting.rhinosatsighting;
             typeof(DataGridView).GetField("new_row_editing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(dg1, false);
             dg1.AllowUserToAddRows = true;
             // Binding puts the cursor on a row of its own, in an edit that would keep it there.
             dg1.CancelEdit();
-            dg1.CurrentCell = dg1.Rows[rhinos.Count - 1].Cells[column];
-            dg1.BeginEdit(true);
         }
 
         /// <summary>
@@ -1096,14 +1112,35 @@ namespace MelleNo
             }
         }
 
+        /// <summary>
+        /// Mono's grid raises CellMouseClick for cells and column headers only, so there a click on
+        /// a row header is passed to the grid's CellMouseClick handler here, as .NET raises it.
+        /// </summary>
+        internal static void rowheaderclicks(DataGridView grid, DataGridViewCellMouseEventHandler handler)
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+                return;
+            grid.MouseClick += (s, e) =>
+            {
+                DataGridView.HitTestInfo hit = grid.HitTest(e.X, e.Y);
+                if (hit.Type != DataGridViewHitTestType.RowHeader)
+                    return;
+                System.Drawing.Rectangle rect = grid.GetCellDisplayRectangle(-1, hit.RowIndex, true);
+                handler(grid, new DataGridViewCellMouseEventArgs(-1, hit.RowIndex, e.X - rect.Left, e.Y - rect.Top, e));
+            };
+        }
+
         private void deleteItem_Click(object sender, EventArgs e)
         {
             try
             {
-                // A stored rhino row is queued for deletion, as when the row is deleted by key, and
-                // the row's rhino is taken off the sighting (Mono's grid removes only its own row).
+                // A stored rhino row is queued for deletion and the row's rhino is taken off the
+                // sighting, with the grid unbound. No row is left selected, so the Delete key that
+                // came here deletes no other.
                 dg1_UserDeletingRow(dg1, null);
-                formsighting.rhinosatsighting.Remove((cRhinoSighting)dg1.SelectedRows[0].DataBoundItem);
+                cRhinoSighting rhino = (cRhinoSighting)dg1.SelectedRows[0].DataBoundItem;
+                rebindrhinos(() => formsighting.rhinosatsighting.Remove(rhino));
+                dg1.ClearSelection();
             }
             catch{}
         }

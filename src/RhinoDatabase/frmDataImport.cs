@@ -18,6 +18,7 @@ namespace RhinoDatabase
         public frmDataImport()
         {
             InitializeComponent();
+            frmSighting.rowheaderclicks(dgvImport, dgvImport_CellMouseClick);
         }
 
         /// <summary>
