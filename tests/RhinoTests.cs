@@ -145,6 +145,22 @@ namespace MelleNo.Tests
             Assert.Equal(new[] { actions.Items[0].ToString(), actions.Items[2].ToString() }, types);
         }
 
+        // Each immobilisation shown takes the edits alone: the one shown before keeps its date.
+        [Fact]
+        public void EditingAnImmobilisationLeavesThePreviousOneAsItWas()
+        {
+            var data = Start();
+            int id = AddRhino(data, "Kito");
+            var form = Open(id);
+            TestDb.Get<TabControl>(form, "tcMain").SelectedTab = TestDb.Get<TabPage>(form, "tpImmobilisation");
+            TestDb.Call(form, "btnAdd_Click", null, EventArgs.Empty);
+            Enter(form, "txtImmobilisationDate", Date(2020, 9, 14));
+            TestDb.Call(form, "btnAdd_Click", null, EventArgs.Empty);
+            Enter(form, "txtImmobilisationDate", Date(2021, 1, 2));
+            var list = TestDb.Get<List<cImmobilisation>>(form, "immbolisations");
+            Assert.Equal(new DateTime?[] { new DateTime(2021, 1, 2), new DateTime(2020, 9, 14) }, list.Select(i => i.date).ToArray());
+        }
+
         [Fact]
         public void FamilyTreeOfAMotherWithTwoCalves()
         {

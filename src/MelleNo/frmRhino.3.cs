@@ -83,6 +83,16 @@ namespace MelleNo
         }
 
         /// <summary>
+        /// Removes a control's bindings. Mono leaves a removed binding listening to its control
+        /// (writing into the object it was bound to), so each is stopped first.
+        /// </summary>
+        private static void unbind(Control c)
+        {
+            foreach (Binding old in c.DataBindings) old.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+            c.DataBindings.Clear();
+        }
+
+        /// <summary>
         /// Binds every field of the rhino to its control.
         /// </summary>
         private void setupbindings()
@@ -504,7 +514,7 @@ namespace MelleNo
             };
             foreach (var (control, field) in fields)
             {
-                control.DataBindings.Clear();
+                unbind(control);
                 bind(control, formImmobilisation, field);
             }
             if (immobilisationTypes == null)
@@ -572,9 +582,7 @@ namespace MelleNo
             cGeneticSample sample = lbGeneticSamples.SelectedItem as cGeneticSample;
             foreach (var (control, field) in new (Control, string)[] { (txtSampleNumber, "uniqueSampleNumber"), (txtSampleDate, "sampleDate"), (txtSampleSource, "sampleSource") })
             {
-                // Mono leaves a removed binding listening to its text box, so it is stopped first.
-                foreach (Binding old in control.DataBindings) old.DataSourceUpdateMode = DataSourceUpdateMode.Never;
-                control.DataBindings.Clear();
+                unbind(control);
                 control.Text = "";
                 if (sample != null)
                     bind(control, sample, field);
