@@ -784,10 +784,7 @@ namespace MelleNo
         /// </summary>
         public DataTable getTrackingData(double rhinoID, int? startEpoch = null, int? endEpoch = null)
         {
-            Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
-            SQLiteConnection sqliteConnection = new SQLiteConnection("Data Source=" + Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString() + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
-            sqliteConnection.Open();
-            new SQLiteCommand(TrackingDataTable, sqliteConnection).ExecuteNonQuery();
+            SQLiteConnection sqliteConnection = opentrackingdata(rhinoID);
             SQLiteCommand command = sqliteConnection.CreateCommand();
             string query;
             if (startEpoch is null && endEpoch is null)

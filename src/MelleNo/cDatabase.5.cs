@@ -11,8 +11,18 @@ namespace MelleNo
 {
     public partial class cDatabase
     {
-        // A rhino's tracking store is made on first use.
-        private const string TrackingDataTable = "CREATE TABLE IF NOT EXISTS TrackingData (pointDT INTEGER, collarID TEXT, observationID TEXT, lat DOUBLE, lon DOUBLE)";
+        /// <summary>
+        /// Opens a rhino's tracking store, trackingdata\&lt;id&gt;\&lt;id&gt;.db, making it on first use.
+        /// </summary>
+        private static SQLiteConnection opentrackingdata(double rhinoID)
+        {
+            string folder = Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString();
+            Directory.CreateDirectory(folder);
+            SQLiteConnection connection = new SQLiteConnection("Data Source=" + folder + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
+            connection.Open();
+            new SQLiteCommand("CREATE TABLE IF NOT EXISTS TrackingData (pointDT INTEGER, collarID TEXT, observationID TEXT, lat DOUBLE, lon DOUBLE)", connection).ExecuteNonQuery();
+            return connection;
+        }
 
         /// <summary>
         /// The species picks the settings file, so any species other than "Black" uses the white
@@ -73,10 +83,7 @@ namespace MelleNo
             // range and inserts nothing.
             if(results != null)
             {
-                Directory.CreateDirectory(System.IO.Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString());
-                SQLiteConnection sqlite_conn = new SQLiteConnection("Data Source=" + System.IO.Directory.GetCurrentDirectory() + "\\trackingdata\\" + rhinoID.ToString() + "\\" + rhinoID.ToString() + ".db; Version = 3; New = True; Compress = True; ");
-                sqlite_conn.Open();
-                new SQLiteCommand(TrackingDataTable, sqlite_conn).ExecuteNonQuery();
+                SQLiteConnection sqlite_conn = opentrackingdata(rhinoID);
 
                 // remove any already imported data between these dates
 
