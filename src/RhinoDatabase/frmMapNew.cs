@@ -148,7 +148,7 @@ namespace RhinoDatabase
             map.ZoomToFit(storage.Items, 0d, true);
         }
 
-        public MapItem returnDot(int sightingID, double dds, double dde, Color dotColor, int size = 10)
+        public static MapItem returnDot(int sightingID, double dds, double dde, Color dotColor, int size = 10)
         {
             MapDot dot = new MapDot();
             // If setting the location throws, the dot is still returned, with the default

@@ -32,14 +32,8 @@ namespace RhinoDatabase
         private void map_MouseClick(object sender, MouseEventArgs e)
         {
             chosen = (GeoPoint)map.ScreenPointToCoordPoint(new MapPoint(e.X, e.Y));
-
-            MapDot dot = new MapDot();
-            dot.Location = chosen;
-            dot.Fill = Color.Red;
-            dot.Stroke = Color.Red;
-            dot.Size = 10;
             storage.Items.Clear();
-            storage.Items.Add(dot);
+            storage.Items.Add(frmMapNew.returnDot(0, chosen.Latitude, chosen.Longitude, Color.Red));
 
             lblLocation.Text = "DDS: " + Math.Round(chosen.Latitude, 5).ToString() + "   DDE: " + Math.Round(chosen.Longitude, 5).ToString();
             btnOK.Enabled = true;
