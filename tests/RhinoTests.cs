@@ -205,6 +205,34 @@ namespace MelleNo.Tests
             File.Delete(file);
         }
 
+        [Fact]
+        public void RenameStoppedForAMissingDateOfBirthLeavesTheImage()
+        {
+            var data = Start();
+            string name = "Pic" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            int id = AddRhino(data, name);
+            var form = Open(id);
+            string dir = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "rhinoimages");
+            Directory.CreateDirectory(dir);
+            using (var image = new Bitmap(4, 4)) image.Save(Path.Combine(dir, name + ".jpg"));
+            Enter(form, "txtName", name + "b");
+            Enter(form, "txtDateOfBirth", "");
+            // Every question is answered Yes, the image move too.
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes") || b.Text.Contains("OK")).PerformClick();
+                };
+                timer.Start();
+                TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal((true, false), (File.Exists(Path.Combine(dir, name + ".jpg")), File.Exists(Path.Combine(dir, name + "b.jpg"))));
+            Assert.Equal(name, data.returnRhino(id).name);
+            File.Delete(Path.Combine(dir, name + ".jpg"));
+        }
+
         // A sheet of SampleID, RhinoName and two allele columns for each of three markers.
         static DataTable Sheet(string dir, params object[][] rows)
         {

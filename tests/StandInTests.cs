@@ -73,24 +73,24 @@ namespace MelleNo.Tests
         public void RawDataTableGroupsByIdWhereverTheRowsStand()
         {
             DataTable table = RawSightings(
-                new[] { "7", "2021-03-01", "-24.5", "31.2", "Dam", "Ranger", "first", "Alpha", "M", "b", "2.5" },
+                new[] { "7", "07/03/2021", "-24.5", "31.2", "Dam", "Ranger", "first", "Alpha", "M", "b", "2.5" },
                 new[] { "8", "not a date", "-24.6", "31.3", "Ridge", "Pilot", "", "Beta", "female", "E", "5" },
-                new[] { "7", "07/03/2021", "", "31.4", "", "", "", "Gamma", "unknown", "x", "6" });
+                new[] { "7", "", "", "31.4", "", "", "", "Gamma", "unknown", "x", "6" });
 
             List<cSighting> sightings = new cDatabase("unused.mdb").sightingsfromDataTable(table);
 
             Assert.Equal(2, sightings.Count);
             cSighting seven = sightings[0];
-            Assert.Equal(new DateTime(2021, 3, 7), seven.date);   // the last row decides, day first
+            Assert.Equal(new DateTime(2021, 3, 7), seven.date);   // day first; a blank date keeps the earlier one
             Assert.Equal(-24.5, seven.dds);                         // a blank latitude keeps the earlier one
             Assert.Equal(31.4, seven.dde);
             Assert.Equal("Dam", seven.location);
             Assert.Equal("first", seven.comment);
             Assert.Equal(2, seven.groupsize);
-            Assert.Equal(new[] { "M", "Unknown" }, seven.rhinosatsighting.Select(r => r.sex));
+            Assert.Equal(new[] { "Male", "Unknown" }, seven.rhinosatsighting.Select(r => r.sex));
             Assert.Equal(new[] { "B", "" }, seven.rhinosatsighting.Select(r => r.age));
             Assert.Equal(new[] { "2.5", "" }, seven.rhinosatsighting.Select(r => r.conditionscore));
-            Assert.Equal(DateTime.MinValue, sightings[1].date);   // an unreadable date
+            Assert.Null(sightings[1].date);   // an unreadable date
             Assert.Equal("Female", sightings[1].rhinosatsighting[0].sex);
         }
 

@@ -135,13 +135,12 @@ namespace MelleNo
 
                     try
                     {
-                        // TryParseExact does not throw. A failed parse sets the date to
-                        // DateTime.MinValue, and because the assignment happens for every row, the
-                        // last row in the group decides the date.
-                        System.DateTime.TryParseExact(row["SightingDate"].ToString(), inputFormats,
+                        // TryParseExact does not throw. The date is taken from the last row in
+                        // the group whose date parses; a blank or invalid one leaves it in place.
+                        if (System.DateTime.TryParseExact(row["SightingDate"].ToString(), inputFormats,
                             System.Globalization.CultureInfo.InvariantCulture,
-                            System.Globalization.DateTimeStyles.None, out DateTime dateTimeValue);
-                        newsight.date = dateTimeValue;
+                            System.Globalization.DateTimeStyles.None, out DateTime dateTimeValue))
+                            newsight.date = dateTimeValue;
                     } catch (Exception e) { }
                     // Coordinates are taken from the last row in the group whose value converts. A
                     // later blank or invalid value leaves the earlier one in place.
@@ -160,11 +159,11 @@ namespace MelleNo
                     { rhinosight.age = setting; }
                     else { rhinosight.age = ""; }
                     string gender = row["Sex"].ToString().ToUpper();
-                    // Single-letter codes are accepted here as well. Because only the first letter
-                    // is capitalised, "F" stays "F" rather than becoming "Female".
+                    // Single-letter codes are accepted here as well, and stored as the full word:
+                    // "f" becomes "Female".
                     if (gender == "FEMALE" || gender == "MALE" | gender == "UNKNOWN"
                         | gender == "F" || gender == "M" | gender == "U")
-                    { rhinosight.sex = gender[0].ToString().ToUpper() + gender.ToLower().Substring(1); }
+                    { gender = gender == "F" ? "FEMALE" : gender == "M" ? "MALE" : gender == "U" ? "UNKNOWN" : gender; rhinosight.sex = gender[0].ToString().ToUpper() + gender.ToLower().Substring(1); }
                     else { rhinosight.sex = "Unknown"; }
                     try
                     { string score = row["ConditionScore"].ToString().ToUpper(); if (score == "5" || score == "4.5" || score == "4" || score == "3.5" || score == "3" || score == "2.5" || score == "2" || score == "1.5" || score == "1") { rhinosight.conditionscore = score; } else { rhinosight.conditionscore = ""; } }

@@ -6,7 +6,7 @@ namespace MelleNo
     /// Setters raise PropertyChanged on every assignment, even when the value is unchanged. There
     /// is no dirty flag like the changed flag in cImmobilisation.
     /// </summary>
-    public class cRhinoSighting
+    public class cRhinoSighting : INotifyPropertyChanged
     {
         private int _ID;
         private int _rhinoid;

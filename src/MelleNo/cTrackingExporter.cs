@@ -120,7 +120,7 @@ namespace MelleNo
                         double rhinoID = Convert.ToDouble(Path.GetFileNameWithoutExtension(filePath));
                         DataTable rhinoTrackingData = data.getTrackingData(rhinoID, start, end);
                         string rhinoName = rhinoIds.AsEnumerable()
-                            .Where(row => row.Field<int>("RhinoID") == Convert.ToInt16(rhinoID))
+                            .Where(row => row.Field<int>("RhinoID") == Convert.ToInt32(rhinoID))
                             .Select(row => row.Field<string>("RhinoName"))
                             .FirstOrDefault();
                         // The column must be added before the first Clone so the merged table

@@ -542,9 +542,10 @@ namespace MelleNo
                 // error.
                 Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(Directory.GetParent(Application.ExecutablePath) + "\\rhinoimages\\" + formrhino.name + ".jpg")));
                 Bitmap loBMP = new Bitmap(img);
-                Graphics g = Graphics.FromImage(loBMP);
-                g.DrawImage(img, new Rectangle(0, 0, loBMP.Width, loBMP.Height));
+                using (Graphics g = Graphics.FromImage(loBMP))
+                    g.DrawImage(img, new Rectangle(0, 0, loBMP.Width, loBMP.Height));
                 img.Dispose();
+                pbRhino.Image?.Dispose();
                 pbRhino.Image = loBMP;
                 
             }
@@ -567,9 +568,8 @@ namespace MelleNo
             var rhinoHash = GetObjectHash(formrhino);
             // Compares the in-memory rhino with a fresh copy read from the database, so any edit
             // made since loading, including one made indirectly by another screen through this
-            // form, counts as an unsaved change. The ID is narrowed to a short here, so a rhino ID
-            // above 32767 would throw an OverflowException on closing.
-            var dataRhinoHash = GetObjectHash(data.returnRhino(Convert.ToInt16(formrhino.ID)));
+            // form, counts as an unsaved change.
+            var dataRhinoHash = GetObjectHash(data.returnRhino(Convert.ToInt32(formrhino.ID)));
             var immobilisationsHash = GetHash(immbolisations);
             var dataImmobilisationsHash =  GetHash(data.getImmobilsationPerRhino(formrhino.ID));
             // Despite the names, the "Clear" flags are true when the hashes differ, meaning there

@@ -47,17 +47,17 @@ namespace MelleNo
             }
             else if (rbExact.Checked)
             {
-                // A notch number that int.Parse rejects, or any exception thrown while searching,
-                // shows this same message.
+                // A notch number that int.Parse rejects shows this message; any other exception
+                // thrown while searching shows its own.
                 try
                 {
                     int number = int.Parse(txtNotchNumber.Text);
                     rhinolist = data.shortrhinoList(GlobalVars.Current.reserve, (string)sex, rhinotype, cbInPop.Checked);
                     checkexact(number);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Enter Valid Notch Number");
+                    MessageBox.Show(ex is FormatException || ex is OverflowException ? "Enter Valid Notch Number" : ex.Message);
                 }
             }
             else if (rbMatching.Checked)
@@ -68,9 +68,9 @@ namespace MelleNo
                     rhinolist = data.shortrhinoList(GlobalVars.Current.reserve, "all", rhinotype, cbInPop.Checked);
                     checkmatching(number);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Enter Valid Notch Number");
+                    MessageBox.Show(ex is FormatException || ex is OverflowException ? "Enter Valid Notch Number" : ex.Message);
                 }
             }
             tw.Close();
@@ -411,7 +411,7 @@ namespace MelleNo
             if (pos > 0)
             {
                 int length = e.Url.ToString().Length - (pos+1);
-                frmRhino rhino = new frmRhino((int) Convert.ToInt16(e.Url.ToString().Substring(pos + 1, length)), rhinotype);
+                frmRhino rhino = new frmRhino(Convert.ToInt32(e.Url.ToString().Substring(pos + 1, length)), rhinotype);
                 rhino.Show();
             }
         }

@@ -791,6 +791,7 @@ namespace MelleNo
                     else
                     {
                         System.Windows.Forms.MessageBox.Show("Unable to locate shapefile. Validation by shapefile disabled. Please check settings.", "Validate By Shapefile");
+                        shapefileerror = true;
                     }
                 }
 
@@ -882,7 +883,7 @@ namespace MelleNo
                             sightinghaserrors = true;
                             errornumber = errornumber + 1;
                             thiserror.adderrorreason("Not In Population at time of sighting");
-                            thiserror.addcell(rhinogridrow, 2);
+                            thiserror.addcell(rhinogridrow, 1);
 
                         }
                     }
@@ -1222,13 +1223,13 @@ namespace MelleNo
             var result = sfExport.ShowDialog();
             if (result == DialogResult.OK)
             {
-                // The species comes from GlobalVars rather than this form's rhinotype. Json.NET
-                // writes the UTC timestamp in ISO 8601 form.
+                // The species is this form's rhinotype. Json.NET writes the UTC timestamp in ISO
+                // 8601 form.
                 var exportData = new Dictionary<string, object>
                 {
                     ["status"] = "success",
                     ["timestamp"] = DateTime.UtcNow,
-                    ["species"] = GlobalVars.Current.rhinotype,
+                    ["species"] = rhinotype,
                     ["data"] = sightinglist
                 };
                 string json = Newtonsoft.Json.JsonConvert.SerializeObject(exportData, Newtonsoft.Json.Formatting.Indented);

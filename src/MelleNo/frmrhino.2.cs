@@ -10,8 +10,26 @@ namespace MelleNo
         private void savechanges()
         {
 
-            // This runs before the date checks below, so an accepted move stays in place even when
-            // one of those checks then stops the save.
+            // Nothing has been stored yet when this returns, and the later prompts are never
+            // shown.
+            if (formrhino.dateofbirth == null)
+            {
+                MessageBox.Show("Every rhino needs a date of birth. This is used for all age calculations", "Date Of Birth");
+                return;
+            }
+
+            if (!formrhino.inpopulation)
+            {
+                // An animal out of the population must have at least one of the two dates.
+                if (formrhino.capturedate == null && formrhino.dateofdeath == null)
+                {
+                    MessageBox.Show("Enter either capture or death date", "Rhino out of population without date of death or capture");
+                    return;
+                }
+            }
+
+            // This runs after the date checks above, so the image moves only with a rename that is
+            // stored.
             if (formrhino.oldname != formrhino.name)
             {
                 if (File.Exists(Directory.GetParent(Application.ExecutablePath).ToString() + "\\rhinoimages\\" + formrhino.oldname + ".jpg"))
@@ -32,24 +50,6 @@ namespace MelleNo
                         File.Move(Directory.GetParent(Application.ExecutablePath).ToString() + "\\rhinoimages\\" + formrhino.oldname + ".jpg", Directory.GetParent(Application.ExecutablePath).ToString() + "\\rhinoimages\\" + formrhino.name + ".jpg");
 
                     }
-                }
-            }
-
-            // Nothing has been stored yet when this returns, and the later prompts are never
-            // shown.
-            if (formrhino.dateofbirth == null)
-            {
-                MessageBox.Show("Every rhino needs a date of birth. This is used for all age calculations", "Date Of Birth");
-                return;
-            }
-
-            if (!formrhino.inpopulation)
-            {
-                // An animal out of the population must have at least one of the two dates.
-                if (formrhino.capturedate == null && formrhino.dateofdeath == null)
-                {
-                    MessageBox.Show("Enter either capture or death date", "Rhino out of population without date of death or capture");
-                    return;
                 }
             }
             if((formrhino.dateofdeath != null || formrhino.capturedate != null) && formrhino.inpopulation)

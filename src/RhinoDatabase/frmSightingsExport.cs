@@ -61,7 +61,7 @@ namespace RhinoDatabase
                 {
                     MyListBoxItem item = new MyListBoxItem();
                     item.Text = row["RhinoName"].ToString();
-                    item.Value = Convert.ToInt16(row["RhinoID"]);
+                    item.Value = Convert.ToInt32(row["RhinoID"]);
                     allRhinoslist.Add(item);
                 }
             }
