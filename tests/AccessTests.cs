@@ -77,6 +77,7 @@ namespace MelleNo.Tests
             Assert.Equal(("Bravo", -25.25f), (mine.Rows[0]["Seen With"], mine.Rows[0].Field<float>("Latitude")));
             DataRow all = db.getsightings("Black").Rows.Cast<DataRow>().Single();
             Assert.Equal(("Alpha , Bravo", "2021"), (all["SeenWith"], all["Year"]));
+            Assert.Equal(ConnectionState.Closed, TestDb.Get<System.Data.Common.DbConnection>(db, "connection").State);
 
             cRhinoSighting gone = back.rhinosatsighting.Single(x => x.rhinoid == b);
             back.rhinosatsighting.Remove(gone);
@@ -190,11 +191,19 @@ namespace MelleNo.Tests
         public void FamilyTreeNestsDaughtersUnderTheirMother()
         {
             int gran = AddRhino("Gran", "Female"), mum = AddRhino("Mum", "Female", mother: gran);
-            AddRhino("Son", "Male", mother: mum);
+            int son = AddRhino("Son", "Male", mother: mum);
             int calf = AddRhino("Calf", "Female", mother: mum);
             string tree = db.getFamilyTree(calf, "Black");
             Assert.Contains("*[#A492F0] Gran\r\n**[#A492F0] Mum\r\n***[#5AA3B1] Son\r\n***[#A492F0] **Calf**".Replace("\r\n", Environment.NewLine), tree);
             Assert.StartsWith("@startwbs", tree);
+
+            // A rhino with no recorded sex or name (NULL, as Access leaves a blank field) is left uncoloured.
+            using (var c = new SQLiteConnection("Data Source=" + file))
+            {
+                c.Open();
+                new SQLiteCommand("UPDATE tblRhino SET Sex = NULL, RhinoName = NULL WHERE RhinoID = " + son, c).ExecuteNonQuery();
+            }
+            Assert.Contains("**[#A492F0] Mum\r\n*** \r\n***[#A492F0] **Calf**".Replace("\r\n", Environment.NewLine), db.getFamilyTree(calf, "Black"));
         }
 
         [Fact]

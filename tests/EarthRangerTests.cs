@@ -165,6 +165,9 @@ namespace MelleNo.Tests
 
             int from = (int)(new DateTime(2024, 3, 2) - new DateTime(1970, 1, 1)).TotalSeconds;
             Assert.Single(data.getTrackingData(7, from, from + 86399).Rows);
+            // One bound alone leaves the other side open.
+            Assert.Equal(2, data.getTrackingData(7, startEpoch: from).Rows.Count);
+            Assert.Equal(3, data.getTrackingData(7, endEpoch: from + 86399).Rows.Count);
         }
 
         [Fact]

@@ -382,6 +382,7 @@ namespace MelleNo
             tempdataadaptersightings = new OleDbDataAdapter("Select * FROM qryRhinoSightingName ORDER BY tblRhinoSighting.SightingID", connection);
             DataTable temptable2 = new DataTable();
             tempdataadaptersightings.Fill(temptable2);
+            close();
             //get all the seenwith rhinos to populate a dictionary
             string rhinolistnames = "";
             Dictionary<int, string> lookup = new Dictionary<int, string>();
@@ -629,6 +630,7 @@ namespace MelleNo
                 }
                 catch (Exception)
                 {
+                    csvreader.Dispose();
                     MessageBox.Show("You have multiple blank columns at the end of your TSV file. Please remove first");
                     return new DataTable();
                 }

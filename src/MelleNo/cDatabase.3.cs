@@ -52,11 +52,11 @@ namespace MelleNo
                 dynamic erinfo = new ExpandoObject();
                 dynamic erpost = new ExpandoObject();
 
-                // Whole calendar days are covered by taking the date part only and fixing the
-                // times. A from value of the 1st at 15:30 still yields "...-01T00:00:00.000Z". The
-                // Z marks the bounds as UTC whatever the local zone.
-                erinfo.lower = from.ToString("yyyy-MM-dd", new CultureInfo("en-ZA"))+ "T00:00:00.000Z";
-                erinfo.upper = until.ToString("yyyy-MM-dd", new CultureInfo("en-ZA")) + "T23:59:59.000Z";
+                // Whole local calendar days are covered by taking the date part only and fixing the
+                // times, then sending them as UTC (the Z). A from value of 1 May at 15:30 in UTC+2
+                // yields "...-04-30T22:00:00.000Z".
+                erinfo.lower = from.Date.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss", new CultureInfo("en-ZA"))+ ".000Z";
+                erinfo.upper = until.Date.AddDays(1).AddSeconds(-1).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss", new CultureInfo("en-ZA")) + ".000Z";
 
                 erpost.date_range = erinfo;
                 // The service expects event_type as a list, so the single configured type is
@@ -81,6 +81,7 @@ namespace MelleNo
                 var client = new RestClient(options);
                 var request = new RestRequest();
                 var response = client.Get(request);
+                client.Dispose();
 
                 List<cSighting> sightinglist = new List<cSighting>();
 
@@ -114,6 +115,7 @@ namespace MelleNo
                     // The same empty request is reused. The new client's base URL carries the
                     // whole subject query.
                     response = client.Get(request);
+                    client.Dispose();
                     
                     dynamic j3 = JObject.Parse(response.Content.ToString());
 
@@ -274,7 +276,7 @@ namespace MelleNo
                                         {
                                             rhino.importid = rhinorec.name;
 
-                                            string sex = rhinorec.additional.sex;
+                                            string sex = rhinorec.additional?.sex;
 
                                             switch (sex)
                                             {

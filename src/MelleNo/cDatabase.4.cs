@@ -780,7 +780,7 @@ namespace MelleNo
         /// Reads a rhino's tracking points from its own SQLite file at
         /// trackingdata\&lt;id&gt;\&lt;id&gt;.db. New=True lets SQLite create the file if it does
         /// not exist. With no bounds, all points are returned, newest first. Otherwise the bounds
-        /// are inclusive Unix-epoch seconds.
+        /// are inclusive Unix-epoch seconds, and a missing one leaves that side open.
         /// </summary>
         public DataTable getTrackingData(double rhinoID, int? startEpoch = null, int? endEpoch = null)
         {
@@ -794,19 +794,27 @@ namespace MelleNo
                 query = "SELECT datetime(pointDT, 'unixepoch') as 'DateTime' , collarID as 'Collar ID', observationID as 'Observation ID', lat as 'Lat', lon as 'Lon' FROM TrackingData ORDER BY pointDT DESC";
             } else
             {
-                query = "SELECT datetime(pointDT, 'unixepoch') as 'DateTime' , collarID as 'Collar ID', observationID as 'Observation ID', lat as 'Lat', lon as 'Lon' FROM TrackingData WHERE (pointDT >=" + startEpoch.ToString() +" AND pointDT <=" + endEpoch.ToString() + ") ORDER BY pointDT DESC";
+                query = "SELECT datetime(pointDT, 'unixepoch') as 'DateTime' , collarID as 'Collar ID', observationID as 'Observation ID', lat as 'Lat', lon as 'Lon' FROM TrackingData WHERE (pointDT >= @start AND pointDT <= @end) ORDER BY pointDT DESC";
             }
             var da = new SQLiteDataAdapter(query, sqliteConnection);
+            da.SelectCommand.Parameters.AddWithValue("@start", startEpoch ?? int.MinValue);
+            da.SelectCommand.Parameters.AddWithValue("@end", endEpoch ?? int.MaxValue);
             DataTable dt = new DataTable();
-            da.Fill(dt);
-            // Adds a typed copy of the DateTime text column. The parsed value carries no time zone
-            // and is still UTC time.
-            dt.Columns.Add("Date", typeof(DateTime));
-            foreach (DataRow row in dt.Rows)
+            try
             {
-                row["Date"] = DateTime.Parse(row["DateTime"].ToString());
+                da.Fill(dt);
+                // Adds a typed copy of the DateTime text column. The parsed value carries no time zone
+                // and is still UTC time.
+                dt.Columns.Add("Date", typeof(DateTime));
+                foreach (DataRow row in dt.Rows)
+                {
+                    row["Date"] = DateTime.Parse(row["DateTime"].ToString());
+                }
             }
-            sqliteConnection.Close();
+            finally
+            {
+                sqliteConnection.Close();
+            }
             return dt;
         }
     }

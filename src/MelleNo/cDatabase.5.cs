@@ -99,9 +99,11 @@ namespace MelleNo
                 TimeSpan m = cstop - new DateTime(1970, 1, 1);
                 int cstopdt= (int)m.TotalSeconds;
 
-                SQLiteCommand cmd = new SQLiteCommand("Delete from TrackingData WHERE (pointDT >= " + cstartdt.ToString() + " AND pointDT <=" + cstopdt.ToString() + ")", sqlite_conn);
-                cmd.ExecuteNonQuery();
-                foreach (dynamic r in results)
+                try
+                {
+                    SQLiteCommand cmd = new SQLiteCommand("Delete from TrackingData WHERE (pointDT >= " + cstartdt.ToString() + " AND pointDT <=" + cstopdt.ToString() + ")", sqlite_conn);
+                    cmd.ExecuteNonQuery();
+                    foreach (dynamic r in results)
                     {
 
                         SQLiteCommand cmdAddPoint = new SQLiteCommand("INSERT INTO TrackingData (pointDT, collarID, observationID, lat, lon) VALUES (@pointDT, @collarID, @observationID, @lat, @lon)", sqlite_conn);
@@ -125,7 +127,11 @@ namespace MelleNo
                             throw new Exception(e.Message);
                         }
                     }
-                sqlite_conn.Close();
+                }
+                finally
+                {
+                    sqlite_conn.Close();
+                }
             } else { MessageBox.Show("No tracking points found for these dates with current EarthRanger settings");  }
         }
     }

@@ -165,11 +165,11 @@ namespace MelleNo
             }
 
             // Any Sex value other than Male or Female gets no colour.
-            if ((string)rhinoFind["Sex"] == "Male")
+            if (rhinoFind.Field<string>("Sex") == "Male")
             {
                 levelsString = levelsString + "[#5AA3B1]";
             }
-            if ((string)rhinoFind["Sex"] == "Female")
+            if (rhinoFind.Field<string>("Sex") == "Female")
             {
                 levelsString = levelsString + "[#A492F0]";
             }
@@ -179,11 +179,11 @@ namespace MelleNo
             // The ** wraps the name in PlantUML bold, which marks the selected rhino.
             if (animalID == originalID) // If its the original animal put ** around name to make it standout
             {
-                levelsString = levelsString + "**" + (string)rhinoFind["RhinoName"] + "**";
+                levelsString = levelsString + "**" + rhinoFind.Field<string>("RhinoName") + "**";
             }
             else
             {
-                levelsString = levelsString + (string)rhinoFind["RhinoName"];
+                levelsString = levelsString + rhinoFind.Field<string>("RhinoName");
             }
 
             treeOutput.Add(levelsString);

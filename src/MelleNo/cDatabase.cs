@@ -26,8 +26,14 @@ namespace MelleNo
       open();
       OleDbDataAdapter adapter = new OleDbDataAdapter("Select * FROM " + name + " " + query, connection);
       DataTable table = new DataTable();
-      adapter.Fill(table);
-      close();
+      try
+      {
+        adapter.Fill(table);
+      }
+      finally
+      {
+        close();
+      }
       return table;
     }
 
