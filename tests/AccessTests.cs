@@ -256,7 +256,7 @@ namespace MelleNo.Tests
             }
             cDatabase old = db;
 
-            Assert.Equal(3, AnswerMessageBoxes(old.checkversion));
+            Assert.Equal(3, TestDb.AnswerMessageBoxes(old.checkversion));
 
             Assert.Equal("1.6", old.returnDataTable("tblVersion", "").Rows[0]["Version"]);
             Assert.True(new[] { "EarthRangerID", "PresumedDead", "SireID" }.All(old.returnDataTable("tblRhino", "").Columns.Contains));
@@ -269,28 +269,8 @@ namespace MelleNo.Tests
             Assert.Contains("qryMales", old.listCustomViews().Rows.Cast<DataRow>().Select(r => (string)r["TABLE_NAME"]));
             Assert.Empty(old.returnDataTable("qryRhinoSightingAll", "WHERE RhinoID = " + rhino).Rows);
 
-            Assert.Equal(0, AnswerMessageBoxes(old.checkversion));
+            Assert.Equal(0, TestDb.AnswerMessageBoxes(old.checkversion));
             Assert.Equal(9, old.returnDataTable("tblImmobilisationType", "").Rows.Count);
-        }
-
-        /// <summary>Runs the action, closing each message box it shows; gives how many there were.</summary>
-        static int AnswerMessageBoxes(Action action)
-        {
-            int shown = 0;
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        shown++;
-                        f.Close();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-            return shown;
         }
     }
 }

@@ -192,5 +192,26 @@ namespace MelleNo.Tests
             }
             Assert.True(JToken.DeepEquals(JObject.Parse(shipped), JObject.Parse(File.ReadAllText(file))));
         }
+
+        [Fact]
+        public void SettingsFormAsksForTheSecondReportsAnimalCount()
+        {
+            Directory.CreateDirectory("ersettings");
+            string file = Path.Combine("ersettings", "er_tormetro.json");
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(Bin, "ersettings", "er_tormetro.json")));
+            using (var form = new frmERSettingsNew("black"))
+            {
+                // The shipped file has one report; a second is enabled and left as the form offers it.
+                TestDb.Get<CheckBox>(form, "cbReport2Enabled").Checked = true;
+                TestDb.Get<TextBox>(form, "txtSchemaID2").Text = "fieldrep";
+                File.Delete(file);
+                Assert.Equal(1, TestDb.AnswerMessageBoxes(() => TestDb.Call(form, "btnSave_Click", null, EventArgs.Empty)));
+                Assert.False(File.Exists(file));
+                TestDb.Get<TextBox>(form, "txtAnimalNo2").Text = "2";
+                TestDb.Call(form, "btnSave_Click", null, EventArgs.Empty);
+            }
+            JToken second = JObject.Parse(File.ReadAllText(file))["reports"][1];
+            Assert.Equal(("fieldrep", "text", 0, 2), ((string)second["schemaID"], (string)second["rhinoNameType"], (int)second["filter"], (int)second["fieldSettings"]["numberOfAnimals"]));
+        }
     }
 }

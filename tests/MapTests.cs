@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Drawing;
@@ -18,6 +19,15 @@ namespace MelleNo.Tests
         private static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        // A table of the given column names and types, in pairs.
+        private static DataTable Table(params object[] columns)
+        {
+            var table = new DataTable();
+            for (int i = 0; i < columns.Length; i += 2)
+                table.Columns.Add((string)columns[i], (Type)columns[i + 1]);
+            return table;
         }
 
         [Fact]
@@ -56,6 +66,7 @@ namespace MelleNo.Tests
                 var dot = (MapDot)((VectorItemsLayer)map.Layers[map.Layers.Count - 1]).Data.Items[0];
                 Assert.Equal(Color.Red, dot.Fill);
                 Assert.Equal(12d, map.ZoomLevel);
+                Assert.Equal(0, dot.Attributes["SightingID"].Value);   // no sighting for a double-click to open
             }
         }
 
@@ -65,16 +76,9 @@ namespace MelleNo.Tests
             GlobalVars.Load();
             GlobalVars.Current.map = null;
             GlobalVars.Current.overwritegreenorange = false;
-            var sightings = new DataTable();
-            sightings.Columns.Add("SightingID", typeof(int));
-            sightings.Columns.Add("Latitude", typeof(double));
-            sightings.Columns.Add("Longitude", typeof(double));
-            sightings.Columns.Add("SightingDate", typeof(DateTime));
+            DataTable sightings = Table("SightingID", typeof(int), "Latitude", typeof(double), "Longitude", typeof(double), "SightingDate", typeof(DateTime));
             sightings.Rows.Add(7, -28.2, 31.7, DateTime.Today.AddDays(-10));
-            var tracking = new DataTable();
-            tracking.Columns.Add("Lat", typeof(double));
-            tracking.Columns.Add("Lon", typeof(double));
-            tracking.Columns.Add("Date", typeof(DateTime));
+            DataTable tracking = Table("Lat", typeof(double), "Lon", typeof(double), "Date", typeof(DateTime));
             tracking.Rows.Add(-28.3, 31.8, DateTime.Today);
             string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
             using (var form = new frmMapNew(sightings, tracking, "Tana", new double[] { 0, 0 }))
@@ -94,6 +98,31 @@ namespace MelleNo.Tests
                 form.Close();
             }
             File.Delete(png);
+        }
+
+        [Fact]
+        public void RhinoMapTakesASightingWithoutADateAndKeepsItsReleaseSite()
+        {
+            GlobalVars.Load();
+            GlobalVars.Current.map = null;
+            DataTable sightings = Table("SightingID", typeof(int), "Latitude", typeof(double), "Longitude", typeof(double), "SightingDate", typeof(DateTime));
+            sightings.Rows.Add(7, -28.2, 31.7, DateTime.Today.AddDays(-10));
+            sightings.Rows.Add(8, -28.25, 31.75, DBNull.Value);
+            DataTable tracking = Table("Lat", typeof(double), "Lon", typeof(double), "Date", typeof(DateTime));
+            using (var form = new frmMapNew(sightings, tracking, "Tana", new double[] { -28.3, 31.8 }))
+            {
+                var dots = Field<MapItemStorage>(form, "storage");
+                var site = Field<MapItemStorage>(form, "storeReleaseSite");
+                Assert.Equal(2, dots.Items.Count);
+                // The last 30 days leave out the sighting without a date; the release site is drawn again.
+                Field<CheckBox>(form, "cbReleaseSite").Checked = true;
+                Field<DateTimePicker>(form, "dtpFrom").Value = DateTime.Today.AddDays(-30);
+                Field<DateTimePicker>(form, "dtpUntil").Value = DateTime.Today;
+                TestDb.Call(form, "btnGetData_Click", null, EventArgs.Empty);
+                Assert.Equal(new object[] { 7 }, dots.Items.Select(d => d.Attributes["SightingID"].Value));
+                // The release site is no sighting: a double-click on it opens none.
+                Assert.Equal(0, site.Items.Single().Attributes["SightingID"].Value);
+            }
         }
     }
 }

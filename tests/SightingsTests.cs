@@ -416,5 +416,30 @@ namespace MelleNo.Tests
             var mark = kml.Descendants(k + "Placemark").Single();
             Assert.Equal(("Alpha - 2024-05-06", "31.25,-25.5,0"), (mark.Element(k + "name").Value, mark.Descendants(k + "coordinates").Single().Value));
         }
+
+        [Fact]
+        public void KmlExportTakesARowWithoutADateAndAColumnCalledName()
+        {
+            var table = new DataTable();
+            table.Columns.Add("RhinoName");
+            table.Columns.Add("SightingDate", typeof(DateTime));
+            table.Columns.Add("Latitude", typeof(double));
+            table.Columns.Add("Longitude", typeof(double));
+            table.Rows.Add("Alpha", DBNull.Value, -25.5, 31.25);
+            table.Rows.Add("Beta", new DateTime(2024, 5, 6), -25.6, 31.3);
+            string kml = Path.Combine(Path.GetDirectoryName(GlobalVars.Current.databaselocation), "out.kml");
+            System.Xml.Linq.XNamespace k = "http://www.opengis.net/kml/2.2";
+            Func<IEnumerable<string>> names = () => System.Xml.Linq.XDocument.Load(kml).Descendants(k + "Placemark").Select(m => m.Element(k + "name").Value);
+
+            KMLWriter.ExportDataTableToKml(table, kml, "Longitude", "Latitude", "RhinoName", "SightingDate", false);
+            Assert.Equal(new[] { "Alpha", "Beta - 2024-05-06" }, names());
+
+            // A column of the table's own called "name" names its placemark.
+            table.Columns.Add("name");
+            table.Rows[0]["name"] = "Dam";
+            table.Rows[1]["name"] = "Ridge";
+            KMLWriter.ExportDataTableToKml(table, kml, "Longitude", "Latitude", "RhinoName", "SightingDate", false);
+            Assert.Equal(new[] { "Dam", "Ridge" }, names());
+        }
     }
 }

@@ -158,6 +158,12 @@ namespace MelleNo.Tests
             Assert.Equal("Gamma", features[1].Attributes["RhinoName"]);
             Assert.Equal("2021-03-09", features[1].Attributes["observatio"]);
             Assert.Equal("12:00", features[1].Attributes["observat1"]);
+
+            // Without a row that has both coordinates there is nothing to write, and it says so.
+            table.Rows.RemoveAt(2);
+            table.Rows.RemoveAt(0);
+            var refused = Assert.Throws<ArgumentException>(() => ShapeFileExporter.ExportDataTableToShapefile(table, Path.Combine(TempDir(), "none.shp"), "Longitude", "Latitude"));
+            Assert.Equal("No row has both a longitude and a latitude.", refused.Message);
         }
 
         [Fact]

@@ -1,9 +1,12 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using MelleNo;
+using Timer = System.Windows.Forms.Timer;
 
 namespace MelleNo.Tests
 {
@@ -48,6 +51,26 @@ namespace MelleNo.Tests
         public static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, Any).GetValue(target);
+        }
+
+        /// <summary>Runs the action, closing each message box it shows; gives how many there were.</summary>
+        public static int AnswerMessageBoxes(Action action)
+        {
+            int shown = 0;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        shown++;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return shown;
         }
     }
 }

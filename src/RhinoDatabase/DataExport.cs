@@ -167,8 +167,9 @@ namespace RhinoDatabase
                     temp2.Add(row[rhinoColumn]?.ToString());
                 }
 
-                // The date is not added again when it is the same column as the rhino column.
-                if (dateTimeColumn != null && table.Columns.Contains(dateTimeColumn) && dateTimeColumn != rhinoColumn)
+                // The date is not added again when it is the same column as the rhino column, nor
+                // when the cell is empty.
+                if (dateTimeColumn != null && table.Columns.Contains(dateTimeColumn) && dateTimeColumn != rhinoColumn && row[dateTimeColumn] != DBNull.Value)
                 {
                     temp2.Add(Convert.ToDateTime(row[dateTimeColumn]).ToString("yyyy-MM-dd"));
                 }
@@ -180,8 +181,9 @@ namespace RhinoDatabase
 
                 // The parts are joined with " - ". For example, rhino R12 seen on 2023-05-01 gives
                 // "R12 - 2023-05-01", or "2023-05-01 - R12" when reversed. With neither column the
-                // name is empty.
-                temp.Attributes.Add("name", string.Join(temp3, temp2));
+                // name is empty. A column of the table's own named "name" keeps its value as the name.
+                if (!temp.Attributes.Exists("name"))
+                    temp.Attributes.Add("name", string.Join(temp3, temp2));
 
                 features.Add(temp);
             }
@@ -339,6 +341,9 @@ namespace RhinoDatabase
                 var feature = new Feature(point, attributes);
                 features.Add(feature);
             }
+            // The columns are taken from the first feature, so there must be one.
+            if (features.Count == 0)
+                throw new ArgumentException("No row has both a longitude and a latitude.");
             // Write to shapefile
             var writer = new ShapefileDataWriter(Path.ChangeExtension(shapefilePath, null), geometryFactory)
             {

@@ -11,20 +11,20 @@ namespace RhinoDatabase
     {
 		private void btnSave_Click(object sender, EventArgs e)
 		{
-			// Only the first report's animal count is checked before anything is built.
+			// The animal count of each enabled field report is checked before anything is built.
 			// Convert.ToInt16 throws on empty or non-numeric text and on values outside
 			// -32768..32767, so the user sees the message and nothing is saved.
-			if (cbReportType1.SelectedIndex == 0)
+			try
 			{
-				try
-				{
+				if (cbReport1Enabled.Checked && cbReportType1.SelectedIndex == 0)
 					Convert.ToInt16(txtAnimalNo1.Text);
-				}
-				catch (Exception)
-				{
-					MessageBox.Show("Number of Animals field needs to be an integer", "Error");
-					return;
-				}
+				if (cbReport2Enabled.Checked && cbReportType2.SelectedIndex == 0)
+					Convert.ToInt16(txtAnimalNo2.Text);
+			}
+			catch (Exception)
+			{
+				MessageBox.Show("Number of Animals field needs to be an integer", "Error");
+				return;
 			}
 
 			dynamic er = new System.Dynamic.ExpandoObject();

@@ -148,9 +148,9 @@ namespace RhinoDatabase
                         txtERURL.Text = o["erURL"].ToString();
                         txtToken.Text = o["erToken"].ToString();
 
-                        // Any missing key in report 1 silently ends the rest of this block. Fields
-                        // read before the failure keep their values, and the others stay as the
-                        // designer set them.
+                        // Any missing key in report 1 ends the rest of this block. Fields read
+                        // before the failure keep their values, the lists left unset get the blank
+                        // form's defaults, and the user is told.
                         try{
                             //report 1
                             txtSchemaID1.Text = o["reports"][0]["schemaID"].ToString();
@@ -199,6 +199,10 @@ namespace RhinoDatabase
                                 txtAgeField1.Text = o["reports"][0]["arraySettings"]["ageField"].ToString();
                             }
                         }catch(Exception){
+                            if(cbRhinoNameType1.SelectedIndex < 0) cbRhinoNameType1.SelectedIndex = 0;
+                            if(cbFilter1.SelectedIndex < 0) cbFilter1.SelectedIndex = 1;
+                            if(cbReportType1.SelectedIndex < 0) cbReportType1.SelectedIndex = 0;
+                            MessageBox.Show("Report 1 of " + filename + " could not be read completely", "Error");
                         }
                         //report 2
                         try{
@@ -247,9 +251,14 @@ namespace RhinoDatabase
 
                             // A file with only one report entry ends up here, because indexing
                             // past the end of a JArray throws. If report 2 fails partway, any
-                            // fields it already filled stay in the hidden panel.
+                            // fields it already filled stay in the hidden panel. The lists left
+                            // unset get the blank form's defaults, so the report can be enabled
+                            // and saved.
                             cbReport2Enabled.Checked = false;
                             pReport2.Visible = false;
+                            if(cbRhinoNameType2.SelectedIndex < 0) cbRhinoNameType2.SelectedIndex = 0;
+                            if(cbFilter2.SelectedIndex < 0) cbFilter2.SelectedIndex = 1;
+                            if(cbReportType2.SelectedIndex < 0) cbReportType2.SelectedIndex = 0;
                         }
 
                     }      
@@ -263,7 +272,8 @@ namespace RhinoDatabase
         /// <summary>
         /// The defaults for both reports are: name type text, filter off (index 1) and report type
         /// field. Report 1 starts enabled; report 2 starts disabled and hidden. These defaults
-        /// apply only when no settings file exists; a partial file never resets to them.
+        /// apply in full only when no settings file exists; a report that cannot be read fully
+        /// gets them only in the lists it left unset.
         /// </summary>
         private void setupBlankForm(){
 

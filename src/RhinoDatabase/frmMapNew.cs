@@ -62,9 +62,9 @@ namespace RhinoDatabase
 
             setupmap("View Single Location");
 
-            // The SightingID attribute here is dde rounded by Convert.ToInt16 (31.6 gives 32). A
-            // double-click therefore opens a sighting only when that value is above zero.
-            storage.Items.Add(returnDot(Convert.ToInt16(dde), dds, dde, Color.Red, 10));
+            // The view is given no sighting, so the dot carries SightingID 0, like the tracking
+            // dots, and a double-click opens nothing.
+            storage.Items.Add(returnDot(0, dds, dde, Color.Red, 10));
             map.Layers.Add(itemsLayer);
             itemsLayer.Data = storage;
 
@@ -315,10 +315,11 @@ namespace RhinoDatabase
                 DateTime fromDate = dtpFrom.Value.Date;
                 DateTime untilDate = dtpUntil.Value.Date;
 
-                // Both bounds are inclusive and set to midnight. SightingDate and Date must hold
-                // non-null DateTime values, because Field<DateTime> throws on DBNull.
+                // Both bounds are inclusive and set to midnight. A sighting without a date lies in
+                // no range. Date must hold non-null DateTime values, because Field<DateTime> throws
+                // on DBNull.
                 var sightingRows = allSightingData.AsEnumerable()
-                    .Where(row => row.Field<DateTime>("SightingDate") >= fromDate && row.Field<DateTime>("SightingDate") <= untilDate);
+                    .Where(row => row.Field<DateTime?>("SightingDate") >= fromDate && row.Field<DateTime?>("SightingDate") <= untilDate);
                 // CopyToDataTable throws on an empty sequence, so an empty match falls back to
                 // Clone, which keeps the columns drawPoints reads but has no rows.
                 DataTable filteredSightings = sightingRows.Any() ? sightingRows.CopyToDataTable() : allSightingData.Clone();
@@ -386,7 +387,7 @@ namespace RhinoDatabase
                     storage.Items.Add(returnDot(Convert.ToInt16(row["SightingID"]), latitude, longitude, dotColor, 10));
 
                     MapCallout callout = new MapCallout();
-                    callout.Text = Convert.ToDateTime(row["SightingDate"]).ToShortDateString();
+                    callout.Text = row["SightingDate"] == DBNull.Value ? "" : Convert.ToDateTime(row["SightingDate"]).ToShortDateString();
                     callout.Location = new GeoPoint(latitude, longitude);
                     storeCallout.Items.Add(callout);
                 }
@@ -395,10 +396,11 @@ namespace RhinoDatabase
             if (drawReleaseSite)
             {
                 // releaseSite must hold at least two values whenever drawReleaseSite is true. A
-                // site with either coordinate exactly 0 is treated as unset and not drawn.
+                // site with either coordinate exactly 0 is treated as unset and not drawn. Its dot
+                // carries SightingID 0, so a double-click opens no sighting.
                 if (releaseSite[0] != 0d && releaseSite[1] != 0d)
                 {
-                    storeReleaseSite.Items.Add(returnDot(1, releaseSite[0], releaseSite[1], Color.Blue, 15));
+                    storeReleaseSite.Items.Add(returnDot(0, releaseSite[0], releaseSite[1], Color.Blue, 15));
                 }
             }
         }
