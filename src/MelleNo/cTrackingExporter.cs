@@ -62,6 +62,10 @@ namespace MelleNo
                                 // succeeds, since a failure in the export skips this line.
                                 ShapeFileExporter.WriteProjectionFile(filePath);
                             }
+                            catch (ArgumentException ex)
+                            {
+                                MessageBox.Show(ex.Message);
+                            }
                             catch (Exception ex)
                             {
                                 MessageBox.Show("Unable to write to shapefile. Make sure its not already open in a GIS applicaton");

@@ -210,6 +210,10 @@ namespace RhinoDatabase
                             // path.
                             ShapeFileExporter.WriteProjectionFile(savePath);
                         }
+                        catch (ArgumentException ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                         catch(Exception)
                         {
                             MessageBox.Show("Unable to write to shapefile. Make sure its not already open in a GIS applicaton");
