@@ -304,6 +304,33 @@ namespace MelleNo.Tests
             Has(Yearly(year - 1, Out("nocalf.pdf")), "Fecundity rate = 0 ", "Target fecundity rate of 0.25 NOT ACHIEVED");
         }
 
+        // With nobody counted at the start of the year (Tau and Uma are first seen in it), growth
+        // and fecundity have no base: N/A and not achieved, even with a calf born.
+        [Fact]
+        public void YearlyRatesWithoutAStartPopulationAreNotAchieved()
+        {
+            TestDb.Fresh();
+            var data = new cDatabase(GlobalVars.Current.databaselocation);
+            int year = Season(data);
+            cRhino uma = data.shortrhinoList(GlobalVars.Current.reserve, "all", Species, true).First(r => r.name == "Uma");
+            Rhino(data, "Calf", "Male", new DateTime(year, 6, 1), r => r.mothersid = (int)uma.ID);
+            Has(Yearly(year, Out("nobase.pdf")), "Growth rate (r) = N/A", "Target population growth of 5% NOT ACHIEVED",
+                "Fecundity rate = N/A", "Target fecundity rate of 0.25 NOT ACHIEVED");
+        }
+
+        // Introductions and removals are the animals without a date of birth.
+        [Fact]
+        public void YearlyReportListsIntroductionsAndRemovalsWithoutABirthDate()
+        {
+            TestDb.Fresh();
+            var data = new cDatabase(GlobalVars.Current.databaselocation);
+            int year = Season(data);
+            data.updateTable("UPDATE tblRhino SET DateOfBirth = NULL WHERE RhinoName = 'Xolo'");
+            data.updateTable("UPDATE tblRhino SET DateOfBirth = NULL, ExitAtDeath = True WHERE RhinoName = 'Wena'");
+            Has(Yearly(year, Out("moves.pdf")), "Number of Black rhino introduced: 1 ", "Number of Black rhino removed: 1 ",
+                $"Hluhluwe 20/04/{year} Xolo", $"Wena Live 15/03/{year} Kruger");
+        }
+
         [Fact]
         public void SightingListsAndHardCopyShowTheRhinoAndItsSightings()
         {

@@ -223,11 +223,11 @@ namespace MelleNo
                 acktable.AddCell(new Phrase(orangeestimate.ToString() + " (Orange) ", timesSmallOrange));
 
                 // births holds every non-system rhino of this type born on or before 31 December,
-                // and animals with no date of birth are left out of this query. The embedded
-                // species text has its single quotes doubled so it stays inside the SQL string
-                // literal, and the # delimiters are Access date-literal syntax. The counts and
-                // tables that follow all filter this one table in memory.
-                DataTable births = data.returnDataTable("tblRhino", "WHERE DateOfBirth <= #" + end.ToString("yyyy-MM-dd", culture) + "# AND SystemRhino = False AND RhinoType ='" + (rhinospecies ?? "").Replace("'", "''") + "'");
+                // and those with no date of birth, as the introductions and removals below need.
+                // The embedded species text has its single quotes doubled so it stays inside the
+                // SQL string literal, and the # delimiters are Access date-literal syntax. The
+                // counts and tables that follow all filter this one table in memory.
+                DataTable births = data.returnDataTable("tblRhino", "WHERE (DateOfBirth <= #" + end.ToString("yyyy-MM-dd", culture) + "# OR DateOfBirth IS NULL) AND SystemRhino = False AND RhinoType ='" + (rhinospecies ?? "").Replace("'", "''") + "'");
                 int countohio = 0;
                 int countmore = 0;
                 int totalbirths;
@@ -865,8 +865,8 @@ namespace MelleNo
 
                     // Age at death here uses 360-day years rounded to one decimal. For example,
                     // 3,600 days gives 10.0. The sex and age table above uses 365-day years.
-                    // Field<DateTime> throws if DateOfDeath or DateOfBirth is null.
-                    mortinintable.AddCell(Math.Round(((row.Field<DateTime>("DateOfDeath") - row.Field<DateTime>("DateOfBirth")).TotalDays / 360), 1).ToString());
+                    // An animal with no date of birth gets an empty age cell.
+                    mortinintable.AddCell(row.Field<DateTime?>("DateOfBirth") == null ? "" : Math.Round(((row.Field<DateTime>("DateOfDeath") - row.Field<DateTime>("DateOfBirth")).TotalDays / 360), 1).ToString());
                     mortinintable.AddCell(row.Field<string>("Sex"));
                     mortinintable.AddCell(row.Field<string>("CauseOfDeath"));
 
@@ -877,7 +877,7 @@ namespace MelleNo
                 doc.Add(para);
 
                 // This is the same "ends in U" test as the carcass count, so the two always agree.
-                // Rows need a DateOfDeath and a DateOfBirth for the age cell.
+                // Rows need a DateOfDeath; one with no DateOfBirth gets an empty age cell.
                 var crows = from conurbananimals in births.AsEnumerable() where conurbananimals.Field<string>("RhinoName").Substring(conurbananimals.Field<string>("RhinoName").Length - 1) == "U"
                             select conurbananimals;
 
@@ -908,7 +908,7 @@ namespace MelleNo
                     carcasstable.AddCell(row.Field<double?>("MortalityDDS").ToString());
                     carcasstable.AddCell(row.Field<double?>("MortalityDDE").ToString());
 
-                    carcasstable.AddCell(Math.Round(((row.Field<DateTime>("DateOfDeath") - row.Field<DateTime>("DateOfBirth")).TotalDays / 360), 1).ToString());
+                    carcasstable.AddCell(row.Field<DateTime?>("DateOfBirth") == null ? "" : Math.Round(((row.Field<DateTime>("DateOfDeath") - row.Field<DateTime>("DateOfBirth")).TotalDays / 360), 1).ToString());
                     carcasstable.AddCell(row.Field<string>("Sex"));
                     carcasstable.AddCell(row.Field<string>("CauseOfDeath"));
 
@@ -978,10 +978,9 @@ namespace MelleNo
                         else { removetable.AddCell(""); }
                     }
 
-                    // Age at capture uses 360-day years. It reads DateOfBirth as a non-null
-                    // DateTime, although the filter keeps only rows whose DateOfBirth is null, so
-                    // this line throws for any row that reaches it.
-                    removetable.AddCell(Math.Round(((row.Field<DateTime>("CaptureDate") - row.Field<DateTime>("DateOfBirth")).TotalDays / 360), 1).ToString());
+                    // Age at capture uses 360-day years. The filter keeps only rows whose
+                    // DateOfBirth is null, and such a row gets an empty age cell.
+                    removetable.AddCell(row.Field<DateTime?>("DateOfBirth") == null ? "" : Math.Round(((row.Field<DateTime>("CaptureDate") - row.Field<DateTime>("DateOfBirth")).TotalDays / 360), 1).ToString());
                     // Every removal is printed as "Live". This cell is not read from the data.
                     removetable.AddCell("Live");
                     removetable.AddCell(row.Field<DateTime>("CaptureDate").ToString("dd/MM/yyyy"));
@@ -1031,14 +1030,15 @@ namespace MelleNo
                 // r = ((N end − N start) + removals − introductions) / N start × 100, rounded to
                 // two decimals. For example, with N end 52, N start 50, 1 removal and 2
                 // introductions: (2 + 1 − 2) / 50 × 100 = 2.00%, which falls below the 5% target.
-                double growthrate = Math.Round((((double)((orangeestimate - popatstart) + removals - introductions) / popatstart) * 100), 2);
+                // With no animals at the start of the year r is NaN, printed as N/A.
+                double growthrate = popatstart == 0 ? double.NaN : Math.Round((((double)((orangeestimate - popatstart) + removals - introductions) / popatstart) * 100), 2);
 
                 para = new Paragraph();
-                chunk = new Chunk("\uF05CGrowth rate (r) = " + growthrate + "%", timesSmallBold); para.Add(chunk);
+                chunk = new Chunk("\uF05CGrowth rate (r) = " + (double.IsNaN(growthrate) ? "N/A" : growthrate + "%"), timesSmallBold); para.Add(chunk);
                 doc.Add(para);
-                // The target counts as achieved only when growth is above 5%. Exactly 5.00 is
-                // reported as not achieved.
-                if (growthrate <= 5)
+                // The target counts as achieved only when growth is above 5%. Exactly 5.00, or
+                // N/A, is reported as not achieved.
+                if (growthrate <= 5 || double.IsNaN(growthrate))
                 {
                     para = new Paragraph();
                     chunk = new Chunk("Target population growth of 5% NOT ACHIEVED", timesSmallRed); para.Add(chunk);
@@ -1060,12 +1060,11 @@ namespace MelleNo
 
                 // fecundity is the calves born this year that have not died, divided by the adult
                 // females (7 years and older) of the start-of-year population, counted with the
-                // same 1095-day rule. When the divisor is zero, 0/0 gives NaN, which prints as N/A
-                // and counts as not achieved. A non-zero numerator over zero gives infinity, which
-                // is not NaN.
+                // same 1095-day rule. When the divisor is zero the rate is NaN, which prints as
+                // N/A and counts as not achieved.
                 int survivingcalves = calves.Where(calf => calf.Field<DateTime?>("DateOfDeath") == null).Count();
                 int adultfemales = ptable.AsEnumerable().Where(female => female.Field<string>("Sex") == "Female" && female.Field<double>("Age") >= 7 && female.Field<double?>("TimeSinceLastSighting") <= 1095).Count();
-                double fecundity = Math.Round((((double)survivingcalves / (double)adultfemales)), 2);
+                double fecundity = adultfemales == 0 ? double.NaN : Math.Round((((double)survivingcalves / (double)adultfemales)), 2);
 
                 if (!double.IsNaN(fecundity))
                 {
@@ -1232,9 +1231,9 @@ namespace MelleNo
                     t.AddCell(darkcellnew("Time Since Death", 1, 1));
                     t.AddCell(lightcell(rhino.timesincedeath.ToString(), 1));
                     t.AddCell(darkcellnew("Age", 1, 1));
-                    // This uses the same 360-day year as the mortality table. It needs both dates
-                    // on the rhino object.
-                    t.AddCell(lightcell(Math.Round(((rhino.dateofdeath.Value - rhino.dateofbirth.Value).TotalDays / 360), 1).ToString(), 1));
+                    // This uses the same 360-day year as the mortality table; without a date of
+                    // birth on the rhino object the cell is empty.
+                    t.AddCell(lightcell(rhino.dateofbirth == null ? "" : Math.Round(((rhino.dateofdeath.Value - rhino.dateofbirth.Value).TotalDays / 360), 1).ToString(), 1));
                     t.AddCell(darkcellnew("DDE", 1, 1));
                     t.AddCell(lightcell(rhino.mortalitydde.ToString(), 1));
 
