@@ -92,18 +92,22 @@ namespace MelleNo
             DialogResult result = sfOutput.ShowDialog();
             if (result == DialogResult.OK)
             {
+                FileStream file;
                 try
                 {
                     // FileMode.Create truncates an existing file. Opening fails when another
                     // program, such as a PDF viewer, holds the file, so the user is told and
                     // nothing is written.
-                    writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(sfOutput.FileName, FileMode.Create));
+                    writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, file = new FileStream(sfOutput.FileName, FileMode.Create));
                 }
                 catch
                 {
                     MessageBox.Show("Unable to access the file. Make sure the file is not already open");
                     return;
                 }
+                // The file is closed when the method ends, also when the report fails half-way;
+                // doc.Close() flushes the stream but leaves it open.
+                using FileStream closing = file;
 
                 pdfPage pagehandler = new pdfPage();
                 pagehandler.documentname = title;
@@ -554,7 +558,6 @@ namespace MelleNo
                             if (getagecat(Math.Round(diff.TotalDays / 365.0, 2)).Substring(0, 1) == "B")
                             {
                                 B_female_knownClean++;
-                                MessageBox.Show(row.Field<string>("RhinoName"));
                             }
 
                             if (getagecat(Math.Round(diff.TotalDays / 365.0, 2)).Substring(0, 1) == "A")

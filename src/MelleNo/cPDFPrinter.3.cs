@@ -234,18 +234,22 @@ namespace MelleNo
             // If the dialog is cancelled, nothing is written and the document is never opened.
             if (res == DialogResult.OK)
             {
+                FileStream file;
                 // FileMode.Create overwrites an existing file. Opening fails if another program
                 // has the file locked, and the method returns before any page is added.
                 try
                 {
                     //overwrite the file
-                    writer = PdfWriter.GetInstance(document, new FileStream(sfOutput.FileName, FileMode.Create));
+                    writer = PdfWriter.GetInstance(document, file = new FileStream(sfOutput.FileName, FileMode.Create));
                 }
                 catch
                 {
                     MessageBox.Show("Unable to access the file. Make sure the file is not already open");
                     return;
                 }
+                // The file is closed when the method ends, also when the report fails half-way;
+                // document.Close() flushes the stream but leaves it open.
+                using FileStream closing = file;
                 pdfPage pagenumbers = new pdfPage();
                 pagenumbers.documentname = title + " " + rhinotype + " Rhino Key File " + (DateTime.Now.ToString("yyyy/MM/dd"));
                 writer.PageEvent = pagenumbers;

@@ -45,17 +45,21 @@ namespace MelleNo
             dlgresult = sfOutput.ShowDialog();
             if (dlgresult == DialogResult.OK)
             {
+                FileStream file;
                 // Opening the stream fails if another program has the file locked. In that case
                 // the method returns before the document is opened, so no partial PDF is written.
                 try
                 {
-                    writer = PdfWriter.GetInstance(document, new FileStream(sfOutput.FileName, FileMode.Create));
+                    writer = PdfWriter.GetInstance(document, file = new FileStream(sfOutput.FileName, FileMode.Create));
                 }
                 catch
                 {
                     MessageBox.Show("Unable to access the file. Make sure the file is not already open");
                     return;
                 }
+                // The file is closed when the method ends, also when the report fails half-way;
+                // document.Close() flushes the stream but leaves it open.
+                using FileStream closing = file;
 
                 // The page event gets the same name as the default file name. That text is built
                 // again here because the user may have changed the file name in the dialog.
@@ -160,9 +164,10 @@ namespace MelleNo
                 {
                     if (rrow["TimeSinceLastSighting"] != DBNull.Value)
                     {
-                        // Only rows whose last sighting is no more than 1093 days old go into the
-                        // sex and age breakdown. Rows with no sighting value are left out.
-                        if (Convert.ToDouble(rrow["TimeSinceLastSighting"]) <= 1093)
+                        // Only rows whose last sighting is no more than 1095 days old (the orange
+                        // estimate) go into the sex and age breakdown. Rows with no sighting value
+                        // are left out.
+                        if (Convert.ToDouble(rrow["TimeSinceLastSighting"]) <= 365 * 3)
                         {
                             // Sex must be exactly "Female", "Male" or "Unknown", and the age
                             // category must be one of the ten listed codes. Rows with any other

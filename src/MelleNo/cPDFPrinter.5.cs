@@ -39,17 +39,21 @@ namespace MelleNo
 
             if (dlg == DialogResult.OK)
             {
+                FileStream file;
                 try
                 {
                     // FileMode.Create truncates an existing file of the same name. If the file is
                     // held open by a PDF viewer, GetInstance throws and the user gets the message
                     // instead of a half-written report.
-                    writer = PdfWriter.GetInstance(doc, new FileStream(sfOutput.FileName, FileMode.Create));
+                    writer = PdfWriter.GetInstance(doc, file = new FileStream(sfOutput.FileName, FileMode.Create));
                 }
                 catch
                 {
                     MessageBox.Show("Unable to access the file. Make sure the file is not already open"); return;
                 }
+                // The file is closed when the method ends, also when the report fails half-way;
+                // doc.Close() flushes the stream but leaves it open.
+                using FileStream closing = file;
 
                 pdfPage pdfp = new pdfPage();
                 pdfp.documentname = GlobalVars.Current.reservename + " " + rhinospecies + " Rhino Annual Status Report " + year;
@@ -157,7 +161,7 @@ namespace MelleNo
                 doc.Add(para);
 
                 para = new Paragraph();
-                chunk = new Chunk("ACKNOWLEDGEMENTS:  ", timesSmallBold);
+                chunk = new Chunk("ACKNOWLEDGEMENTS:  ", timesSmallBold); para.Add(chunk);
                 doc.Add(para);
 
                 PdfPTable acktable = new PdfPTable(3);
@@ -181,7 +185,7 @@ namespace MelleNo
                 doc.Add(acktable);
 
                 para = new Paragraph();
-                chunk = new Chunk(" Summary table of " + rhinospecies + " rhino information for the current reporting year:  ", timesSmallBold);
+                chunk = new Chunk(" Summary table of " + rhinospecies + " rhino information for the current reporting year:  ", timesSmallBold); para.Add(chunk);
                 doc.Add(para);
 
                 acktable = new PdfPTable(2);

@@ -20,7 +20,10 @@ namespace MelleNo
         {
             data = new cDatabase(GlobalVars.Current.databaselocation);
             Document document = new Document();
-            PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(output, FileMode.Create));
+            // The file is closed when the method ends, also when the record fails half-way;
+            // document.Close() flushes the stream but leaves it open.
+            using FileStream file = new FileStream(output, FileMode.Create);
+            PdfWriter writer = PdfWriter.GetInstance(document, file);
             pdfPage page = new pdfPage();
             page.documentname = rhinotype + " Rhino: " + rhino.name;
             writer.PageEvent = page;

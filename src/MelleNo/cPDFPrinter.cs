@@ -143,8 +143,10 @@ namespace MelleNo
             // open up the document for editing
             PdfWriter writer;
             Document document = new Document();
-            writer = PdfWriter.GetInstance(document, new FileStream(path,
-                   FileMode.Create));
+            // The file is closed when the method ends, also when the list fails half-way;
+            // document.Close() flushes the stream but leaves it open.
+            using FileStream file = new FileStream(path, FileMode.Create);
+            writer = PdfWriter.GetInstance(document, file);
 
             //instantiate the page with the document name
             pdfPage page = new pdfPage();
@@ -293,6 +295,7 @@ namespace MelleNo
             // open up the document for editing
             PdfWriter writer;
             Document document = new Document();
+            FileStream file;
             // The bare title is tried first, so the first import under a title carries no number.
             if (File.Exists(Directory.GetParent(Application.ExecutablePath)?.ToString() + @"\importedsightings\" + title + ".pdf"))
             {
@@ -301,14 +304,17 @@ namespace MelleNo
                 { 
                     i++;
                 }
-                writer = PdfWriter.GetInstance(document, new FileStream(Directory.GetParent(Application.ExecutablePath)?.ToString() +  @"\importedsightings\" + title + " (" + i.ToString() + ")" + ".pdf",
+                writer = PdfWriter.GetInstance(document, file = new FileStream(Directory.GetParent(Application.ExecutablePath)?.ToString() +  @"\importedsightings\" + title + " (" + i.ToString() + ")" + ".pdf",
                     FileMode.Create));
             }
             else
             {
-                writer = PdfWriter.GetInstance(document, new FileStream(Directory.GetParent(Application.ExecutablePath)?.ToString() + @"\importedsightings\" + title + ".pdf",
+                writer = PdfWriter.GetInstance(document, file = new FileStream(Directory.GetParent(Application.ExecutablePath)?.ToString() + @"\importedsightings\" + title + ".pdf",
                     FileMode.Create));
             }
+            // The file is closed when the method ends, also when the list fails half-way;
+            // document.Close() flushes the stream but leaves it open.
+            using FileStream closing = file;
 
             //instantiate the page with the document name
             pdfPage page = new pdfPage();
@@ -447,8 +453,10 @@ namespace MelleNo
 
             PdfWriter writer;
             Document document = new Document();
-            writer = PdfWriter.GetInstance(document, new FileStream(path,
-                FileMode.Create));
+            // The file is closed when the method ends, also when the list fails half-way;
+            // document.Close() flushes the stream but leaves it open.
+            using FileStream file = new FileStream(path, FileMode.Create);
+            writer = PdfWriter.GetInstance(document, file);
 
             //instantiate the page with the document name
             pdfPage page = new pdfPage();
