@@ -218,16 +218,7 @@ namespace MelleNo.Tests
             Enter(form, "txtName", name + "b");
             Enter(form, "txtDateOfBirth", "");
             // Every question is answered Yes, the image move too.
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                        box.Controls.OfType<Button>().First(b => b.Text.Contains("Yes") || b.Text.Contains("OK")).PerformClick();
-                };
-                timer.Start();
-                TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty);
-            }
+            TestDb.AnswerMessageBoxes(() => TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty), yes: true);
             Assert.Equal((true, false), (File.Exists(Path.Combine(dir, name + ".jpg")), File.Exists(Path.Combine(dir, name + "b.jpg"))));
             Assert.Equal(name, data.returnRhino(id).name);
             File.Delete(Path.Combine(dir, name + ".jpg"));

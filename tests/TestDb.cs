@@ -53,8 +53,11 @@ namespace MelleNo.Tests
             return (T)target.GetType().GetField(field, Any).GetValue(target);
         }
 
-        /// <summary>Runs the action, closing each message box it shows; gives how many there were.</summary>
-        public static int AnswerMessageBoxes(Action action)
+        /// <summary>
+        /// Runs the action, closing each message box it shows (or, with yes, clicking its Yes or
+        /// OK); gives how many there were.
+        /// </summary>
+        public static int AnswerMessageBoxes(Action action, bool yes = false)
         {
             int shown = 0;
             using (var timer = new Timer { Interval = 100 })
@@ -64,7 +67,8 @@ namespace MelleNo.Tests
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
                         shown++;
-                        f.Close();
+                        if (yes) f.Controls.OfType<Button>().First(b => b.Text.Contains("Yes") || b.Text.Contains("OK")).PerformClick();
+                        else f.Close();
                     }
                 };
                 timer.Start();
