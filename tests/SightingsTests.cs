@@ -403,7 +403,7 @@ namespace MelleNo.Tests
                 var rhinos = Get<CheckedListBox>(form, "clbRhinos");
                 rhinos.SetItemChecked(rhinos.Items.Cast<frmSightingsExport.MyListBoxItem>().ToList().FindIndex(i => i.Value == alpha), true);
                 Get<CheckBox>(form, "cbAllDates").Checked = true;
-                Click(form, "btnDraw_Click");
+                Click(form, "btnGetData_Click");
                 Assert.Equal("Total Data Rows: 1", Get<Label>(form, "lblTotal").Text);
                 var table = Get<DataTable>(form, "currentSightings");
                 Call(form, "exportToExcel", Path.Combine(dir, "out.xlsx"));

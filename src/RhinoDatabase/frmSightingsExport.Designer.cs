@@ -131,7 +131,7 @@ namespace RhinoDatabase
             btnGetData.TabIndex = 5;
             btnGetData.Text = "Get Data";
             btnGetData.UseVisualStyleBackColor = true;
-            btnGetData.Click += btnDraw_Click;
+            btnGetData.Click += btnGetData_Click;
             // 
             // btnExport
             // 

@@ -72,7 +72,7 @@ namespace RhinoDatabase
         /// The query uses only globallyCheckedValues, so rhinos checked and then hidden by the
         /// filter are still loaded.
         /// </summary>
-        private void btnDraw_Click(object sender, EventArgs e)
+        private void btnGetData_Click(object sender, EventArgs e)
         {
             string selectedIDs = "";
 
