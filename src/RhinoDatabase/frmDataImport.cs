@@ -25,9 +25,9 @@ namespace RhinoDatabase
         /// Changes the caller's table in place: it adds any missing required columns, drops every
         /// other column and adds a Valid column, so the caller's DataTable ends up in this shape.
         /// </summary>
-        public frmDataImport(DataTable SighingsToImport):this()
+        public frmDataImport(DataTable sightingsToImport):this()
         {
-            this.importedSightings = SighingsToImport;
+            this.importedSightings = sightingsToImport;
 
             //get columns we need
             List<string> reqcolumns = new List<string>(new[] { "SightingID","SightingDate","Latitude","Longitude","LocationName","Source","Comment","RhinoName","Sex","Age","ConditionScore"});
