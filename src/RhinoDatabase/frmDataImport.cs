@@ -85,7 +85,7 @@ namespace RhinoDatabase
             }
             
             //add a valid field
-            DataColumn colValidFieldds = importedSightings.Columns.Add("Valid",typeof(Boolean));
+            importedSightings.Columns.Add("Valid",typeof(Boolean));
             // Valid is added to the kept list so the removal loop keeps it and the reorder places
             // it last.
             reqcolumns.Add("Valid");
@@ -124,7 +124,7 @@ namespace RhinoDatabase
             this.dgvImport.DataSource = bindingSource;
 
             // validate the data
-            bool hasErrors = validateData();
+            validateData();
             //sets the view to all - this will call the dataview rowfilter
             rbAll.Checked = true;
             //hide the valid column in the datagrid view
@@ -174,7 +174,7 @@ namespace RhinoDatabase
 
                     }
                     //sightingdate - required
-                    if (!DateTime.TryParseExact((string)row["SightingDate"].ToString(), patterns, provider, DateTimeStyles.None,out sightingDate)){
+                    if (!DateTime.TryParseExact(row["SightingDate"].ToString(), patterns, provider, DateTimeStyles.None,out sightingDate)){
                         isvalid = false;
                         rowvalid = false;
                     }
@@ -186,7 +186,7 @@ namespace RhinoDatabase
                     double lon;
                     try
                     {              
-                        double.TryParse((string)row["Latitude"].ToString(), out lat);
+                        double.TryParse(row["Latitude"].ToString(), out lat);
                     }
                     catch (Exception)
                     {
@@ -196,7 +196,7 @@ namespace RhinoDatabase
 
                     try
                     {
-                        double.TryParse((string)row["Longitude"].ToString(),out lon);
+                        double.TryParse(row["Longitude"].ToString(),out lon);
                     }
                     catch (Exception)
                     {
@@ -250,8 +250,7 @@ namespace RhinoDatabase
                 //updates the records with the changes
                 importedSightings.AcceptChanges();
                 cDatabase conn = new cDatabase(GlobalVars.Current.databaselocation);
-               List<cSighting> sightingstoimport = new List<cSighting>();
-                sightingstoimport = conn.sightingsfromDataTable(importedSightings);
+               List<cSighting> sightingstoimport = conn.sightingsfromDataTable(importedSightings);
                 frmSighting frmSightings = new frmSighting(sightingstoimport,"Import from raw data",GlobalVars.Current.rhinotype);
                 frmSightings.Show();
                 this.Close();
@@ -291,7 +290,7 @@ namespace RhinoDatabase
                 // AcceptChanges drops it from the table so it is neither counted nor imported.
                 ((DataRowView)dgvImport.SelectedRows[0].DataBoundItem).Row.Delete();
                 importedSightings.AcceptChanges();
-                bool isvalid = validateData();
+                validateData();
             } catch
             {
                 
