@@ -156,36 +156,35 @@ namespace RhinoDatabase
                 }
 
 
-                Feature temp = new Feature(point, attributes);
+                Feature feature = new Feature(point, attributes);
 
-            List<string> temp2 = new List<string>();
-            var temp3 = " - ";
+            List<string> nameParts = new List<string>();
                     
 
                 if(rhinoColumn != null && table.Columns.Contains(rhinoColumn))
                 {
-                    temp2.Add(row[rhinoColumn]?.ToString());
+                    nameParts.Add(row[rhinoColumn]?.ToString());
                 }
 
                 // The date is not added again when it is the same column as the rhino column, nor
                 // when the cell is empty.
                 if (dateTimeColumn != null && table.Columns.Contains(dateTimeColumn) && dateTimeColumn != rhinoColumn && row[dateTimeColumn] != DBNull.Value)
                 {
-                    temp2.Add(Convert.ToDateTime(row[dateTimeColumn]).ToString("yyyy-MM-dd"));
+                    nameParts.Add(Convert.ToDateTime(row[dateTimeColumn]).ToString("yyyy-MM-dd"));
                 }
 
                 if (reverseColumns)
                 {
-                    temp2.Reverse();
+                    nameParts.Reverse();
                 }
 
                 // The parts are joined with " - ". For example, rhino R12 seen on 2023-05-01 gives
                 // "R12 - 2023-05-01", or "2023-05-01 - R12" when reversed. With neither column the
                 // name is empty. A column of the table's own named "name" keeps its value as the name.
-                if (!temp.Attributes.Exists("name"))
-                    temp.Attributes.Add("name", string.Join(temp3, temp2));
+                if (!feature.Attributes.Exists("name"))
+                    feature.Attributes.Add("name", string.Join(" - ", nameParts));
 
-                features.Add(temp);
+                features.Add(feature);
             }
 
             WriteKml(features, outputPath, dateTimeColumn);
@@ -197,13 +196,12 @@ namespace RhinoDatabase
         /// </summary>
         private static void WriteKml(IEnumerable<IFeature> features, string outputPath, string dateTimeColumn = null)
         {
-            var path = outputPath;
             XmlWriterSettings settings = new XmlWriterSettings
             {
                 Indent = true
             };
 
-            using (XmlWriter writer = XmlWriter.Create(path, settings))
+            using (XmlWriter writer = XmlWriter.Create(outputPath, settings))
             {
                 writer.WriteStartDocument();
                 writer.WriteStartElement("kml", "http://www.opengis.net/kml/2.2");
