@@ -52,7 +52,7 @@ namespace RhinoDatabase
         /// dds is passed as latitude and dde as longitude, matching the GeoPoint order used
         /// throughout.
         /// </summary>
-        public frmMapNew(double dds, double dde, bool allowEditSigthing) : this()
+        public frmMapNew(double dds, double dde, bool allowEditSighting) : this()
         {
             lblTitle.Text = "Single Location";
             pDateOptions.Visible = false;
@@ -71,7 +71,7 @@ namespace RhinoDatabase
             map.CenterPoint = new GeoPoint(dds, dde);
             map.ZoomLevel = 12d;
 
-            if (!allowEditSigthing)
+            if (!allowEditSighting)
             {
                 // The designer attached this handler in InitializeComponent, which runs through
                 // this(). Detaching it leaves the dot inert.
