@@ -1,9 +1,0 @@
-using LumenWorks.Framework.IO.Csv;
-using System.Data.SQLite;
-
-namespace MelleNo
-{
-    public partial class cDatabase
-    {
-    }
-}
