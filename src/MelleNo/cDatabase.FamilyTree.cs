@@ -227,7 +227,7 @@ namespace MelleNo
             // Recorded actions whose type is not in the passed table are ignored.
             foreach (DataRow row in tbl.Rows)
             {
-                cImmobilisationAction temp = (cImmobilisationAction)immobilisationActions.FirstOrDefault(i => i.immobilisationTypeID == row.Field<int>("ImmobilisationTypeID"));
+                cImmobilisationAction temp = immobilisationActions.FirstOrDefault(i => i.immobilisationTypeID == row.Field<int>("ImmobilisationTypeID"));
                 if(temp != null)
                 {
                     temp.immobilisationActionSelected = true;

@@ -589,11 +589,11 @@ namespace MelleNo
             {
                 if (line.Length < 1)
                 {
-                    line = line + temptable.Columns[y].ColumnName.ToString();
+                    line = line + temptable.Columns[y].ColumnName;
                 }
                 else
                 {
-                    line = line + "\t" + temptable.Columns[y].ColumnName.ToString();
+                    line = line + "\t" + temptable.Columns[y].ColumnName;
                 }
             }
             tw.WriteLine(line);

@@ -461,15 +461,15 @@ namespace MelleNo
             adapter.Fill(ds, "table");
             DataTable actionTypes = ds.Tables["table"];
             close();
-            foreach (var row in allImmobilisations.Rows)
+            foreach (DataRow row in allImmobilisations.Rows)
             {
                 cImmobilisation imm = new cImmobilisation();
-                imm.immobilisationID = ((DataRow)row).Field<int>("ImmobilisationID");
+                imm.immobilisationID = row.Field<int>("ImmobilisationID");
                 // Each column is read in its own try. A null or missing value leaves that field at
                 // its default instead of dropping the whole record.
                 try
                 {
-                    imm.rhinoID = ((DataRow)row).Field<int>("RhinoID");
+                    imm.rhinoID = row.Field<int>("RhinoID");
                 }
                 catch { }
                 // actionTypes holds every immobilisation type. Which types are stored for this
@@ -482,137 +482,137 @@ namespace MelleNo
                 
                 try
                 {
-                    imm.date = ((DataRow)row).Field<DateTime>("ImmobilisationDate");
+                    imm.date = row.Field<DateTime>("ImmobilisationDate");
                 }
                 catch { }
                 try
                 {
-                    imm.dds = ((DataRow)row).Field<Double>("ImmobilisationDDS");
+                    imm.dds = row.Field<Double>("ImmobilisationDDS");
                 }
                 catch { }
                 try
                 {
-                    imm.dde = ((DataRow)row).Field<Double>("ImmobilisationDDE");
+                    imm.dde = row.Field<Double>("ImmobilisationDDE");
                 }
                 catch { }
                 try
                 {
-                    imm.cost = ((DataRow)row).Field<string>("Cost");
+                    imm.cost = row.Field<string>("Cost");
                 }
                 catch { }
                 try
                 {
-                    imm.vglSampleNo = ((DataRow)row).Field<string>("VGLSampleNo");
+                    imm.vglSampleNo = row.Field<string>("VGLSampleNo");
                 }
                 catch { }
                 try
                 {
-                    imm.sampleCode = ((DataRow)row).Field<string>("UniqueSampleCode");
+                    imm.sampleCode = row.Field<string>("UniqueSampleCode");
                 }
                 catch { }
                 try
                 {
-                    imm.antTransponder = ((DataRow)row).Field<string>("AntTransponder");
+                    imm.antTransponder = row.Field<string>("AntTransponder");
                 }
                 catch { }
                 try
                 {
-                    imm.postTransponder = ((DataRow)row).Field<string>("PostTransponder");
+                    imm.postTransponder = row.Field<string>("PostTransponder");
                 }
                 catch { }
                 try
                 {
-                    imm.neckTransponder = ((DataRow)row).Field<string>("NeckTransponder");
+                    imm.neckTransponder = row.Field<string>("NeckTransponder");
                 }
                 catch { }
                 try
                 {
-                    imm.dhAntLength = ((DataRow)row).Field<string>("DehornAntLength");
+                    imm.dhAntLength = row.Field<string>("DehornAntLength");
                 }
                 catch { }
                 try
                 {
-                    imm.dhAntMass = ((DataRow)row).Field<string>("DehornAntMass");
+                    imm.dhAntMass = row.Field<string>("DehornAntMass");
                 }
                 catch { }
                 try
                 {
-                    imm.dhAntBasalCircum = ((DataRow)row).Field<string>("DehornAntBasalCircum");
+                    imm.dhAntBasalCircum = row.Field<string>("DehornAntBasalCircum");
                 }
                 catch { }
                 try
                 {
-                    imm.dhAntTag = ((DataRow)row).Field<string>("DehornAntTag");
+                    imm.dhAntTag = row.Field<string>("DehornAntTag");
                 }
                 catch { }
                 try
                 {
-                    imm.dhPostLength = ((DataRow)row).Field<string>("DehornPostLength");
+                    imm.dhPostLength = row.Field<string>("DehornPostLength");
                 }
                 catch { }
                 try
                 {
-                    imm.dhPostMass = ((DataRow)row).Field<string>("DehornPostMass");
+                    imm.dhPostMass = row.Field<string>("DehornPostMass");
                 }
                 catch { }
                 try
                 {
-                    imm.dhPostBasalCircum = ((DataRow)row).Field<string>("DehornPostBasalCircum");
+                    imm.dhPostBasalCircum = row.Field<string>("DehornPostBasalCircum");
                 }
                 catch { }
                 try
                 {
-                    imm.dhPostTag = ((DataRow)row).Field<string>("DehornPostTag");
+                    imm.dhPostTag = row.Field<string>("DehornPostTag");
                 }
                 catch { }
                 try
                 {
-                    imm.dhDestination = ((DataRow)row).Field<string>("DehornDestination");
+                    imm.dhDestination = row.Field<string>("DehornDestination");
                 }
                 catch { }
                 try
                 {
-                    imm.rhinoAntLength = ((DataRow)row).Field<string>("RhinoAntLength");
+                    imm.rhinoAntLength = row.Field<string>("RhinoAntLength");
                 }
                 catch { }
                     try
                 {
-                    imm.rhinoAntBasalCircum = ((DataRow)row).Field<string>("RhinoAntBasalCircum");
+                    imm.rhinoAntBasalCircum = row.Field<string>("RhinoAntBasalCircum");
                 }
                 catch { }
                 try
                 {
-                    imm.rhinoPostLength = ((DataRow)row).Field<string>("RhinoPostLength");
+                    imm.rhinoPostLength = row.Field<string>("RhinoPostLength");
                 }
                 catch { }
                 try
                 {
-                    imm.rhinoPostBasalCircum = ((DataRow)row).Field<string>("RhinoPostBasalCircum");
+                    imm.rhinoPostBasalCircum = row.Field<string>("RhinoPostBasalCircum");
                 }
                 catch { }
                 try
                 {
-                    imm.transmitterOn = ((DataRow)row).Field<DateTime>("TransDateOn");
+                    imm.transmitterOn = row.Field<DateTime>("TransDateOn");
                 }
                 catch { }
                 try
                 {
-                    imm.transmitterOff = ((DataRow)row).Field<DateTime>("TransDateOff");
+                    imm.transmitterOff = row.Field<DateTime>("TransDateOff");
                 }
                 catch { }
                 try
                 {
-                    imm.transmitterType = ((DataRow)row).Field<string>("TransType");
+                    imm.transmitterType = row.Field<string>("TransType");
                 }
                 catch { }
                 try
                 {
-                    imm.transmitterFrequency = ((DataRow)row).Field<string>("TransFreq");
+                    imm.transmitterFrequency = row.Field<string>("TransFreq");
                 }
                 catch { }
                 try
                 {
-                    imm.immobilisationNotes = ((DataRow)row).Field<string>("ImmobilisationNotes");
+                    imm.immobilisationNotes = row.Field<string>("ImmobilisationNotes");
                 }
                 catch { }
                 // Cleared after all fields are set, so a freshly loaded record is not written back
