@@ -209,12 +209,12 @@ namespace MelleNo
                 try
                 {
                     cmdUpdate = new OleDbCommand();
-                    string dropSql = "qryRhinoSightingAll";
-                    string createSql = "SELECT tblSighting.*, tblRhino.RhinoName, tblRhino.RhinoType, tblRhinoSighting.Age, tblRhinoSighting.sex, tblRhinoSighting.ConditionScore, tblRhino.RhinoID FROM tblSighting INNER JOIN (tblRhinoSighting INNER JOIN tblRhino ON tblRhinoSighting.RhinoID = tblRhino.RhinoID) ON tblSighting.SightingID = tblRhinoSighting.SightingID ORDER BY tblSighting.SightingDate DESC";
-                    string sql1 = $"CREATE PROCEDURE {dropSql} AS {createSql};";
-                    using (OleDbCommand dropCmd = new OleDbCommand(sql1, connection))
+                    string queryName = "qryRhinoSightingAll";
+                    string selectSql = "SELECT tblSighting.*, tblRhino.RhinoName, tblRhino.RhinoType, tblRhinoSighting.Age, tblRhinoSighting.sex, tblRhinoSighting.ConditionScore, tblRhino.RhinoID FROM tblSighting INNER JOIN (tblRhinoSighting INNER JOIN tblRhino ON tblRhinoSighting.RhinoID = tblRhino.RhinoID) ON tblSighting.SightingID = tblRhinoSighting.SightingID ORDER BY tblSighting.SightingDate DESC";
+                    string createSql = $"CREATE PROCEDURE {queryName} AS {selectSql};";
+                    using (OleDbCommand createCmd = new OleDbCommand(createSql, connection))
                     {
-                        dropCmd.ExecuteNonQuery();
+                        createCmd.ExecuteNonQuery();
                     }
                 }
                 catch (Exception e)
@@ -223,15 +223,15 @@ namespace MelleNo
                 try
                 {
                     cmdUpdate = new OleDbCommand();
-                    string dropSql = "qryMales";
-                    string createSql = @"SELECT tblRhino.RhinoID, tblRhino.RhinoName, tblReserve.ReserveID, tblRhino.RhinoType
+                    string queryName = "qryMales";
+                    string selectSql = @"SELECT tblRhino.RhinoID, tblRhino.RhinoName, tblReserve.ReserveID, tblRhino.RhinoType
                                     FROM tblReserve INNER JOIN(tblSection INNER JOIN tblRhino ON tblSection.SectionID = tblRhino.SectionID) ON tblReserve.ReserveID = tblSection.ReserveID
                                     WHERE(((tblRhino.Sex) = 'Male'))
                                     ORDER BY tblRhino.RhinoName";
-                    string sql1 = $"CREATE PROCEDURE {dropSql} AS {createSql};";
-                    using (OleDbCommand dropCmd = new OleDbCommand(sql1, connection))
+                    string createSql = $"CREATE PROCEDURE {queryName} AS {selectSql};";
+                    using (OleDbCommand createCmd = new OleDbCommand(createSql, connection))
                     {
-                        dropCmd.ExecuteNonQuery();
+                        createCmd.ExecuteNonQuery();
                     }
                 }
                 catch (Exception e)
@@ -295,11 +295,11 @@ namespace MelleNo
                     cmdUpdate.ExecuteNonQuery();
                     // Insert ImmobilisationTypeName values into table tblImmobilisationType
                     string[] typeStrings = {"Capture", "Dehorning", "Genetic Sample", "Notching", "Tracking Device", "Transponder", "Veterinary", "Horn Infusion", "Other"};
-                    foreach (string age in typeStrings)
+                    foreach (string typeName in typeStrings)
                     {
                         using (OleDbCommand cmdu = new OleDbCommand("INSERT INTO tblImmobilisationType (ImmobilisationTypeName) VALUES (?)", connection))
                         {
-                            cmdu.Parameters.AddWithValue("?", age);
+                            cmdu.Parameters.AddWithValue("?", typeName);
                             cmdu.ExecuteNonQuery();
                         }
                     }
@@ -380,18 +380,18 @@ namespace MelleNo
                 try
                 {
                     cmdUpdate = new OleDbCommand();
-                    string dropSql = "qryImmobilisationsAll";
+                    string queryName = "qryImmobilisationsAll";
                     // Because of the inner joins, this query returns one row per action. An
                     // immobilisation with no actions does not appear in it.
-                    string createSql = @"SELECT tblImmobilisation.*, tblRhino.RhinoName,  tblRhino.Sex, tblRhino.RhinoType, tblImmobilisationType.ImmobilisationTypeName, tblImmobilisationType.ImmobilisationTypeID 
+                    string selectSql = @"SELECT tblImmobilisation.*, tblRhino.RhinoName,  tblRhino.Sex, tblRhino.RhinoType, tblImmobilisationType.ImmobilisationTypeName, tblImmobilisationType.ImmobilisationTypeID 
                                         FROM((tblImmobilisation
                                         INNER JOIN tblRhino ON tblImmobilisation.RhinoID = tblRhino.RhinoID)
                                         INNER JOIN tblImmobilisationAction ON tblImmobilisation.ImmobilisationID = tblImmobilisationAction.ImmobilisationID )
                                         INNER JOIN tblImmobilisationType ON tblImmobilisationAction.ImmobilisationTypeID = tblImmobilisationType.ImmobilisationTypeID";
-                    string sql1 = $"CREATE PROCEDURE {dropSql} AS {createSql};";
-                    using (OleDbCommand dropCmd = new OleDbCommand(sql1, connection))
+                    string createSql = $"CREATE PROCEDURE {queryName} AS {selectSql};";
+                    using (OleDbCommand createCmd = new OleDbCommand(createSql, connection))
                     {
-                        dropCmd.ExecuteNonQuery();
+                        createCmd.ExecuteNonQuery();
                     }
                 }
                 catch (Exception e)
