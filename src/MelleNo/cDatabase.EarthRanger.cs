@@ -47,7 +47,7 @@ namespace MelleNo
                 }
 
 
-                dynamic array = JObject.Parse(jsonstring);
+                dynamic settings = JObject.Parse(jsonstring);
 
                 dynamic erinfo = new ExpandoObject();
                 dynamic erpost = new ExpandoObject();
@@ -61,17 +61,17 @@ namespace MelleNo
                 erpost.date_range = erinfo;
                 // The service expects event_type as a list, so the single configured type is
                 // wrapped in a one-element array.
-                erpost.event_type = new string[] { array["event_type"] };
+                erpost.event_type = new string[] { settings["event_type"] };
 
                 string json = Newtonsoft.Json.JsonConvert.SerializeObject(erpost);
 
                 // This sets the protocol for every connection in the process, not just this
                 // client.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                var ertoken = new OAuth2AuthorizationRequestHeaderAuthenticator((string)array["erToken"], "Bearer");
+                var ertoken = new OAuth2AuthorizationRequestHeaderAuthenticator((string)settings["erToken"], "Bearer");
                 // The filter JSON goes straight into the query string, and only page 1 with up to
                 // 450 events is requested, so any events beyond that are not imported.
-                var options = new RestClientOptions(array["erURL"].ToString() + "/api/v1.0/activity/events/?page=1&page_size=450&filter=" + json)
+                var options = new RestClientOptions(settings["erURL"].ToString() + "/api/v1.0/activity/events/?page=1&page_size=450&filter=" + json)
                 {
                     Authenticator = ertoken,
                     ThrowOnAnyError = true,
@@ -87,9 +87,9 @@ namespace MelleNo
 
                 // ThrowOnAnyError makes a failed request throw before this point, so Content is
                 // only parsed for a successful reply.
-                dynamic j2 = JObject.Parse(response.Content.ToString());
+                dynamic eventsReply = JObject.Parse(response.Content.ToString());
 
-                dynamic data = j2["data"]["results"];
+                dynamic data = eventsReply["data"]["results"];
 
                 // Overwritten on every run. The folder must already exist, otherwise
                 // File.CreateText throws and nothing is returned.
@@ -102,9 +102,9 @@ namespace MelleNo
                 // er_type picks which event_details layout the records follow. Any value other
                 // than "ap" or "gru" returns an empty list, though output.json has already been
                 // written.
-                if (array["er_type"] == "ap")
+                if (settings["er_type"] == "ap")
                 {
-                    options = new RestClientOptions(array["erURL"].ToString() + "/api/v1.0/subjects?include_inactive=true&page=1&pagesize=400&subject_group=" + array["subject_group"])
+                    options = new RestClientOptions(settings["erURL"].ToString() + "/api/v1.0/subjects?include_inactive=true&page=1&pagesize=400&subject_group=" + settings["subject_group"])
                     {
                         Authenticator = ertoken,
                         ThrowOnAnyError = true,
@@ -117,9 +117,9 @@ namespace MelleNo
                     response = client.Get(request);
                     client.Dispose();
                     
-                    dynamic j3 = JObject.Parse(response.Content.ToString());
+                    dynamic subjectsReply = JObject.Parse(response.Content.ToString());
 
-                    dynamic listdata = j3["data"];
+                    dynamic listdata = subjectsReply["data"];
 
                 // Raw subject list is saved next to output.json and overwritten on every run in
                 // the same way.
@@ -198,14 +198,14 @@ namespace MelleNo
                             
                             if (sighting.location == "" || sighting.location == null)
                             {
-                                sighting.location = (Convert.ToString(array["erURL"])).Replace("https://", "").Replace(".pamdas.org", "");
+                                sighting.location = (Convert.ToString(settings["erURL"])).Replace("https://", "").Replace(".pamdas.org", "");
                             }
                         }
                         catch (Exception error)
                         {
                             // A missing event_details or area field throws here and gets the same
                             // host-name fallback as an empty area.
-                            sighting.location = (Convert.ToString(array["erURL"])).Replace("https://", "").Replace(".pamdas.org", "");
+                            sighting.location = (Convert.ToString(settings["erURL"])).Replace("https://", "").Replace(".pamdas.org", "");
                         }
                         
 
@@ -323,7 +323,7 @@ namespace MelleNo
                         sightinglist.Add(sighting);
                     }
                 }
-                else if (array["er_type"] == "gru")
+                else if (settings["er_type"] == "gru")
                 {
                     foreach (var record in data)
                     {
