@@ -47,8 +47,8 @@ namespace MelleNo
             }
 
             dynamic credentials = JObject.Parse(erSettings);
-            string beforedatestring = start.ToString("yyyy-MM-dd")+"T00:00:00.000Z";
-            string afterdatestring = stop.ToString("yyyy-MM-dd") + "T23:59:59.000Z";
+            string startdatestring = start.ToString("yyyy-MM-dd")+"T00:00:00.000Z";
+            string stopdatestring = stop.ToString("yyyy-MM-dd") + "T23:59:59.000Z";
             string accessToken = credentials["erToken"];
 
             // Set authentication properties for client creation
@@ -56,7 +56,7 @@ namespace MelleNo
             // The service's before_date takes the end of the stop date and after_date the start
             // date, so the window covers whole days like the delete below; max_records caps the
             // fetch at 5000 points.
-            RestClientOptions options = new RestClientOptions(credentials["erURL"].ToString()+ "/api/v1.0/trackingdata/export/?subject_id=" + rhinoERID + "&format=json&before_date="+afterdatestring+"&after_date="+beforedatestring+"&max_records=5000");
+            RestClientOptions options = new RestClientOptions(credentials["erURL"].ToString()+ "/api/v1.0/trackingdata/export/?subject_id=" + rhinoERID + "&format=json&before_date="+stopdatestring+"&after_date="+startdatestring+"&max_records=5000");
             options.Authenticator = auth;
             // ThrowOnAnyError makes failed or timed-out requests throw instead of returning an
             // empty response.
@@ -75,9 +75,9 @@ namespace MelleNo
 
             // DateParseHandling.None keeps fixtime as the raw string, so DateTime.Parse below
             // applies its own offset handling rather than Json.NET's.
-            JObject rss = (JObject)JsonConvert.DeserializeObject(response.Content.ToString(), timeSettings);
+            JObject reply = (JObject)JsonConvert.DeserializeObject(response.Content.ToString(), timeSettings);
 
-            dynamic results = rss["data"];
+            dynamic results = reply["data"];
 
             // Only a missing "data" key reaches the message; an empty data array still deletes the
             // range and inserts nothing.
