@@ -64,12 +64,12 @@ namespace MelleNo
             //Call to the database and get table of rhinos
             open();
             OleDbDataAdapter oleDbAdapter = new OleDbDataAdapter("SELECT RhinoID, RhinoName, Sex, MothersID FROM tblRhino", connection);
-            DataTable rhears = new DataTable();
-            oleDbAdapter.Fill(rhears);
+            DataTable rhinos = new DataTable();
+            oleDbAdapter.Fill(rhinos);
             close();
 
             // 1. Gets the highest parent
-            var parent = highestParent(rhears, rhinoID);
+            var parent = highestParent(rhinos, rhinoID);
 
             // The tree is collected as PlantUML WBS lines between @startwbs and @endwbs.
             treeOutput = new List<string>();
@@ -80,7 +80,7 @@ namespace MelleNo
             treeOutput.Add("scale 650 height");
 
             // 2. Build the tree
-            buildTree(rhears, parent, rhinoID, 1);           
+            buildTree(rhinos, parent, rhinoID, 1);           
 
             // create legend
             treeOutput.Add("skinparam legend {");

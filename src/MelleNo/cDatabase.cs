@@ -924,10 +924,10 @@ namespace MelleNo
           adapterU1.UpdateCommand.Connection = connection;
 
 
-          OleDbDataAdapter DU1 = new OleDbDataAdapter("Select * FROM tblRhino WHERE MothersID = " + rhino.ID.ToString(), connection);
-          DataTable DD1 = new DataTable();
-          DU1.Fill(DD1);
-          foreach (System.Data.DataRow row in DD1.Rows)
+          OleDbDataAdapter calvesAdapter = new OleDbDataAdapter("Select * FROM tblRhino WHERE MothersID = " + rhino.ID.ToString(), connection);
+          DataTable calves = new DataTable();
+          calvesAdapter.Fill(calves);
+          foreach (System.Data.DataRow row in calves.Rows)
           {
             adapterU1.UpdateCommand.CommandText = "UPDATE tblRhino SET MothersID = NULL WHERE RhinoID = " + row["RhinoID"].ToString();
             adapterU1.UpdateCommand.ExecuteNonQuery();
