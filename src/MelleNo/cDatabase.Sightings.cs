@@ -245,8 +245,8 @@ namespace MelleNo
                 dataadapter_u.UpdateCommand.Connection = connection;
 
                 OleDbDataAdapter dataadapter_s = new OleDbDataAdapter();
-                OleDbCommand sql_sighting_by_date_commmand = new OleDbCommand();
-                dataadapter_s.SelectCommand = sql_sighting_by_date_commmand;
+                OleDbCommand sql_newest_id_command = new OleDbCommand();
+                dataadapter_s.SelectCommand = sql_newest_id_command;
                 dataadapter_s.SelectCommand.Connection = connection;
 
                 if (sighting.id == 0)
@@ -347,10 +347,10 @@ namespace MelleNo
                         r["Seen With"] = r["Seen With"]?.ToString() + y["RhinoName"].ToString() + ", ";
                     }
                 }
-                string test = r["Seen With"].ToString();
-                if (test.EndsWith(", "))
+                string seenWith = r["Seen With"].ToString();
+                if (seenWith.EndsWith(", "))
                 {
-                    r["Seen With"] = test.TrimEnd(' ').TrimEnd(',');
+                    r["Seen With"] = seenWith.TrimEnd(' ').TrimEnd(',');
                 }
             }
             close();
