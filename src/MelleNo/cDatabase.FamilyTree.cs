@@ -96,9 +96,7 @@ namespace MelleNo
 
             treeOutput.Add("@endwbs");
 
-            string output = String.Join(Environment.NewLine, treeOutput.ToArray());
-
-            return output;
+            return String.Join(Environment.NewLine, treeOutput.ToArray());
         }
 
         private int highestParent(DataTable rhinos, int rhinoID)
