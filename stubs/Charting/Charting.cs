@@ -1,6 +1,6 @@
 // Stands in for System.Windows.Forms.DataVisualization.Charting (the framework's chart control),
 // whose Mono build is empty (ChartAreas.Add throws NotImplementedException). Compiled into the
-// program, it offers only the members the bulk report (cPDFPrinter.2.cs) calls, and DrawToBitmap
+// program, it offers only the members the bulk report (cPDFPrinter.BulkReport.cs) calls, and DrawToBitmap
 // draws a plain bar chart: each point a bar at its X on the X axis range, as high as its Y, in
 // its colour, with the series label ("#VALY" = the Y value) above it and the two axis titles.
 namespace System.Windows.Forms.DataVisualization.Charting
