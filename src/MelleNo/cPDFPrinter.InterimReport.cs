@@ -488,13 +488,13 @@ namespace MelleNo
                 PdfPTable table2c = new PdfPTable(2);
                 // Qualifying rows are grouped by Destination, with one output row per distinct
                 // value. A null destination forms its own group with an empty label.
-                var personData = from removal in dtdead.AsEnumerable()
-                                 where cs(removal)
-                                 group removal by removal.Field<string>("Destination") into g
-                                 select new { Destination = g.Key, Count = g.Count() };
+                var destinations = from removal in dtdead.AsEnumerable()
+                                   where removedinperiod(removal)
+                                   group removal by removal.Field<string>("Destination") into g
+                                   select new { Destination = g.Key, Count = g.Count() };
                 table2c.AddCell(new Phrase("Destination", timesSmall));
                 table2c.AddCell(new Phrase("Number", timesSmall));
-                foreach (var g in personData)
+                foreach (var g in destinations)
                 {
                     table2c.AddCell(new Phrase(g.Destination, timesSmall));
                     table2c.AddCell(new Phrase(g.Count.ToString(), timesSmall));
@@ -510,13 +510,13 @@ namespace MelleNo
                 PdfPTable table2d = new PdfPTable(2);
                 // This works like removals, but groups by SourcePopulation and draws on the same
                 // rows born by the end date.
-                var personData2 = from intro in dtdead.AsEnumerable()
-                                  where ct(intro)
-                                  group intro by intro.Field<string>("SourcePopulation") into g
-                                  select new { Source = g.Key, Count = g.Count() };
+                var sources = from intro in dtdead.AsEnumerable()
+                              where introducedinperiod(intro)
+                              group intro by intro.Field<string>("SourcePopulation") into g
+                              select new { Source = g.Key, Count = g.Count() };
                 table2d.AddCell(new Phrase("Source", timesSmall));
                 table2d.AddCell(new Phrase("Number", timesSmall));
-                foreach (var g in personData2)
+                foreach (var g in sources)
                 {
                     table2d.AddCell(new Phrase(g.Source, timesSmall));
                     table2d.AddCell(new Phrase(g.Count.ToString(), timesSmall));
@@ -630,13 +630,13 @@ namespace MelleNo
         }
 
         // A removal (capture) that falls in the report's period, both ends included.
-        private bool cs(DataRow removal)
+        private bool removedinperiod(DataRow removal)
         {
             return removal.Field<DateTime?>("CaptureDate") >= start && removal.Field<DateTime?>("CaptureDate") <= end;
         }
 
         // An introduction that falls in the report's period, both ends included.
-        private bool ct(DataRow intro)
+        private bool introducedinperiod(DataRow intro)
         {
             return intro.Field<DateTime?>("IntroductionDate") >= start && intro.Field<DateTime?>("IntroductionDate") <= end;
         }
