@@ -232,8 +232,8 @@ namespace MelleNo
                 // SQL string literal, and the # delimiters are Access date-literal syntax. The
                 // counts and tables that follow all filter this one table in memory.
                 DataTable births = data.returnDataTable("tblRhino", "WHERE (DateOfBirth <= #" + end.ToString("yyyy-MM-dd", culture) + "# OR DateOfBirth IS NULL) AND SystemRhino = False AND RhinoType ='" + (rhinospecies ?? "").Replace("'", "''") + "'");
-                int countohio = 0;
-                int countmore = 0;
+                int birthstoclean = 0;
+                int birthstorecognisable = 0;
                 int totalbirths;
 
                 // The calves are the non-ignored animals in births born in the report year. Because
@@ -245,33 +245,34 @@ namespace MelleNo
                 {
                     // Each calf is matched to the row whose RhinoID equals its MothersID. The
                     // birth is counted against the mother's Clean flag: a recognisable mother adds
-                    // to countmore and a clean mother adds to countohio. A calf whose mother is
-                    // missing from births, or whose MothersID is null, adds to neither count.
+                    // to birthstorecognisable and a clean mother adds to birthstoclean. A calf whose
+                    // mother is missing from births, or whose MothersID is null, adds to neither
+                    // count.
                     var mother = from mom in births.AsEnumerable()
                                  where mom.Field<int?>("RhinoID") == row.Field<int?>("MothersID")
                                  select mom;
 
                     foreach (DataRow innerrow in mother)
                     {
-                        if (innerrow.Field<bool>("Clean") == false) { countmore = countmore + 1; }
-                        else { countohio = countohio + 1; }
+                        if (innerrow.Field<bool>("Clean") == false) { birthstorecognisable = birthstorecognisable + 1; }
+                        else { birthstoclean = birthstoclean + 1; }
 
                     }
 
                 }
 
-                totalbirths = countmore + countohio;
+                totalbirths = birthstorecognisable + birthstoclean;
                 // If fewer births were matched to a mother than there are calves, at least one
                 // calf has no mother found. The user is warned, but the report still carries on.
                 if (totalbirths < calves.Count()) { MessageBox.Show("One or more calves born this year do not have a mother allocated. The report will be inacurate until this is fixed"); }
 
                 acktable.AddCell(new Phrase("Number of births to recognisable females:", timesSmallBold));
-                acktable.AddCell(new Phrase(countmore.ToString(), timesSmall));
+                acktable.AddCell(new Phrase(birthstorecognisable.ToString(), timesSmall));
 
 
 
                 acktable.AddCell(new Phrase("Estimated number of births to clean females:", timesSmallBold));
-                acktable.AddCell(new Phrase(countohio.ToString(), timesSmall));
+                acktable.AddCell(new Phrase(birthstoclean.ToString(), timesSmall));
 
                 // An introduction is a non-system animal with no date of birth, an introduction
                 // date inside the year, and DisplayOnPopulationReport false. The Introductions
@@ -465,25 +466,25 @@ namespace MelleNo
                 // and sex. A null TimeSinceLastSighting compares as false and is left out. Animals
                 // that are clean and not at their mother's foot go to the Known Clean column. All
                 // other animals, including clean calves at foot, go to Identifiable.
-                var killingfield = from killingfield1 in poptable.AsEnumerable() where killingfield1.Field<double?>("TimeSinceLastSighting") <= 1095 select killingfield1;
+                var orangeset = from seen in poptable.AsEnumerable() where seen.Field<double?>("TimeSinceLastSighting") <= 1095 select seen;
 
-                foreach (DataRow maleline in killingfield)
+                foreach (DataRow animal in orangeset)
                 {
                     // A null DateOfBirth turns into an empty string, and Convert.ToDateTime throws
                     // on it. So every animal in this set needs a birth date.
-                    DateTime? lettogobirth = Convert.ToDateTime(maleline["DateOfBirth"].ToString());
+                    DateTime? dateofbirth = Convert.ToDateTime(animal["DateOfBirth"].ToString());
                     // Age is measured to 31 December of the report year, using 365-day years
                     // rounded to two decimals. For example, 2,555 days gives 7.00. Only the first
                     // letter of getagecat's result is compared, so each animal lands in exactly
                     // one class from A to F. If the result starts with any other letter, the
                     // animal is not counted.
                     DateTime today = DateTime.ParseExact(year.ToString() + "-12-31", "yyyy-MM-dd", culture);
-                    TimeSpan diff = today.Subtract(lettogobirth.Value);
+                    TimeSpan diff = today.Subtract(dateofbirth.Value);
 
-                    if (maleline.Field<bool>("Clean") == true && maleline.Field<bool>("AtMothersFoot") == false)
+                    if (animal.Field<bool>("Clean") == true && animal.Field<bool>("AtMothersFoot") == false)
                     {
 
-                        if (maleline.Field<string>("Sex") == "Male")
+                        if (animal.Field<string>("Sex") == "Male")
                         {
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "F") { cleanmaleF = cleanmaleF + 1; cleantotal = cleantotal + 1; }
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "E") { cleanmaleE = cleanmaleE + 1; cleantotal = cleantotal + 1; }
@@ -493,7 +494,7 @@ namespace MelleNo
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "A") { cleanmaleA = cleanmaleA + 1; cleantotal = cleantotal + 1; }
                         }
 
-                        if (maleline.Field<string>("Sex") == "Female")
+                        if (animal.Field<string>("Sex") == "Female")
                         {
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "F") { cleanfemaleF = cleanfemaleF + 1; cleantotal = cleantotal + 1; }
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "E") { cleanfemaleE = cleanfemaleE + 1; cleantotal = cleantotal + 1; }
@@ -503,7 +504,7 @@ namespace MelleNo
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "A") { cleanfemaleA = cleanfemaleA + 1; cleantotal = cleantotal + 1; }
                         }
 
-                        if (maleline.Field<string>("Sex") == "Unknown")
+                        if (animal.Field<string>("Sex") == "Unknown")
                         {
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "F") { cleanunknownF = cleanunknownF + 1; cleantotal = cleantotal + 1; }
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "E") { cleanunknownE = cleanunknownE + 1; cleantotal = cleantotal + 1; }
@@ -516,7 +517,7 @@ namespace MelleNo
 
                     else
                     {
-                        if (maleline.Field<string>("Sex") == "Male")
+                        if (animal.Field<string>("Sex") == "Male")
                         {
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "F") { identmaleF = identmaleF + 1; identtotal++; }
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "E") { identmaleE = identmaleE + 1; identtotal++; }
@@ -526,7 +527,7 @@ namespace MelleNo
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "A") { identmaleA = identmaleA + 1; identtotal++; }
                         }
 
-                        if (maleline.Field<string>("Sex") == "Female")
+                        if (animal.Field<string>("Sex") == "Female")
                         {
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "F") { identfemaleF = identfemaleF + 1; identtotal++; }
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "E") { identfemaleE = identfemaleE + 1; identtotal++; }
@@ -536,7 +537,7 @@ namespace MelleNo
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "A") { identfemaleA = identfemaleA + 1; identtotal++; }
                         }
 
-                        if (maleline.Field<string>("Sex") == "Unknown")
+                        if (animal.Field<string>("Sex") == "Unknown")
                         {
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "F") { identunknownF = identunknownF + 1; identtotal++; }
                             if (getagecat(Math.Round((diff.TotalDays / 365), 2)).Substring(0, 1) == "E") { identunknownE = identunknownE + 1; identtotal++; }
@@ -882,8 +883,8 @@ namespace MelleNo
 
                 // This is the same "ends in U" test as the carcass count, so the two always agree.
                 // Rows need a DateOfDeath; one with no DateOfBirth gets an empty age cell.
-                var crows = from conurbananimals in births.AsEnumerable() where conurbananimals.Field<string>("RhinoName").Substring(conurbananimals.Field<string>("RhinoName").Length - 1) == "U"
-                            select conurbananimals;
+                var carcassrows = from carcass in births.AsEnumerable() where carcass.Field<string>("RhinoName").Substring(carcass.Field<string>("RhinoName").Length - 1) == "U"
+                                  select carcass;
 
 
                 PdfPTable carcasstable = new PdfPTable(7); carcasstable.SpacingBefore = 20; carcasstable.SpacingAfter = 20; carcasstable.WidthPercentage = 90;
@@ -904,7 +905,7 @@ namespace MelleNo
                 carcasscell = new PdfPCell();
                 carcasscell.Rowspan = 1; carcasscell.AddElement(new Phrase("DDE", timesSmallBold)); carcasstable.AddCell(carcasscell);
 
-                foreach (var row in crows)
+                foreach (var row in carcassrows)
                 {
                     carcasstable.AddCell(row.Field<string>("RhinoName"));
                     carcasstable.AddCell(row.Field<DateTime>("DateOfDeath").ToString("dd/MM/yyyy"));
@@ -938,8 +939,8 @@ namespace MelleNo
                 PdfPTable removetable = new PdfPTable(10); removetable.SpacingBefore = 20; removetable.SpacingAfter = 20; removetable.WidthPercentage = 90;
 
                 // These are the same rows that make up the removals count in the summary table.
-                var letgoings = from letgoing in births.AsEnumerable() where letgoing.Field<bool>("SystemRhino") == false && letgoing.Field<DateTime?>("DateOfBirth") == null && letgoing.Field<bool>("DisplayOnPopulationReport") == false && letgoing.Field<bool>("ExitAtDeath") == true
-                                select letgoing;
+                var removalrows = from removal in births.AsEnumerable() where removal.Field<bool>("SystemRhino") == false && removal.Field<DateTime?>("DateOfBirth") == null && removal.Field<bool>("DisplayOnPopulationReport") == false && removal.Field<bool>("ExitAtDeath") == true
+                                  select removal;
 
                 PdfPCell removecell = new PdfPCell();
                                 removecell.Rowspan = 2;removecell.AddElement( new Phrase("Rhino Name", timesSmallBold)); removetable.AddCell(removecell);
@@ -964,7 +965,7 @@ namespace MelleNo
                 removecell = new PdfPCell();
                 removecell.Rowspan = 1; removecell.AddElement(new Phrase("DDE", timesSmallBold)); removetable.AddCell(removecell);
 
-                foreach (var row in letgoings)
+                foreach (var row in removalrows)
                 {
                     
                     removetable.AddCell(row.Field<string>("RhinoName"));
@@ -1181,12 +1182,12 @@ namespace MelleNo
                 // Produces one landscape sheet per death in the year, oldest first, using the same
                 // filter as the Mortalities table. The appendix heading is printed only on the
                 // first sheet.
-                var morti = from mort in births.AsEnumerable()
-                            where mort.Field<DateTime?>("DateOfDeath") >= start && mort.Field<DateTime?>("DateOfDeath") <= end && mort.Field<bool>("IgnoreInPopEstimate") == false
-                            orderby mort.Field<DateTime?>("DateOfDeath")
-                            select mort;
+                var mortalities = from mort in births.AsEnumerable()
+                                  where mort.Field<DateTime?>("DateOfDeath") >= start && mort.Field<DateTime?>("DateOfDeath") <= end && mort.Field<bool>("IgnoreInPopEstimate") == false
+                                  orderby mort.Field<DateTime?>("DateOfDeath")
+                                  select mort;
                 int mortalitycount = 0;
-                foreach (var row in morti)
+                foreach (var row in mortalities)
                 {
                     // Setting the size before NewPage makes each mortality sheet landscape.
                     doc.SetPageSize(PageSize.A4.Rotate());
@@ -1202,10 +1203,10 @@ namespace MelleNo
                     string section = "";
                     // Looks up the section name for the animal's SectionID. If no section matches,
                     // the name stays empty. Field<int> throws if the animal's SectionID is null.
-                    foreach (DataRow seciton in sectiontable.Rows)
+                    foreach (DataRow sectionrow in sectiontable.Rows)
                     {
 
-                        if (seciton.Field<int>("SectionID") == row.Field<int>("SectionID")) { section = seciton.Field<string>("SectionName"); }
+                        if (sectionrow.Field<int>("SectionID") == row.Field<int>("SectionID")) { section = sectionrow.Field<string>("SectionName"); }
                     }
                     addheader(rhinospecies + " Rhino Mortality", doc, section, row.Field<DateTime>("DateOfDeath").Year.ToString(), row.Field<DateTime>("DateOfDeath").ToString("MMMM"));
 
