@@ -183,8 +183,8 @@ namespace MelleNo
                         }
                     }
 
-                    var calvers = rhinos.AsEnumerable().OrderBy(rhino => rhino.Field<string>("RhinoName")).Where(rhino => rhino.Field<string>("SectionName") == SectionName.Section && rhino.Field<bool>("AtMothersFoot") == true);
-                    foreach (DataRow row in calvers)
+                    var calvesatfoot = rhinos.AsEnumerable().OrderBy(rhino => rhino.Field<string>("RhinoName")).Where(rhino => rhino.Field<string>("SectionName") == SectionName.Section && rhino.Field<bool>("AtMothersFoot") == true);
+                    foreach (DataRow row in calvesatfoot)
                     {
                         // This counts the rhinos whose RhinoID equals this row's MothersID. A zero
                         // count means the mother is not in the table passed in, and the user is
@@ -855,13 +855,13 @@ namespace MelleNo
                 doc.Add(tbl);
                 doc.NewPage();
                 doc.Add(new Paragraph("Reserve: Time Since Last Sighting Graph over last 5 years", timesBig));
-                var tlsmale = new int[10];
-                var tlsfemale = new int[12];
+                var tlsbyhalfyear = new int[10];
+                var tlsbytwomonths = new int[12];
                 for (int index1 = 0, loopTo1 = 9; index1 <= loopTo1; index1++)
-                    tlsmale[index1] = 0;
+                    tlsbyhalfyear[index1] = 0;
 
                 for (int index1 = 0, loopTo2 = 11; index1 <= loopTo2; index1++)
-                    tlsfemale[index1] = 0;
+                    tlsbytwomonths[index1] = 0;
 
                 foreach (DataRow row in rhinos.Rows)
                 {
@@ -890,11 +890,11 @@ namespace MelleNo
                     {
                         if (yearsactual <= 9)
                         {
-                            tlsmale[yearsactual]++;
+                            tlsbyhalfyear[yearsactual]++;
                         }
                         else
                         {
-                            tlsmale[9]++;
+                            tlsbyhalfyear[9]++;
                         }
 
                         // Only the first twelve two-month buckets, about 24 months, are counted
@@ -902,7 +902,7 @@ namespace MelleNo
                         // folded into the last bar. This is unlike the five-year chart.
                         if (monthsactual <= 11)
                         {
-                            tlsfemale[monthsactual]++;
+                            tlsbytwomonths[monthsactual]++;
                         }
                     }
                     else
@@ -944,7 +944,7 @@ namespace MelleNo
                         point.Color = Color.Red;
                     }
 
-                    point.SetValueXY((index + 1) * 6.0 - 3.0, tlsmale[index]);
+                    point.SetValueXY((index + 1) * 6.0 - 3.0, tlsbyhalfyear[index]);
                     tlsChart.Series["My Data"].Points.Add(point);
                 }
 
@@ -984,7 +984,7 @@ namespace MelleNo
                     // Two-month buckets are drawn at their midpoints, at x = 1, 3, … 23, inside
                     // the axis range of 0 to 25. The first six buckets, under about a year, are
                     // green and the rest are orange.
-                    point.SetValueXY((index + 1) * 2.0 - 1.0, tlsfemale[index]);
+                    point.SetValueXY((index + 1) * 2.0 - 1.0, tlsbytwomonths[index]);
                     tlsChart.Series["My Data"].Points.Add(point);
                 }
 
