@@ -224,12 +224,12 @@ namespace MelleNo
 
             // The photo is looked up by rhino name in the rhinoimages folder beside the
             // executable.
-            String directoryPath = Directory.GetParent(Application.ExecutablePath)?.ToString() + "\\rhinoimages\\" + name + ".jpg";
+            String imagePath = Directory.GetParent(Application.ExecutablePath)?.ToString() + "\\rhinoimages\\" + name + ".jpg";
            
-            if (File.Exists(directoryPath))
+            if (File.Exists(imagePath))
             {
 
-                rhinoimage = Image.GetInstance(directoryPath);
+                rhinoimage = Image.GetInstance(imagePath);
                 // The photo is stretched to a fixed 280 by 80 box regardless of its aspect ratio.
                 rhinoimage.ScaleAbsolute(280f, 80f);
                 PdfPCell image = new PdfPCell(rhinoimage);
@@ -337,7 +337,7 @@ namespace MelleNo
             }
             return poptable;
         }
-        private void addpopsummary(iTextSharp.text.Document document, DataTable rhino)
+        private void addpopsummary(iTextSharp.text.Document document, DataTable poptable)
         {
 
 
@@ -352,7 +352,7 @@ namespace MelleNo
             orangeestimate = 0;
             // Sections are ordered by SectionID before grouping by name. GroupBy keeps first-seen
             // order, so the sections print in SectionID order.
-            var sectionlist = rhino.AsEnumerable().OrderBy(rhinos => rhinos.Field<int>("SectionID")).GroupBy(rhinos => rhinos.Field<string>("SectionName")).Select(g => new { Section = g.Key });
+            var sectionlist = poptable.AsEnumerable().OrderBy(rhinos => rhinos.Field<int>("SectionID")).GroupBy(rhinos => rhinos.Field<string>("SectionName")).Select(g => new { Section = g.Key });
 
             foreach (var SectionName in sectionlist)
             {
@@ -398,9 +398,9 @@ namespace MelleNo
 
                 // Only rhinos not at their mother's foot are listed here. Calves appear only
                 // beneath their mother.
-                var sectionfemales = rhino.AsEnumerable().OrderBy(rhinos => rhinos.Field<string>("RhinoName"))
+                var sectionrhinos = poptable.AsEnumerable().OrderBy(rhinos => rhinos.Field<string>("RhinoName"))
                 .Where(rhinos => rhinos.Field<string>("SectionName") == SectionName.Section && rhinos.Field<bool>("AtMothersFoot") == false);
-                foreach (DataRow row in sectionfemales)
+                foreach (DataRow row in sectionrhinos)
                 {
                     if (row["Sex"].ToString() == "Female")
                     {
@@ -408,7 +408,7 @@ namespace MelleNo
 
                         // A female's calves at foot follow her row, oldest first. Calves whose
                         // mother is in another section or absent are not printed in this loop.
-                        var calves = rhino.AsEnumerable()
+                        var calves = poptable.AsEnumerable()
                         .OrderBy(rhinos => rhinos.Field<DateTime>("DateOfBirth"))
                         .Where(rhinos => rhinos.Field<int?>("MothersID") == row.Field<int?>("RhinoID") && rhinos.Field<bool>("AtMothersFoot") == true);
                         foreach (DataRow calf in calves)
@@ -425,14 +425,14 @@ namespace MelleNo
             
 
 
-                // Despite the variable name, this selects calves at foot, only to check that each
-                // one's mother is in the population table.
-                var sectionmales = rhino.AsEnumerable().OrderBy(rhinos => rhinos.Field<string>("RhinoName"))
+                // This selects calves at foot, only to check that each one's mother is in the
+                // population table.
+                var sectioncalves = poptable.AsEnumerable().OrderBy(rhinos => rhinos.Field<string>("RhinoName"))
                 .Where(rhinos => rhinos.Field<string>("SectionName") == SectionName.Section && rhinos.Field<bool>("AtMothersFoot") == true);
 
-                foreach (DataRow row in sectionmales)
+                foreach (DataRow row in sectioncalves)
                 {
-                    int mothercheck = rhino.AsEnumerable()
+                    int mothercheck = poptable.AsEnumerable()
                         .OrderBy(rhinos => rhinos.Field<DateTime>("DateOfBirth"))
                         .Where(rhinos => rhinos.Field<int?>("RhinoID") == row.Field<int?>("MothersID")).Count();
                     // A calf whose mother was removed (dead, captured or born after the report

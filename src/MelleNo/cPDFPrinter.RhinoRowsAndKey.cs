@@ -11,7 +11,7 @@ namespace MelleNo
 {
     partial class cPDFPrinter
     {
-        private void addrhino(PdfPTable temptable, DataRow row, bool atfoot, string nosithings)
+        private void addrhino(PdfPTable temptable, DataRow row, bool atfoot, string nosightings)
         {
             // Default bands are up to 365 days for green and up to 1095 for orange; anything later
             // is red. The override replaces both limits together.
@@ -143,7 +143,7 @@ namespace MelleNo
                     temptable.AddCell(colorcell(""));
                 }
             }
-            temptable.AddCell(colorcell(nosithings));
+            temptable.AddCell(colorcell(nosightings));
 
         }
 
@@ -271,7 +271,7 @@ namespace MelleNo
                     temptable.SpacingAfter = 10f;
                     // Field<object> returns null for DBNull, so only rows that have a notch number
                     // are listed, sorted by name.
-                    var females = from females2 in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos => sectionrhinos.Field<string>("RhinoName")) where females2.Field<string>("SectionName") == x.Section && females2.Field<string>("Sex") == "Female" && females2.Field<object>("NotchNumber") != null select females2;
+                    var females = from female in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos => sectionrhinos.Field<string>("RhinoName")) where female.Field<string>("SectionName") == x.Section && female.Field<string>("Sex") == "Female" && female.Field<object>("NotchNumber") != null select female;
                     foreach (var smallquery in females)
                     {
                         String notchnumber;
@@ -283,9 +283,9 @@ namespace MelleNo
                     // drawn. A blank borderless cell completes the row when the count is odd.
                     if (females.Count<DataRow>() % 2 == 1)
                     {
-                        PdfPCell temppp = new PdfPCell();
-                        temppp.Border = 0;
-                        temptable.AddCell(temppp);
+                        PdfPCell blankcell = new PdfPCell();
+                        blankcell.Border = 0;
+                        temptable.AddCell(blankcell);
                     }
                     
 
@@ -302,7 +302,7 @@ namespace MelleNo
                     temptable.SpacingBefore = 20f;
                     temptable.SpacingAfter = 10f;
                     document.Add(new Paragraph(x.Section + " Males", timesHeading));
-                    var males = from females2 in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos2 => sectionrhinos2.Field<string>("RhinoName")) where females2.Field<string>("SectionName") == x.Section && females2.Field<string>("Sex") == "Male" && females2.Field<object>("NotchNumber") != null select females2;
+                    var males = from male in rhinosinkey.AsEnumerable().OrderBy(sectionrhinos2 => sectionrhinos2.Field<string>("RhinoName")) where male.Field<string>("SectionName") == x.Section && male.Field<string>("Sex") == "Male" && male.Field<object>("NotchNumber") != null select male;
                     foreach (var smallquery in males)
                     {
                         String notchnumber;
@@ -312,9 +312,9 @@ namespace MelleNo
                     }
                     if (males.Count<DataRow>() % 2 == 1)
                     {
-                        PdfPCell temppp = new PdfPCell();
-                        temppp.Border = 0;
-                        temptable.AddCell(temppp);
+                        PdfPCell blankcell = new PdfPCell();
+                        blankcell.Border = 0;
+                        temptable.AddCell(blankcell);
                     }
                     document.Add(temptable);
                     document.NewPage();
