@@ -123,9 +123,8 @@ namespace MelleNo
                 // order in which each key first appears, so sections print in ascending SectionID
                 // order.
                 var sectionsInReserve = rhinos.AsEnumerable().OrderBy(rhino => rhino.Field<int>("SectionID")).GroupBy(rhino => rhino.Field<string>("SectionName")).Select(g => new { Section = g.Key });
-                foreach (var section in sectionsInReserve)
+                foreach (var SectionName in sectionsInReserve)
                 {
-                    var SectionName = section;
                     doc.Add(new Paragraph(SectionName.Section, timesHeading));
                     // The table has 11 columns. The ID header spans two of them, so the header row
                     // has eleven column positions across ten labels. The widths array must have
@@ -247,7 +246,7 @@ namespace MelleNo
                     doc.Add(new Paragraph(SectionName.Section + ": Time since last sighting of male rhinos in last 5 years", timesBig));
                     // A new int array already holds zeros, so this loop only restates the starting
                     // state of the counts.
-                    for (int index = 0, loopTo = 9; index <= loopTo; index++)
+                    for (int index = 0; index <= 9; index++)
                     {
                         malesbydays[index] = 0;
                         femalesbydays[index] = 0;
@@ -481,8 +480,6 @@ namespace MelleNo
                 tbl.AddCell("Identifiable");
                 tbl.AddCell("Known Clean");
                 tbl.AddCell("All Sightings");
-
-                System.IFormatProvider culture = new System.Globalization.CultureInfo("en-GB", true);
 
                 foreach (DataRow row in rhinos.Rows)
                 {
@@ -857,10 +854,10 @@ namespace MelleNo
                 doc.Add(new Paragraph("Reserve: Time Since Last Sighting Graph over last 5 years", timesBig));
                 var tlsbyhalfyear = new int[10];
                 var tlsbytwomonths = new int[12];
-                for (int index1 = 0, loopTo1 = 9; index1 <= loopTo1; index1++)
+                for (int index1 = 0; index1 <= 9; index1++)
                     tlsbyhalfyear[index1] = 0;
 
-                for (int index1 = 0, loopTo2 = 11; index1 <= loopTo2; index1++)
+                for (int index1 = 0; index1 <= 11; index1++)
                     tlsbytwomonths[index1] = 0;
 
                 foreach (DataRow row in rhinos.Rows)

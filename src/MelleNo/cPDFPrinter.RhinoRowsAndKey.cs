@@ -22,7 +22,6 @@ namespace MelleNo
                 orange = GlobalVars.Current.orange;
             }
 
-            System.IFormatProvider culture = new System.Globalization.CultureInfo("en-GB", true);
             double days;
             try
             {
@@ -155,7 +154,6 @@ namespace MelleNo
 
 
 
-            System.IFormatProvider culture = new System.Globalization.CultureInfo("en-GB", true);
             double days;
             try
             {
