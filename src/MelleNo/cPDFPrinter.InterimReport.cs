@@ -26,14 +26,14 @@ namespace MelleNo
                 reporttitletext = "First Interim Status Report";
                 // The first interim report covers 1 January to 31 May, and the second covers 1
                 // January to 31 October. Both ranges include their end days.
-                start = Convert.ToDateTime(year.ToString() + "-01-01");
-                end = Convert.ToDateTime(year.ToString() + "-05-31");
+                start = Convert.ToDateTime(year + "-01-01");
+                end = Convert.ToDateTime(year + "-05-31");
             }
             if (type == "2nd Interim Report")
             {
                 reporttitletext = "Second Interim Status Report";
-                start = Convert.ToDateTime(year.ToString() + "-01-01");
-                end = Convert.ToDateTime(year.ToString() + "-10-31");
+                start = Convert.ToDateTime(year + "-01-01");
+                end = Convert.ToDateTime(year + "-10-31");
             }
             iTextSharp.text.pdf.PdfWriter writer;
             iTextSharp.text.Document document = new iTextSharp.text.Document();

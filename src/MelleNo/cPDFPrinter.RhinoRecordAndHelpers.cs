@@ -276,7 +276,7 @@ namespace MelleNo
             foreach (DataRow row in poptable.Rows)
             {
                 //dates
-                row["Age"] = Convert.ToDouble(reportDate.Subtract(row.Field<DateTime>("DateOfBirth")).Days / Convert.ToDouble(365));
+                row["Age"] = reportDate.Subtract(row.Field<DateTime>("DateOfBirth")).Days / 365.0;
                 row["AgeCat"] = getagecat(Convert.ToDouble(row["Age"]));
                 row["AgeCatReport"] = getagecatforreport(Convert.ToDouble(row["Age"]));
                 // A null DateOfDeath or CaptureDate makes the lifted comparison false, so rhinos

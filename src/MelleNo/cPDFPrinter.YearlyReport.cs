@@ -24,8 +24,8 @@ namespace MelleNo
             // start and end are the first and last calendar days of the reporting year. Both are
             // at midnight, so a DateTime field that carries a time of day on 31 December falls
             // after end and is left out of every "<= end" filter below.
-            start = Convert.ToDateTime(year.ToString() + "-01-01");
-            end = Convert.ToDateTime(year.ToString() + "-12-31");
+            start = Convert.ToDateTime(year + "-01-01");
+            end = Convert.ToDateTime(year + "-12-31");
 
             PdfWriter writer;
             Document doc = new Document();
@@ -478,7 +478,7 @@ namespace MelleNo
                     // letter of getagecat's result is compared, so each animal lands in exactly
                     // one class from A to F. If the result starts with any other letter, the
                     // animal is not counted.
-                    DateTime today = DateTime.ParseExact(year.ToString() + "-12-31", "yyyy-MM-dd", culture);
+                    DateTime today = DateTime.ParseExact(year + "-12-31", "yyyy-MM-dd", culture);
                     TimeSpan diff = today.Subtract(dateofbirth.Value);
 
                     if (animal.Field<bool>("Clean") == true && animal.Field<bool>("AtMothersFoot") == false)
@@ -1019,7 +1019,7 @@ namespace MelleNo
 
                 // The start-of-year population uses the same 1095-day rule as the orange estimate,
                 // taken as at 1 January. Never-sighted animals are left out.
-                DataTable ptable = returnPopTable(data, Convert.ToDateTime(start), rhinospecies);
+                DataTable ptable = returnPopTable(data, start, rhinospecies);
 
                 int popatstart = 0;
 
@@ -1036,7 +1036,7 @@ namespace MelleNo
                 // two decimals. For example, with N end 52, N start 50, 1 removal and 2
                 // introductions: (2 + 1 − 2) / 50 × 100 = 2.00%, which falls below the 5% target.
                 // With no animals at the start of the year r is NaN, printed as N/A.
-                double growthrate = popatstart == 0 ? double.NaN : Math.Round((((double)((orangeestimate - popatstart) + removals - introductions) / popatstart) * 100), 2);
+                double growthrate = popatstart == 0 ? double.NaN : Math.Round(((((orangeestimate - popatstart) + removals - introductions) / popatstart) * 100), 2);
 
                 para = new Paragraph();
                 chunk = new Chunk("\uF05CGrowth rate (r) = " + (double.IsNaN(growthrate) ? "N/A" : growthrate + "%"), timesSmallBold); para.Add(chunk);
@@ -1069,7 +1069,7 @@ namespace MelleNo
                 // N/A and counts as not achieved.
                 int survivingcalves = calves.Where(calf => calf.Field<DateTime?>("DateOfDeath") == null).Count();
                 int adultfemales = ptable.AsEnumerable().Where(female => female.Field<string>("Sex") == "Female" && female.Field<double>("Age") >= 7 && female.Field<double?>("TimeSinceLastSighting") <= 1095).Count();
-                double fecundity = adultfemales == 0 ? double.NaN : Math.Round((((double)survivingcalves / (double)adultfemales)), 2);
+                double fecundity = adultfemales == 0 ? double.NaN : Math.Round((((double)survivingcalves / adultfemales)), 2);
 
                 if (!double.IsNaN(fecundity))
                 {
