@@ -216,7 +216,7 @@ namespace MelleNo
 
             PdfPCell nestedRhinoCell = new PdfPCell(nestedPhrase);
             nestedRhinoCell.Border = 0;
-            nestedRhinoCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+            nestedRhinoCell.HorizontalAlignment = Element.ALIGN_CENTER;
             nested.AddCell(nestedRhinoCell);
 
 
@@ -449,11 +449,11 @@ namespace MelleNo
                 document.Add(table);
 
                 //estimates and new page
-                timesSmallestColor = new Font(bfTimes, 9, 0, new BaseColor(0, 128, 0));
+                timesSmallestColor = new Font(bfTimes, 9, Font.NORMAL, new BaseColor(0, 128, 0));
                 document.Add(new Paragraph("Green Estimate :" + greenestimate.ToString(),timesSmallestColor));
-                timesSmallestColor = new Font(bfTimes, 9, 0, new BaseColor(255, 128, 0));
+                timesSmallestColor = new Font(bfTimes, 9, Font.NORMAL, new BaseColor(255, 128, 0));
                 document.Add(new Paragraph("Orange Estimate :" + orangeestimate.ToString(), timesSmallestColor));
-                timesSmallestColor = new Font(bfTimes, 9, 0, new BaseColor(175, 18, 18));
+                timesSmallestColor = new Font(bfTimes, 9, Font.NORMAL, new BaseColor(175, 18, 18));
                 document.Add(new Paragraph("Red Estimate :" + redestimate.ToString(), timesSmallestColor));
                 document.NewPage();
                 // The running totals add each section's estimates before they are reset for the
@@ -482,7 +482,7 @@ namespace MelleNo
             logo.CompressionLevel = 10;
 
             PdfPCell imagecell = new PdfPCell(logo);
-            imagecell.HorizontalAlignment = 3; //0=Left, 1=Centre, 2=Right
+            imagecell.HorizontalAlignment = Element.ALIGN_JUSTIFIED;
             // The logo spans two rows so it sits beside both the title row and the detail row.
             imagecell.Rowspan = 2;
             imagecell.Border = 0;
@@ -494,7 +494,7 @@ namespace MelleNo
             pdftableheader.SetWidths(widths);
 
             PdfPCell headercell = new PdfPCell(new Phrase(title, timesBigBold));
-            headercell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
+            headercell.HorizontalAlignment = Element.ALIGN_CENTER;
             headercell.Colspan = 10;
             pdftableheader.AddCell(headercell);
 

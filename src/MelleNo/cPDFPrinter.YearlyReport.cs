@@ -1151,9 +1151,9 @@ namespace MelleNo
                     // timesSmallestColor is a shared field that is replaced on every row before
                     // the cells are built. colorcell presumably reads it, which is why this
                     // assignment has to happen first.
-                    if (days >= 366 && days <= 1095) { orangecount = orangecount + 1; redcount = redcount + 1; timesSmallestColor = new Font(bfTimes, 9, 1, new iTextSharp.text.BaseColor(255, 128, 0)); }
-                    if (days >= 1096) { redcount = redcount + 1; timesSmallestColor = new Font(bfTimes, 9, 1, new iTextSharp.text.BaseColor(175, 18, 18)); }
-                    if (days <= 365) { orangecount = orangecount + 1; redcount = redcount + 1; greencount = greencount + 1; timesSmallestColor = new Font(bfTimes, 9, 1, new iTextSharp.text.BaseColor(0, 128, 0)); }
+                    if (days >= 366 && days <= 1095) { orangecount = orangecount + 1; redcount = redcount + 1; timesSmallestColor = new Font(bfTimes, 9, Font.BOLD, new iTextSharp.text.BaseColor(255, 128, 0)); }
+                    if (days >= 1096) { redcount = redcount + 1; timesSmallestColor = new Font(bfTimes, 9, Font.BOLD, new iTextSharp.text.BaseColor(175, 18, 18)); }
+                    if (days <= 365) { orangecount = orangecount + 1; redcount = redcount + 1; greencount = greencount + 1; timesSmallestColor = new Font(bfTimes, 9, Font.BOLD, new iTextSharp.text.BaseColor(0, 128, 0)); }
 
                     notnotchedtable.AddCell(colorcell(row.Field<string>("RhinoName")));
                     notnotchedtable.AddCell(colorcell(Math.Round(row.Field<double>("Age"), 1).ToString()));
