@@ -258,7 +258,7 @@ namespace MelleNo
                 var query = from rhino in rhinosinkey.AsEnumerable()
                             orderby rhino.Field<int>("SectionID")
                             group rhino by rhino.Field<string>("SectionName") into g
-                            select new { Section = g.Key }; ;
+                            select new { Section = g.Key };
                 
                 foreach (var x in query)
                 {

@@ -92,8 +92,8 @@ namespace MelleNo
                 chunk = new Chunk("CONSERVATION AUTHORITY:  ", timesSmallBold); para.Add(chunk);
                 // On a site where brepsite is set, the reserve name is printed as the conservation
                 // authority. Otherwise the report title is printed there.
-                if (GlobalVars.Current.brepsite) { chunk = new Chunk(GlobalVars.Current.reservename, timesSmall); ; }
-                else { chunk = new Chunk(GlobalVars.Current.reporttitle, timesSmall); ; }
+                if (GlobalVars.Current.brepsite) { chunk = new Chunk(GlobalVars.Current.reservename, timesSmall); }
+                else { chunk = new Chunk(GlobalVars.Current.reporttitle, timesSmall); }
                 para.Add(chunk);
                 para.SetAlignment("LEFT");
                 para.SpacingAfter = 5;
@@ -955,11 +955,11 @@ namespace MelleNo
                 removecell = new PdfPCell();
                 removecell.Rowspan = 1; removecell.Colspan = 2; removecell.AddElement(new Phrase("Location of Removal", timesSmallBold)); removetable.AddCell(removecell);
                 removecell = new PdfPCell();
-                removecell.Rowspan = 2; ; removecell.AddElement(new Phrase("Destination", timesSmallBold)); removetable.AddCell(removecell);
+                removecell.Rowspan = 2; removecell.AddElement(new Phrase("Destination", timesSmallBold)); removetable.AddCell(removecell);
                 removecell = new PdfPCell();
-                removecell.Rowspan = 2; ; removecell.AddElement(new Phrase("Successful", timesSmallBold)); removetable.AddCell(removecell);
+                removecell.Rowspan = 2; removecell.AddElement(new Phrase("Successful", timesSmallBold)); removetable.AddCell(removecell);
                 removecell = new PdfPCell();
-                removecell.Rowspan = 2; ; removecell.AddElement(new Phrase("Comments", timesSmallBold)); removetable.AddCell(removecell);
+                removecell.Rowspan = 2; removecell.AddElement(new Phrase("Comments", timesSmallBold)); removetable.AddCell(removecell);
                 removecell = new PdfPCell();
                 removecell.Rowspan = 1; removecell.AddElement(new Phrase("DDS", timesSmallBold)); removetable.AddCell(removecell);
                 removecell = new PdfPCell();
