@@ -561,35 +561,35 @@ namespace MelleNo
                 table3.AddCell(new Phrase("Proportion recognisable individuals resighted", timesSmallest));
                 // Rows with a null NoSightings value are counted here and then taken away from the
                 // red estimate in the proportion below.
-                int sinceavist = 0;
+                int notresighted = 0;
                 foreach (DataRow rrow in dtrhinos.Rows)
                 {
                     if (rrow["NoSightings"] == DBNull.Value)
                     {
-                        sinceavist++;
+                        notresighted++;
                     }
                 }
                 // Red is the denominator, so this proportion uses the same set of rows as the red
                 // estimate.
-                double perc = ((redestimate - sinceavist) / redestimate) * 100;
+                double perc = ((redestimate - notresighted) / redestimate) * 100;
                 table3.AddCell(new Phrase(Math.Round(perc, 0).ToString() + "%", timesSmallest));
                 // A rhino counts as a new recognisable individual when its NotchDate falls in the
                 // period, with both ends included.
                 DataTable dtnatmark = data.returnDataTable("tblRhino", "WHERE NotchDate >= #" + start.ToString("yyyy-MM-dd", culture) + "#  AND NotchDate <= #" + end.ToString("yyyy-MM-dd", culture) + "# AND  SystemRhino =False AND IgnoreInPopEstimate=False AND RhinoType='" + speciesfilter + "'");
                 table3.AddCell(new Phrase("Number of new recognisable individuals - natural tears or marked/notched", timesSmallest));
                 table3.AddCell(new Phrase(dtnatmark.Rows.Count.ToString(), timesSmallest));
-                int notd = 0;
+                int cleancount = 0;
                 foreach (DataRow rrow in dtrhinos.Rows)
                 {
                     // Field<Boolean> throws if Clean is DBNull. Every population row must
                     // therefore hold a value in this column.
                     if (rrow.Field<Boolean>("Clean"))
                     {
-                        notd++;
+                        cleancount++;
                     }
                 }
                 table3.AddCell(new Phrase("Proportion of estimated population Independently recognisable", timesSmallest));
-                double perc2 = ((redestimate - notd) / redestimate) * 100;
+                double perc2 = ((redestimate - cleancount) / redestimate) * 100;
                 table3.AddCell(new Phrase(Math.Round(perc2, 0).ToString() + "%", timesSmallest));
                 table.AddCell(table3);
 

@@ -1139,8 +1139,8 @@ namespace MelleNo
                         // estimates, the counts are cumulative, so red includes orange and orange
                         // includes green.
                         DateTime lastseen = Convert.ToDateTime(row["LastSighting"].ToString());
-                        TimeSpan countdown = DateTime.Now.Subtract(lastseen);
-                        days = Math.Round(countdown.TotalDays, 0);
+                        TimeSpan sincelastseen = DateTime.Now.Subtract(lastseen);
+                        days = Math.Round(sincelastseen.TotalDays, 0);
                     }
                     catch
                     {
