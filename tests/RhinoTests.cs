@@ -134,7 +134,7 @@ namespace MelleNo.Tests
             Assert.Equal(9, actions.Items.Count);
             actions.SetItemChecked(0, true);
             actions.SetItemChecked(2, true);
-            Assert.NotEqual(TestDb.Call(form, "GetHash", TestDb.Get<List<cImmobilisation>>(form, "immbolisations")),
+            Assert.NotEqual(TestDb.Call(form, "GetHash", TestDb.Get<List<cImmobilisation>>(form, "immobilisations")),
                             TestDb.Call(form, "GetHash", data.getImmobilsationPerRhino(id)));
             TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty);
 
@@ -157,7 +157,7 @@ namespace MelleNo.Tests
             Enter(form, "txtImmobilisationDate", Date(2020, 9, 14));
             TestDb.Call(form, "btnAdd_Click", null, EventArgs.Empty);
             Enter(form, "txtImmobilisationDate", Date(2021, 1, 2));
-            var list = TestDb.Get<List<cImmobilisation>>(form, "immbolisations");
+            var list = TestDb.Get<List<cImmobilisation>>(form, "immobilisations");
             Assert.Equal(new DateTime?[] { new DateTime(2021, 1, 2), new DateTime(2020, 9, 14) }, list.Select(i => i.date).ToArray());
         }
 

@@ -83,7 +83,7 @@ namespace MelleNo
                 }
             }
             data.rhinoDataOperation(formrhino, OP_TYPE.UPDATE, true, rhinotype);
-            data.updateImmobilisations(immbolisations, deletedImmobilisations);
+            data.updateImmobilisations(immobilisations, deletedImmobilisations);
             data.updateGenetics(samples, samplestodelete, formrhino.ID);
 
             // The open views are refreshed only after both the animal and its sedation records are

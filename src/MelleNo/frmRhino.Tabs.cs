@@ -532,12 +532,12 @@ namespace MelleNo
         private void showimmobilisations()
         {
             lbImmobilisations.DataSource = null;
-            lbImmobilisations.DataSource = immbolisations;
+            lbImmobilisations.DataSource = immobilisations;
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            immbolisations.Insert(0, new cImmobilisation((int)formrhino.ID, 0));
+            immobilisations.Insert(0, new cImmobilisation((int)formrhino.ID, 0));
             showimmobilisations();
             lbImmobilisations.SelectedIndex = 0;
         }
@@ -548,7 +548,7 @@ namespace MelleNo
                 return;
             if (formImmobilisation.immobilisationID != 0)
                 deletedImmobilisations.Add(formImmobilisation);
-            immbolisations.Remove(formImmobilisation);
+            immobilisations.Remove(formImmobilisation);
             showimmobilisations();
         }
         #endregion

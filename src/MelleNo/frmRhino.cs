@@ -17,7 +17,7 @@ namespace MelleNo
         #region "Variables "
         cImmobilisation formImmobilisation;
         List<cImmobilisation> deletedImmobilisations;
-        List<cImmobilisation> immbolisations;
+        List<cImmobilisation> immobilisations;
         bool formpassed = false;
         bool eventspassed = false;
         cRhino formrhino;
@@ -451,8 +451,8 @@ namespace MelleNo
             cbTransType.ValueMember = "data";
 
             // This list becomes the reference copy for the unsaved-change check in btnClose_Click.
-            immbolisations = data.getImmobilsationPerRhino(formrhino.ID);
-            lbImmobilisations.DataSource = immbolisations;
+            immobilisations = data.getImmobilsationPerRhino(formrhino.ID);
+            lbImmobilisations.DataSource = immobilisations;
 
         }
         //Also opens the rhino selected, but records that it was opened via a different form so information is sent back to the parent form (i.e. list of rhinos, or kinship etc)
@@ -570,7 +570,7 @@ namespace MelleNo
             // made since loading, including one made indirectly by another screen through this
             // form, counts as an unsaved change.
             var dataRhinoHash = GetObjectHash(data.returnRhino(Convert.ToInt32(formrhino.ID)));
-            var immobilisationsHash = GetHash(immbolisations);
+            var immobilisationsHash = GetHash(immobilisations);
             var dataImmobilisationsHash =  GetHash(data.getImmobilsationPerRhino(formrhino.ID));
             // Despite the names, the "Clear" flags are true when the hashes differ, meaning there
             // are unsaved changes. Both the rhino and its immobilisation list are checked; a
