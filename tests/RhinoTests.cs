@@ -100,7 +100,7 @@ namespace MelleNo.Tests
 
             // Clearing the mother stores none.
             form = Open(id);
-            TestDb.Call(form, "button1_Click", null, EventArgs.Empty);
+            TestDb.Call(form, "btnClear_Click", null, EventArgs.Empty);
             TestDb.Call(form, "btnUpdate_Click", null, EventArgs.Empty);
             Assert.Equal(0, data.returnRhino(id).mothersid);
         });

@@ -651,7 +651,7 @@ namespace MelleNo
             btnUpdate.Click += btnUpdate_Click;
             btnClose.Click += btnClose_Click;
             btnHardCopy.Click += btnHardCopy_Click;
-            btnClear.Click += button1_Click;
+            btnClear.Click += btnClear_Click;
             btnClearFather.Click += btnClearFather_Click;
             btnDrawImage.Click += btnDrawImage_Click;
             btnEdit.Click += btnEdit_Click;

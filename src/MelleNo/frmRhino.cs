@@ -499,7 +499,7 @@ namespace MelleNo
             savechanges();
             this.Close();
         }
-        private void button1_Click(object sender, EventArgs e)
+        private void btnClear_Click(object sender, EventArgs e)
         {
             // Sets -1 both on the control and on the rhino itself, so the value is cleared even if
             // the binding does not pass the -1 through.
