@@ -572,16 +572,16 @@ namespace MelleNo
             var dataRhinoHash = GetObjectHash(data.returnRhino(Convert.ToInt32(formrhino.ID)));
             var immobilisationsHash = GetHash(immobilisations);
             var dataImmobilisationsHash =  GetHash(data.getImmobilsationPerRhino(formrhino.ID));
-            // Despite the names, the "Clear" flags are true when the hashes differ, meaning there
-            // are unsaved changes. Both the rhino and its immobilisation list are checked; a
-            // change to either one raises the prompt.
-            bool isImmobilClear = immobilisationsHash != dataImmobilisationsHash;
-            bool isRhinoClear = rhinoHash != dataRhinoHash;
+            // The "Changed" flags are true when the hashes differ, meaning there are unsaved
+            // changes. Both the rhino and its immobilisation list are checked; a change to either
+            // one raises the prompt.
+            bool isImmobilChanged = immobilisationsHash != dataImmobilisationsHash;
+            bool isRhinoChanged = rhinoHash != dataRhinoHash;
             // A non-short-circuit OR is used, which is harmless here because both operands are
             // already computed booleans.
-            bool isClear = isImmobilClear | isRhinoClear;
+            bool isChanged = isImmobilChanged | isRhinoChanged;
 
-            if (isClear)
+            if (isChanged)
             {
                 // Yes saves and then closes, No closes without saving. Closing the message box any
                 // other way leaves the form open, because only those two results are handled.
