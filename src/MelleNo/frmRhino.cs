@@ -463,7 +463,7 @@ namespace MelleNo
             this.rhinotype = rhinospecies;
         }
         //Also opens the selected rhino, but records that it was opened via the events screen (for rhinos at sites, or nests)
-        public frmRhino(short sighting, short tabindex, frmEvents parentevents, string rhinospecies) : this((int)sighting, rhinospecies)
+        public frmRhino(short rhinoID, short tabindex, frmEvents parentevents, string rhinospecies) : this(rhinoID, rhinospecies)
         {
             eventspassed = true;
             passedevents = parentevents;
