@@ -209,7 +209,7 @@ namespace MelleNo
             label75 = new Label();
             label76 = new Label();
             btnExport = new Button();
-            bntMap = new Button();
+            btnMap = new Button();
             viewOnMapToolStripMenuItem = new ToolStripMenuItem();
             deleteToolStripMenuItem = new ToolStripMenuItem();
             label78 = new Label();
@@ -304,7 +304,7 @@ namespace MelleNo
             dgvTrackingData = new DataGridView();
             lblERID = new Label();
             txtEarthRangerID = new TextBox();
-            bntGetTrackingData = new Button();
+            btnGetTrackingData = new Button();
             btnFamilyTree = new Button();
             clbActions = new CheckedListBox();
             label107 = new Label();
@@ -524,7 +524,7 @@ namespace MelleNo
             add(tpSightings, btnAddSighting, 10, 510, 110, 25, "Add sighting");
             add(tpSightings, btnRefresh, 130, 510, 90, 25, "Refresh");
             add(tpSightings, btnExport, 230, 510, 90, 25, "Export");
-            add(tpSightings, bntMap, 330, 510, 90, 25, "Map");
+            add(tpSightings, btnMap, 330, 510, 90, 25, "Map");
             add(tpSightings, label78, 430, 515, 400, 20, "Export writes a PDF of the sightings.");
             add(tpImmobilisation, lblListInterations, 10, 10, 180, 20, "Immobilisations");
             add(tpImmobilisation, lbImmobilisations, 10, 33, 180, 400);
@@ -603,7 +603,7 @@ namespace MelleNo
             add(pImmobilisation, txtImmobilisationNotes, 585, 233, 175, 150);
             add(tpEarthRanger, lblERID, 10, 13, 120, 20, "EarthRanger ID");
             add(tpEarthRanger, txtEarthRangerID, 135, 10, 200, 20);
-            add(tpEarthRanger, bntGetTrackingData, 340, 9, 160, 25, "Import tracking data");
+            add(tpEarthRanger, btnGetTrackingData, 340, 9, 160, 25, "Import tracking data");
             add(tpEarthRanger, btnExportTrackingData, 510, 9, 170, 25, "Export all tracking data");
             add(tpEarthRanger, dgvTrackingData, 10, 40, 950, 500);
             add(tpGenetics, label123, 10, 10, 250, 20, "Genetic samples");
@@ -671,14 +671,14 @@ namespace MelleNo
             btnAddSighting.Click += btnAddSighting_Click;
             btnRefresh.Click += btnRefresh_Click;
             btnExport.Click += btnExport_Click;
-            bntMap.Click += bntMap_Click;
+            btnMap.Click += btnMap_Click;
             viewOnMapToolStripMenuItem.Click += viewOnMapToolStripMenuItem_Click;
             deleteToolStripMenuItem.Click += deleteToolStripMenuItem_Click;
             lbImmobilisations.SelectedIndexChanged += lbImmobilisations_SelectedIndexChanged;
             btnAdd.Click += btnAdd_Click;
             btnDeleteInt.Click += btnDeleteInt_Click;
             clbActions.ItemCheck += clbActions_ItemCheck;
-            bntGetTrackingData.Click += bntGetTrackingData_Click;
+            btnGetTrackingData.Click += btnGetTrackingData_Click;
             btnExportTrackingData.Click += btnExportTrackingData_Click;
             lbGeneticSamples.SelectedIndexChanged += lbGeneticSamples_SelectedIndexChanged;
             txtSampleNumber.Validated += txtSampleNumber_Validated;

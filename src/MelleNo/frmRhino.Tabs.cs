@@ -30,7 +30,7 @@ namespace MelleNo
             bool edit = GlobalVars.Current.loggedin;
             setediting(this, edit);
             foreach (Control c in new Control[] { btnUpdate, btnClear, btnClearFather, btnCalf, btnAddSighting, btnDrawImage, btnEdit, btnDeleteImage,
-                btnUpload, btnDelete, btnAddForm, btnDeleteFile, btnAdd, btnDeleteInt, bntGetTrackingData, btnAddGeneticData, btnAddGeneticSample,
+                btnUpload, btnDelete, btnAddForm, btnDeleteFile, btnAdd, btnDeleteInt, btnGetTrackingData, btnAddGeneticData, btnAddGeneticSample,
                 btnDeleteGeneticSample, btnDeleteGeneticDocument })
                 c.Enabled = edit;
             deleteToolStripMenuItem.Enabled = edit;
@@ -484,7 +484,7 @@ namespace MelleNo
                 new cPDFPrinter(data.returnRhinoSightings(formrhino.ID), "Sightings of " + formrhino.name, data.getrhinoIDs(GlobalVars.Current.reserve, rhinotype), dialog.FileName);
         }
 
-        private void bntMap_Click(object sender, EventArgs e)
+        private void btnMap_Click(object sender, EventArgs e)
         {
             double[] releasesite = { formrhino.introductiondds ?? 0, formrhino.introductiondde ?? 0 };
             new frmMapNew(data.getsightings(formrhino.ID), trackingDataTable, formrhino.name, releasesite).Show(this);
@@ -558,7 +558,7 @@ namespace MelleNo
         /// Imports the rhino's points from EarthRanger, from the day of its newest stored point (or
         /// its introduction or birth) up to today.
         /// </summary>
-        private void bntGetTrackingData_Click(object sender, EventArgs e)
+        private void btnGetTrackingData_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrWhiteSpace(formrhino.earthrangerid))
             {

@@ -221,7 +221,7 @@ namespace MelleNo
         private Label label75;
         private Label label76;
         private Button btnExport;
-        private Button bntMap;
+        private Button btnMap;
         private ContextMenuStrip cmMenu;
         private ToolStripMenuItem viewOnMapToolStripMenuItem;
         private ToolStripMenuItem deleteToolStripMenuItem;
@@ -317,7 +317,7 @@ namespace MelleNo
         private DataGridView dgvTrackingData;
         private Label lblERID;
         private TextBox txtEarthRangerID;
-        private Button bntGetTrackingData;
+        private Button btnGetTrackingData;
         private Button btnFamilyTree;
         private CheckedListBox clbActions;
         private Label label107;
