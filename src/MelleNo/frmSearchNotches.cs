@@ -42,7 +42,7 @@ namespace MelleNo
                     sex = "female";
                 // Only the custom search applies the sex filter. The exact search keeps "all", and
                 // the matching search passes "all" directly.
-                rhinolist = data.shortrhinoList(GlobalVars.Current.reserve, (string)sex, rhinotype, cbInPop.Checked);
+                rhinolist = data.shortrhinoList(GlobalVars.Current.reserve, sex, rhinotype, cbInPop.Checked);
                 checkcustom();
             }
             else if (rbExact.Checked)
@@ -52,7 +52,7 @@ namespace MelleNo
                 try
                 {
                     int number = int.Parse(txtNotchNumber.Text);
-                    rhinolist = data.shortrhinoList(GlobalVars.Current.reserve, (string)sex, rhinotype, cbInPop.Checked);
+                    rhinolist = data.shortrhinoList(GlobalVars.Current.reserve, sex, rhinotype, cbInPop.Checked);
                     checkexact(number);
                 }
                 catch (Exception ex)

@@ -133,12 +133,12 @@ namespace MelleNo
         {
             // This replaces the blank sighting that the chained constructor added with the stored
             // sighting being edited.
-            sightinglist = data.returnSightings((short)sighting);
+            sightinglist = data.returnSightings(sighting);
         }
 
         public frmSighting(short sighting, frmRhino parentform, string rhinospecies) : this(OP_TYPE.UPDATE, rhinospecies)
         {
-            sightinglist = data.returnSightings((short)sighting);
+            sightinglist = data.returnSightings(sighting);
             passedform = parentform;
             formpassed = true;
         }
