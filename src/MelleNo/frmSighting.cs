@@ -289,16 +289,16 @@ namespace MelleNo
 
             //This one is hidden, it is only required to determine if the rhino was present
             //in the initial checks
-            DataGridViewTextBoxColumn sg1 = new DataGridViewTextBoxColumn();
-            sg1.DataPropertyName = "sightingid";
-            sg1.HeaderText = "SightingID";
-            sg1.Name = "SightingID";
+            DataGridViewTextBoxColumn sightingcol = new DataGridViewTextBoxColumn();
+            sightingcol.DataPropertyName = "sightingid";
+            sightingcol.HeaderText = "SightingID";
+            sightingcol.Name = "SightingID";
 
             //This one is hidden, it is only required to attach the ID to the record
-            DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-            c.DataPropertyName = "id";
-            c.Name = "ID";
-            c.HeaderText = "RhinoSightingID";
+            DataGridViewTextBoxColumn idcol = new DataGridViewTextBoxColumn();
+            idcol.DataPropertyName = "id";
+            idcol.Name = "ID";
+            idcol.HeaderText = "RhinoSightingID";
 
             //Create the sex column
             DataGridViewComboBoxColumn sex = new DataGridViewComboBoxColumn();
@@ -325,32 +325,32 @@ namespace MelleNo
             age.Width = 80;
 
             //Create the condition column
-            DataGridViewComboBoxColumn cndition = new DataGridViewComboBoxColumn();
-            cndition.Items.Add("1");
-            cndition.Items.Add("1.5");
-            cndition.Items.Add("2");
-            cndition.Items.Add("2.5");
-            cndition.Items.Add("3");
-            cndition.Items.Add("3.5");
-            cndition.Items.Add("4");
-            cndition.Items.Add("4.5");
-            cndition.Items.Add("5");
-            cndition.Items.Add("Unknown");
-            cndition.DataPropertyName = "conditionscore";
-            cndition.HeaderText = "Condition";
-            cndition.Width = 80;
+            DataGridViewComboBoxColumn condition = new DataGridViewComboBoxColumn();
+            condition.Items.Add("1");
+            condition.Items.Add("1.5");
+            condition.Items.Add("2");
+            condition.Items.Add("2.5");
+            condition.Items.Add("3");
+            condition.Items.Add("3.5");
+            condition.Items.Add("4");
+            condition.Items.Add("4.5");
+            condition.Items.Add("5");
+            condition.Items.Add("Unknown");
+            condition.DataPropertyName = "conditionscore";
+            condition.HeaderText = "Condition";
+            condition.Width = 80;
 
             //Add all teh objects to the columns.
-            dg1.Columns.Add(c);
+            dg1.Columns.Add(idcol);
             dg1.Columns["ID"].Visible = false;
-            dg1.Columns.Add(sg1);
+            dg1.Columns.Add(sightingcol);
             dg1.Columns["SightingID"].Visible = false;
             dg1.Columns.Add(col);
             dg1.Columns.Add(importcol);
             dg1.Columns["importColumn"].Visible = false;
             dg1.Columns.Add(sex);
             dg1.Columns.Add(age);
-            dg1.Columns.Add(cndition);
+            dg1.Columns.Add(condition);
 
         }
 
