@@ -176,7 +176,7 @@ namespace MelleNo
                 return;
             // The list is refreshed below and would otherwise scroll, so the top row is saved and
             // restored.
-            int temp = lbSightings.TopIndex;
+            int topindex = lbSightings.TopIndex;
             
             //This whites out the form in case of a previous selection for error handling
             whiteform();
@@ -196,7 +196,7 @@ namespace MelleNo
             refreshinglist = false;
 
             //This code repositions the listbox selected item to the top so you remain in context
-            lbSightings.TopIndex = temp;
+            lbSightings.TopIndex = topindex;
 
         }
 
@@ -570,7 +570,7 @@ namespace MelleNo
                 deletesightinglist.Add(formsighting);
             }
 
-            int temp = lbSightings.SelectedIndex;
+            int deletedindex = lbSightings.SelectedIndex;
             
             sightinglist.RemoveAt(lbSightings.SelectedIndex);
             ((CurrencyManager)lbSightings.BindingContext[sightinglist]).Refresh();
@@ -586,13 +586,13 @@ namespace MelleNo
                 {
                     // Selecting the same index moves to the next sighting. If the last item was
                     // removed, that index no longer exists and the catch steps back one.
-                    lbSightings.SelectedIndex = temp;
+                    lbSightings.SelectedIndex = deletedindex;
                     lbSightings_SelectedIndexChanged(this, null);
                 }
                 catch
                 {
 
-                    lbSightings.SelectedIndex = temp - 1;
+                    lbSightings.SelectedIndex = deletedindex - 1;
                     lbSightings_SelectedIndexChanged(this, null);
                 }
 
