@@ -648,7 +648,7 @@ namespace MelleNo
         private void btnPDFOutput_Click(object sender, EventArgs e)
         {
 
-            cPDFPrinter report = new cPDFPrinter(rhinotype, sightinglist, "TormeTro Sightings Return", rhinoIDs);
+            new cPDFPrinter(rhinotype, sightinglist, "TormeTro Sightings Return", rhinoIDs);
         }
 
         private bool validatesightings()
