@@ -346,7 +346,7 @@ namespace MelleNo
             this.Name = "frmSearchNotches";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Rhino Finder";
-            this.Load += new System.EventHandler(this.frmSearch_Load);
+            this.Load += new System.EventHandler(this.frmSearchNotches_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.pEars.ResumeLayout(false);

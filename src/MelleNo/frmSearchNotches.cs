@@ -397,7 +397,7 @@ namespace MelleNo
             }
         }
 
-        private void frmSearch_Load(object sender, EventArgs e)
+        private void frmSearchNotches_Load(object sender, EventArgs e)
         {
             // Puts the cursor in the notch number box when the form opens.
             txtNotchNumber.Select();
