@@ -138,10 +138,7 @@ namespace MelleNo
 
         public DataTable queryTable(string queryString)
         {
-            SQLiteCommand sqlite_cmd;
-            sqlite_cmd = sqlite_conn2.CreateCommand();
-            var SelectQuery2 = queryString;
-            SQLiteDataAdapter SDA = new SQLiteDataAdapter(SelectQuery2, sqlite_conn2);
+            SQLiteDataAdapter SDA = new SQLiteDataAdapter(queryString, sqlite_conn2);
             DataTable dt = new DataTable();
             SDA.Fill(dt);
             return dt;
