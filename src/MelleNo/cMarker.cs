@@ -27,23 +27,23 @@ namespace MelleNo
     public class cGeneticData
     {
         DataTable rhinos;
-        SQLiteConnection sqlite_conn2;
+        SQLiteConnection connection;
 
         public cGeneticData(DataTable rhinos)
         {
             // The path is built from the current working directory, not the executable folder, so
             // the database is found only when the process runs from that directory.
             Directory.CreateDirectory(Directory.GetCurrentDirectory() + "\\rhinogenetics");
-            sqlite_conn2 = new SQLiteConnection("Data Source=" + Directory.GetCurrentDirectory() + "\\rhinogenetics\\genetics.db; Version = 3; New = True; Compress = True; ");
-            sqlite_conn2.Open();
+            connection = new SQLiteConnection("Data Source=" + Directory.GetCurrentDirectory() + "\\rhinogenetics\\genetics.db; Version = 3; New = True; Compress = True; ");
+            connection.Open();
             new SQLiteCommand("CREATE TABLE IF NOT EXISTS tblSample (SampleID TEXT, RhinoID INT); CREATE TABLE IF NOT EXISTS tblMarker (MarkerID TEXT, Position INT); "
-                + "CREATE TABLE IF NOT EXISTS tblMarkerReading (SampleID TEXT, MarkerID TEXT, Allele1 INT, Allele2 INT)", sqlite_conn2).ExecuteNonQuery();
+                + "CREATE TABLE IF NOT EXISTS tblMarkerReading (SampleID TEXT, MarkerID TEXT, Allele1 INT, Allele2 INT)", connection).ExecuteNonQuery();
             this.rhinos = rhinos;
         }
 
         public void close()
         {
-            sqlite_conn2.Close();
+            connection.Close();
         }
 
         public DataTable rhinoIDs()
@@ -138,7 +138,7 @@ namespace MelleNo
 
         public DataTable queryTable(string queryString)
         {
-            SQLiteDataAdapter SDA = new SQLiteDataAdapter(queryString, sqlite_conn2);
+            SQLiteDataAdapter SDA = new SQLiteDataAdapter(queryString, connection);
             DataTable dt = new DataTable();
             SDA.Fill(dt);
             return dt;
@@ -151,7 +151,7 @@ namespace MelleNo
             if (!markerExists)
             {
                 SQLiteCommand cmd = new SQLiteCommand(
-                    "INSERT INTO tblMarker (MarkerID, Position) VALUES (@MarkerID, @Position)",sqlite_conn2
+                    "INSERT INTO tblMarker (MarkerID, Position) VALUES (@MarkerID, @Position)",connection
                 );
                 cmd.Parameters.AddWithValue("@MarkerID", markerName);
                 cmd.Parameters.AddWithValue("@Position", 1);
@@ -191,7 +191,7 @@ namespace MelleNo
                     int rhinoID = foundRow.Field<int>("RhinoID");
 
                     SQLiteCommand cmd = new SQLiteCommand(
-                        "INSERT INTO tblSample (SampleID, RhinoID) VALUES (@SampleID, @RhinoID)", sqlite_conn2);
+                        "INSERT INTO tblSample (SampleID, RhinoID) VALUES (@SampleID, @RhinoID)", connection);
 
                     cmd.Parameters.AddWithValue("@SampleID", row["SampleID"].ToString());
                     cmd.Parameters.AddWithValue("@RhinoID", rhinoID);
@@ -210,7 +210,7 @@ namespace MelleNo
                         // A separate reading row is written for each sample and marker pair, keyed
                         // by the sheet's marker name rather than the column index.
                         cmd = new SQLiteCommand(
-                            "INSERT INTO tblMarkerReading (SampleID, MarkerID,Allele1, Allele2) VALUES (@SampleID, @MarkerID, @Allele1,@Allele2)", sqlite_conn2);
+                            "INSERT INTO tblMarkerReading (SampleID, MarkerID,Allele1, Allele2) VALUES (@SampleID, @MarkerID, @Allele1,@Allele2)", connection);
 
                         cmd.Parameters.AddWithValue("@SampleID", row["SampleID"].ToString());
                         cmd.Parameters.AddWithValue("@MarkerID", item.Name);
@@ -230,7 +230,7 @@ namespace MelleNo
         public void deleteSample(string sampleName)
         {
             SQLiteCommand cmd = new SQLiteCommand(
-            "Delete from tblSample WHERE SampleID = @SampleID", sqlite_conn2);
+            "Delete from tblSample WHERE SampleID = @SampleID", connection);
             cmd.Parameters.AddWithValue("@SampleID", sampleName);
             cmd.ExecuteNonQuery();
 
@@ -244,7 +244,7 @@ namespace MelleNo
             }
 
             cmd = new SQLiteCommand(
-            "Delete from tblMarkerReading WHERE SampleID = @SampleID", sqlite_conn2);
+            "Delete from tblMarkerReading WHERE SampleID = @SampleID", connection);
             cmd.Parameters.AddWithValue("@SampleID", sampleName);
             cmd.ExecuteNonQuery();
 
