@@ -75,10 +75,10 @@ namespace MelleNo
         {
             _immobilisationActions = new BindingList<cImmobilisationAction>();
         }
-        public cImmobilisation(int RhinoID, int ImmoblisationID) : this()
+        public cImmobilisation(int RhinoID, int ImmobilisationID) : this()
         {
             this.rhinoID = RhinoID;
-            this.immobilisationID = ImmoblisationID;
+            this.immobilisationID = ImmobilisationID;
             _immobilisationActions = new BindingList<cImmobilisationAction>();
         }
 
