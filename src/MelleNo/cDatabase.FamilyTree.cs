@@ -208,7 +208,7 @@ namespace MelleNo
             {
                 cImmobilisationAction action = new cImmobilisationAction();
                 action.immobilisationTypeID = item.Field<int>("ImmobilisationTypeID");
-                action.immobilsationID = immobilisationID;
+                action.immobilisationID = immobilisationID;
                 action.name = item.Field<string>("ImmobilisationTypeName");
                 immobilisationActions.Add(action);
             }

@@ -14,7 +14,7 @@ namespace MelleNo
         
         public string name { get; set; }
 
-        public double immobilsationID { get; set; }
+        public double immobilisationID { get; set; }
 
         public double immobilisationTypeID { get; set; }
 
