@@ -50,11 +50,11 @@ namespace MelleNo
                             cRhinoSighting rhinosight = new cRhinoSighting();
                             rhinosight.importid = sorted.Rows[s]["RhinoName"].ToString();
 
-                            string setting = sorted.Rows[s]["Age"].ToString().ToUpper();
+                            string ageclass = sorted.Rows[s]["Age"].ToString().ToUpper();
                             // Only the age classes A to F are kept, in any letter case. Anything
                             // else is stored as an empty string.
-                            if (setting == "F" || setting == "E" || setting == "D" || setting == "C" || setting == "B" || setting == "A")
-                            { rhinosight.age = setting; }
+                            if (ageclass == "F" || ageclass == "E" || ageclass == "D" || ageclass == "C" || ageclass == "B" || ageclass == "A")
+                            { rhinosight.age = ageclass; }
                             else { rhinosight.age = ""; }
                             string gender = sorted.Rows[s]["Sex"].ToString().ToUpper();
                             // Sex is normalised to "Female", "Male" or "Unknown". For example,
@@ -85,9 +85,9 @@ namespace MelleNo
                         {
                             cRhinoSighting rhinosight = new cRhinoSighting();
                             rhinosight.importid = sorted.Rows[s]["RhinoName"].ToString();
-                            string setting = sorted.Rows[s]["Age"].ToString().ToUpper();
-                            if (setting == "F" || setting == "E" || setting == "D" || setting == "C" || setting == "B" || setting == "A")
-                            { rhinosight.age = setting; }
+                            string ageclass = sorted.Rows[s]["Age"].ToString().ToUpper();
+                            if (ageclass == "F" || ageclass == "E" || ageclass == "D" || ageclass == "C" || ageclass == "B" || ageclass == "A")
+                            { rhinosight.age = ageclass; }
                             else { rhinosight.age = ""; }
                             string gender = sorted.Rows[s]["Sex"].ToString().ToUpper();
                             if (gender == "FEMALE" || gender == "MALE" | gender == "UNKNOWN")
@@ -154,9 +154,9 @@ namespace MelleNo
                     cRhinoSighting rhinosight = new cRhinoSighting();
                     
                     rhinosight.importid = row["RhinoName"].ToString();
-                    string setting = row["Age"].ToString().ToUpper();
-                    if (setting == "F" || setting == "E" || setting == "D" || setting == "C" || setting == "B" || setting == "A")
-                    { rhinosight.age = setting; }
+                    string ageclass = row["Age"].ToString().ToUpper();
+                    if (ageclass == "F" || ageclass == "E" || ageclass == "D" || ageclass == "C" || ageclass == "B" || ageclass == "A")
+                    { rhinosight.age = ageclass; }
                     else { rhinosight.age = ""; }
                     string gender = row["Sex"].ToString().ToUpper();
                     // Single-letter codes are accepted here as well, and stored as the full word:
