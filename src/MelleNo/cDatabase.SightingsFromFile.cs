@@ -122,12 +122,10 @@ namespace MelleNo
 
             foreach (var group in grouped)
             {
-                string SightId = group.Key;
                 cSighting newsight = new cSighting();
                 // Dates are accepted in either ISO form or day-first form. For example,
                 // "07/03/2021" is read as 7 March 2021.
                 string[] inputFormats = { "yyyy-MM-dd", "dd/MM/yyyy" };
-                System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
 
                 // Process each row within the group
                 foreach (DataRow row in group)
