@@ -199,9 +199,7 @@ namespace RhinoDatabase
                                 txtAgeField1.Text = o["reports"][0]["arraySettings"]["ageField"].ToString();
                             }
                         }catch(Exception){
-                            if(cbRhinoNameType1.SelectedIndex < 0) cbRhinoNameType1.SelectedIndex = 0;
-                            if(cbFilter1.SelectedIndex < 0) cbFilter1.SelectedIndex = 1;
-                            if(cbReportType1.SelectedIndex < 0) cbReportType1.SelectedIndex = 0;
+                            setupBlankLists(cbRhinoNameType1, cbFilter1, cbReportType1);
                             MessageBox.Show("Report 1 of " + filename + " could not be read completely", "Error");
                         }
                         //report 2
@@ -256,9 +254,7 @@ namespace RhinoDatabase
                             // and saved.
                             cbReport2Enabled.Checked = false;
                             pReport2.Visible = false;
-                            if(cbRhinoNameType2.SelectedIndex < 0) cbRhinoNameType2.SelectedIndex = 0;
-                            if(cbFilter2.SelectedIndex < 0) cbFilter2.SelectedIndex = 1;
-                            if(cbReportType2.SelectedIndex < 0) cbReportType2.SelectedIndex = 0;
+                            setupBlankLists(cbRhinoNameType2, cbFilter2, cbReportType2);
                         }
 
                     }      
@@ -281,13 +277,19 @@ namespace RhinoDatabase
             pReport1.Visible = true;
             cbReport2Enabled.Checked = false;
             pReport2.Visible = false;
-            cbRhinoNameType1.SelectedIndex = 0;
-            cbFilter1.SelectedIndex = 1;
-            cbReportType1.SelectedIndex = 0;
-            cbRhinoNameType2.SelectedIndex = 0;
-            cbFilter2.SelectedIndex = 1;
-            cbReportType2.SelectedIndex = 0;
+            setupBlankLists(cbRhinoNameType1, cbFilter1, cbReportType1);
+            setupBlankLists(cbRhinoNameType2, cbFilter2, cbReportType2);
 
+        }
+
+        /// <summary>
+        /// Gives a report's lists that are still unset the blank form's defaults: name type text,
+        /// filter off (index 1) and report type field.
+        /// </summary>
+        private void setupBlankLists(ComboBox rhinoNameType, ComboBox filter, ComboBox reportType){
+            if(rhinoNameType.SelectedIndex < 0) rhinoNameType.SelectedIndex = 0;
+            if(filter.SelectedIndex < 0) filter.SelectedIndex = 1;
+            if(reportType.SelectedIndex < 0) reportType.SelectedIndex = 0;
         }
 
         private void cbReport1Enabled_CheckedChanged(object sender, EventArgs e)
